@@ -18,8 +18,6 @@ namespace CALRATOR.ModBus.SPISC
 
     public partial class Form1 : Form
     {
-        private NumericUpDown numericUpDownTimeout;
-
         private void buttonReadArc_Click(object sender, EventArgs e)
         {
             // The grid is cleared even when another device is selected, and the read itself only

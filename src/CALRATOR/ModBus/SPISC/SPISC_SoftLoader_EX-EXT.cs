@@ -6,5 +6,4 @@ namespace CALRATOR.ModBus.SPISC
     /// Section codes are byte values sent to the device, so the numbers must not change.
     /// </summary>
     internal enum SectionTypes : byte { ArcHour = 0x10, ArcDay = 0x20, Journal = 0x30, Heap = 0x40, Other = 0x41 };
-    internal delegate void ReadProgressDlg(object sender, int progress, string stateStr);
 }
