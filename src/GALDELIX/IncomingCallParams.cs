@@ -1,0 +1,34 @@
+namespace GALDELIX
+{
+    /// <summary>
+    /// Passed to the IncomingCall handlers. A handler sets ToTakeCall to answer the call
+    /// (ATA), otherwise the modem hangs up.
+    /// </summary>
+    internal class IncomingCallParams
+    {
+        private string m_PhoneNumber;
+
+        /// <summary>
+        /// Set to true by a handler to answer the call.
+        /// </summary>
+        public bool ToTakeCall;
+
+        /// <summary>
+        /// Any object of the handler. It is handed on to the IncomingConnect handlers.
+        /// </summary>
+        public object UserData;
+
+        /// <summary>
+        /// phoneNumber is the caller's number from +CLIP, or null when it was not given.
+        /// </summary>
+        public IncomingCallParams(string phoneNumber)
+        {
+            m_PhoneNumber = phoneNumber;
+        }
+
+        public string PhoneNumber
+        {
+            get { return m_PhoneNumber; }
+        }
+    }
+}

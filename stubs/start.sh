@@ -1,0 +1,44 @@
+#!/bin/sh
+# Starts the program against the device stand-in (no real meter or modem needed):
+#   stubs/start.sh [DATAFILE]        default stubs/tfg2s.dat; stubs/tfg2s-modem.dat puts a modem in front
+# Builds what is missing or stale (src/SPISC.csproj, the pty shim), starts socat with the
+# stand-in stubs/modbus_slave.py on the port $PORT (default /dev/ttyUSB90, which
+# SerialPort.GetPortNames lists), runs the program with the shim preloaded, and stops the
+# stand-in when the program exits. Registers written and file records received are in
+# stubs/out/state.txt; the stand-in's traffic log is stubs/out/standin.log.
+# Needs: dotnet, mono, socat, gcc, python3.
+set -e
+stubs=$(cd "$(dirname "$0")" && pwd)
+repo=$(dirname "$stubs")
+data=$(realpath "${1:-$stubs/tfg2s.dat}")
+port=${PORT:-/dev/ttyUSB90}
+exe="$repo/src/bin/Debug/net48/SPISC.exe"
+
+"$stubs/build.sh"
+if [ ! -f "$exe" ] || [ -n "$(find "$repo/src" \( -path "$repo/src/bin" -o -path "$repo/src/obj" \) -prune -o -type f -newer "$exe" -print | head -n 1)" ]; then
+    dotnet build "$repo/src/SPISC.csproj"
+fi
+
+if [ -e "$port" ]; then
+    echo "start.sh: $port already exists (another stand-in running?); set PORT=/dev/ttyUSBnn" >&2
+    exit 1
+fi
+rm -f "$stubs/out/state.txt"
+# socat splits the EXEC command at blanks: the script is named relative to stubs/.
+(cd "$stubs" && exec socat pty,raw,echo=0,link="$port" \
+    EXEC:"python3 modbus_slave.py $data --state $stubs/out/state.txt --log $stubs/out/standin.log") &
+socat_pid=$!
+trap 'kill $socat_pid 2>/dev/null || true' EXIT INT TERM
+i=0
+while [ ! -e "$port" ]; do
+    i=$((i + 1))
+    if [ $i -gt 100 ] || ! kill -0 $socat_pid 2>/dev/null; then
+        echo "start.sh: the stand-in did not start" >&2
+        exit 1
+    fi
+    sleep 0.1
+done
+echo "Device stand-in on $port ($data). Choose that port in the program: 9600 baud, 8 data bits, no parity."
+
+cd "$repo/src/bin/Debug/net48"
+LD_PRELOAD="$stubs/out/libptyshim.so" MONO_IOMAP=all mono "$exe"

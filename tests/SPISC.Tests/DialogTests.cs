@@ -1,0 +1,222 @@
+using System;
+using System.Collections.Generic;
+using System.Diagnostics;
+using System.IO.Ports;
+using System.Threading;
+using System.Windows.Forms;
+using CALRATOR.ModBus.SPISC;
+using CALRATOR.ModBusAPI;
+using CALRATOR.ModBusAPI.Forms;
+using GALDELIX;
+using Xunit;
+
+namespace SPISC.Tests
+{
+    /// <summary>
+    /// The dialogs Form1 opens: port settings control, variable value and definition dialogs,
+    /// and the modem call and hang-up forms against the device stand-in in modem mode.
+    /// </summary>
+    public class DialogTests
+    {
+        private const string ModemData = "unit = 1\nmodem = 1\nbusy = 5551234\nnocarrier = 5550000\nhr 0x0010 = 1234\n";
+
+        private static T Find<T>(Control parent, string name) where T : Control
+        {
+            return (T)parent.Controls.Find(name, true)[0];
+        }
+
+        /// <summary>Pumps messages until done() or 60 s.</summary>
+        private static void Pump(Func<bool> done)
+        {
+            Stopwatch sw = Stopwatch.StartNew();
+            while (!done() && sw.ElapsedMilliseconds < 60000)
+            {
+                Application.DoEvents();
+                Thread.Sleep(10);
+            }
+            Application.DoEvents();
+        }
+
+        /// <summary>A master on the stand-in's port with one variable, hr 0x0010, as index 0.</summary>
+        private static ModBusMasterDeviceRTU Connect(StandIn s, ModBusVariable v)
+        {
+            ModBusMasterDeviceRTU m = new ModBusMasterDeviceRTU();
+            m.PortSettings = new SerialPortIOSettings(s.PortName, 9600, Parity.None, StopBits.One);
+            Device_TFG2S_VRG_01 dev = new Device_TFG2S_VRG_01();
+            dev.GetVariablesIList().Clear();
+            dev.GroupsList.Clear();
+            dev.AddVariable(v);
+            m.AddSlaveDevice(dev);
+            Assert.True(m.Connect(), m.ErrorMessage);
+            return m;
+        }
+
+        [Fact]
+        public void PortControlGivesBackTheLoadedOrTypedSettings()
+        {
+            using (Form host = new Form())
+            {
+                COMPortSettingsUserControl c = new COMPortSettingsUserControl();
+                c.Name = "comPortSettingsUserControl";
+                host.Controls.Add(c);
+                host.Show();
+
+                // As Form1_Load loads the saved settings; 31250 and StopBits.None are not offered.
+                ((ISerialPortSettings)c).LoadSerialPortIOSettings(new SerialPortIOSettings("/dev/ttyUSB0", 31250, Parity.Even, StopBits.None), false);
+                SerialPortIOSettings p = c.GetSerialPortIOSettings();
+                Assert.Equal("/dev/ttyUSB0", p.SerialPortName);
+                Assert.Equal(31250, p.SerialPortBaudRate);
+                Assert.Equal(Parity.Even, p.SerialPortParity);
+                Assert.Equal(StopBits.None, p.SerialPortStopBits);
+
+                // A port the list does not hold is typed in.
+                Find<ComboBox>(c, "comboBoxPortName").Text = "/dev/ttyUSB7 ";
+                Assert.Equal("/dev/ttyUSB7", c.GetSerialPortIOSettings().SerialPortName);
+            }
+        }
+
+        [Fact]
+        public void ValueDialogRefusesEmptyOrBadTextAndGivesYesForAGoodValueThatIsWritten()
+        {
+            ModBusVariableUInt16 v = new ModBusVariableUInt16("Уставка", 0x0010, ModBusMemSegment.Holding, false, false);
+            using (StandIn s = new StandIn(ModemData.Replace("modem = 1\n", "")))
+            {
+                ModBusMasterDeviceRTU m = Connect(s, v);
+                try
+                {
+                    ModBusError err;
+                    Assert.True(m.ReadVariableValue(0, 0, out err), err.ToString());
+                    using (FormEditVariableValue f = new FormEditVariableValue(v))
+                    {
+                        f.Show();
+                        Assert.Equal("1234", Find<TextBox>(f, "textBoxValue").Text);
+                        foreach (string bad in new string[] { " ", "12a" })
+                        {
+                            Find<TextBox>(f, "textBoxValue").Text = bad;
+                            Find<Button>(f, "buttonWrite").PerformClick();
+                            Assert.Equal(DialogResult.None, f.DialogResult);
+                            Assert.NotEqual("", Find<Label>(f, "labelError").Text);
+                            Assert.Equal("1234", v.StringValue);
+                        }
+                        Find<TextBox>(f, "textBoxValue").Text = "4321";
+                        Find<Button>(f, "buttonWrite").PerformClick();
+                        Assert.Equal(DialogResult.Yes, f.DialogResult);
+                    }
+                    // Yes: Form1 writes the variable.
+                    Assert.True(m.WriteVariableValue(0, 0, out err), err.ToString());
+                    Assert.Contains("hr 0x0010 = 0x10E1", s.State());
+                }
+                finally
+                {
+                    m.Disconnect();
+                }
+            }
+        }
+
+        [Fact]
+        public void PropertiesDialogRebuildsTheEditedVariableWithItsKindAndByteOrder()
+        {
+            ModBusVariableFloat32 old = new ModBusVariableFloat32("Давление", 0x0020, ModBusMemSegment.Input, ModBusBytesOrder.CD_AB, false, true);
+            List<ModBusVariable> list = new List<ModBusVariable> { new ModBusVariableUInt16("A", 0, ModBusMemSegment.Holding, false, false), old };
+            using (FormEditVariableProperties f = new FormEditVariableProperties(list, 1, true))
+            {
+                f.Show();
+                Find<TextBox>(f, "textBoxName").Text = "";
+                Find<Button>(f, "buttonOK").PerformClick();
+                Assert.Null(f.UserVariableSettings);
+
+                Find<TextBox>(f, "textBoxName").Text = "Давление, МПа";
+                Find<Button>(f, "buttonOK").PerformClick();
+                Assert.Equal(DialogResult.Yes, f.DialogResult);
+                ModBusVariable v = f.UserVariableSettings;
+                Assert.IsType<ModBusVariableFloat32>(v);
+                Assert.Equal("Давление, МПа", v.Name);
+                Assert.Equal((ushort)0x0020, v.MemAddress);
+                Assert.Equal(ModBusMemSegment.Input, v.Segment);
+                Assert.True(v.ReadOnly);
+                // Same word order: 1.5f is 3FC0 0000, so CD AB registers are 0000 3FC0.
+                v.SetValueFromPDUData(new byte[] { 0x00, 0x00, 0x3F, 0xC0 }, 0);
+                Assert.Equal(1.5f.ToString(), v.StringValue);
+            }
+        }
+
+        /// <summary>
+        /// As buttonCall_Click: the modem on the master's open port, FormCallDevice dials.
+        /// </summary>
+        private static FormCallDevice Dial(UniATModem modem, string number, int retries)
+        {
+            FormCallDevice f = new FormCallDevice(modem);
+            f.Show();
+            Find<TextBox>(f, "textBoxPhoneNumber").Text = number;
+            Find<NumericUpDown>(f, "numericUpDownRetry").Value = retries;
+            Find<Button>(f, "buttonCall").PerformClick();
+            Pump(() => f.DialogResult != DialogResult.None || Find<Button>(f, "buttonCall").Enabled);
+            return f;
+        }
+
+        [Fact]
+        public void ModemCallConnectsCarriesModbusAndHangsUp()
+        {
+            ModBusVariableUInt16 v = new ModBusVariableUInt16("Уставка", 0x0010, ModBusMemSegment.Holding, false, false);
+            using (StandIn s = new StandIn(ModemData))
+            {
+                ModBusMasterDeviceRTU m = Connect(s, v);
+                try
+                {
+                    UniATModem modem = new UniATModem(m.SerialPortIOInstance.SerialPort);
+                    using (FormCallDevice f = Dial(modem, "89001234567", 3))
+                    {
+                        Assert.Equal(DialogResult.OK, f.DialogResult);
+                        Assert.Equal("Соединение установлено", Find<Label>(f, "labelResult").Text);
+                    }
+                    Assert.Equal(StateEnum.CommCSD, modem.State);
+
+                    ModBusError err;
+                    Assert.True(m.ReadVariableValue(0, 0, out err), err.ToString());
+                    Assert.Equal("1234", v.StringValue);
+
+                    using (FormDisconnectModem d = new FormDisconnectModem(modem))
+                    {
+                        d.Show();
+                        Pump(() => !d.Visible);
+                    }
+                    Assert.Equal(StateEnum.Ready, modem.State);
+                }
+                finally
+                {
+                    m.Disconnect();
+                }
+            }
+        }
+
+        [Fact]
+        public void BusyOrNoCarrierIsShownAndTheFormStaysOpenForAnotherCall()
+        {
+            using (StandIn s = new StandIn(ModemData))
+            {
+                ModBusMasterDeviceRTU m = Connect(s, new ModBusVariableUInt16("A", 0x0010, ModBusMemSegment.Holding, false, false));
+                try
+                {
+                    UniATModem modem = new UniATModem(m.SerialPortIOInstance.SerialPort);
+                    using (FormCallDevice f = Dial(modem, "5551234", 2))
+                    {
+                        Assert.Equal(DialogResult.None, f.DialogResult);
+                        Assert.Equal("Занято", Find<Label>(f, "labelResult").Text);
+                        Assert.Contains("попытка 2 из 2", Find<RichTextBox>(f, "richTextBoxLog").Text);
+
+                        Find<TextBox>(f, "textBoxPhoneNumber").Text = "5550000";
+                        Find<NumericUpDown>(f, "numericUpDownRetry").Value = 1;
+                        Find<Button>(f, "buttonCall").PerformClick();
+                        Pump(() => f.DialogResult != DialogResult.None || Find<Button>(f, "buttonCall").Enabled);
+                        Assert.Equal(DialogResult.None, f.DialogResult);
+                        Assert.Equal("Нет несущей", Find<Label>(f, "labelResult").Text);
+                    }
+                }
+                finally
+                {
+                    m.Disconnect();
+                }
+            }
+        }
+    }
+}
