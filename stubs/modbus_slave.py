@@ -115,7 +115,7 @@ def dt_words(t):
 
 
 def parse_dt(text):
-    """ISO date[Thh:mm[:ss]], or today[-N | -Nm][Thh:mm[:ss]]: N days or N months before today."""
+    """ISO date[Thh:mm[:ss]], or today[±N or ±Nm][Thh:mm[:ss]]: N days or N months from today."""
     m = re.fullmatch(r'today(?:([+-]\d+)(m?))?(?:T(\d+):(\d+)(?::(\d+))?)?', text)
     if not m:
         return datetime.datetime.fromisoformat(text)

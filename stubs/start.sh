@@ -6,7 +6,7 @@
 # SerialPort.GetPortNames lists), runs the program with the shim preloaded, and stops the
 # stand-in when the program exits. Registers written and file records received are in
 # stubs/out/state.txt; the stand-in's traffic log is stubs/out/standin.log.
-# Needs: dotnet, mono, socat, gcc, python3.
+# Puts the Excel stand-in (stubs/excel) next to the exe. Needs: dotnet, mono, socat, gcc, python3.
 set -e
 stubs=$(cd "$(dirname "$0")" && pwd)
 repo=$(dirname "$stubs")
@@ -18,6 +18,11 @@ exe="$repo/src/bin/Debug/net48/SPISC.exe"
 if [ ! -f "$exe" ] || [ -n "$(find "$repo/src" \( -path "$repo/src/bin" -o -path "$repo/src/obj" \) -prune -o -type f -newer "$exe" -print | head -n 1)" ]; then
     dotnet build "$repo/src/SPISC.csproj"
 fi
+# The Excel stand-in lies next to the exe, where the program's CreateObject("Excel.Application") finds it.
+if [ ! -f "$stubs/out/excel/ExcelStandIn.dll" ] || [ "$stubs/excel/ExcelStandIn.cs" -nt "$stubs/out/excel/ExcelStandIn.dll" ]; then
+    dotnet build "$stubs/excel/ExcelStandIn.csproj" -o "$stubs/out/excel"
+fi
+cp "$stubs/out/excel/ExcelStandIn.dll" "$(dirname "$exe")/"
 
 if [ -e "$port" ]; then
     echo "start.sh: $port already exists (another stand-in running?); set PORT=/dev/ttyUSBnn" >&2
