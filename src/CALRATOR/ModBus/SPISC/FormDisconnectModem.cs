@@ -68,7 +68,6 @@ namespace CALRATOR.ModBus.SPISC
             this.AutoScaleDimensions = new System.Drawing.SizeF(6F, 13F);
             this.AutoScaleMode = System.Windows.Forms.AutoScaleMode.Font;
             this.ClientSize = new System.Drawing.Size(312, 60);
-            this.ControlBox = false;
             this.Controls.Add(this.labelState);
             this.FormBorderStyle = System.Windows.Forms.FormBorderStyle.FixedToolWindow;
             this.MaximizeBox = false;
@@ -79,6 +78,7 @@ namespace CALRATOR.ModBus.SPISC
             this.StartPosition = System.Windows.Forms.FormStartPosition.CenterScreen;
             this.Text = "Модем";
             this.Load += new System.EventHandler(this.FormDisconnectModem_Load);
+            this.FormClosing += new System.Windows.Forms.FormClosingEventHandler(this.FormDisconnectModem_FormClosing);
             this.ResumeLayout(false);
         }
 
@@ -87,6 +87,16 @@ namespace CALRATOR.ModBus.SPISC
         private void FormDisconnectModem_Load(object sender, EventArgs e)
         {
             backgroundWorker1.RunWorkerAsync();
+        }
+
+        /// <summary>
+        /// The form stays until the hang-up has ended, so the caller does not close the port
+        /// under it.
+        /// </summary>
+        private void FormDisconnectModem_FormClosing(object sender, FormClosingEventArgs e)
+        {
+            if (backgroundWorker1.IsBusy)
+                e.Cancel = true;
         }
 
         /// <summary>
