@@ -14,7 +14,7 @@ namespace CALRATOR.ModBus.SPISC
     private static string[]
       SPi_EX_HeaderText = new string[]
       {
-      "Дата", "Vприв., м³", "Vраб., м³", "Тср, °С", "Pср, МПа", "Код НС", "Длит. НС", "Длит. записи", "Час начала записи"
+      "Дата", "Vприв., м³", "Vраб., м³", "Тср, °С", "Pср, МПа", "Код НС", "Длит. НС", "Час начала записи", "Длит. записи"
       },
       TFG_S_HeaderText = new string[]
       {
