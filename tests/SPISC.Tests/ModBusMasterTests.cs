@@ -305,7 +305,7 @@ report = 18 31 00 00 00 01 23 45 FF 54 46 47 2D 32 53 00 24 01 00 02 05 00
             Assert.Equal("пароль", tel.StringValue);
             ModBusVariableDateAKO_00 date = new ModBusVariableDateAKO_00("d", 0, ModBusMemSegment.Holding, ModBusDateTimeViewMode.Full, false);
             date.SetValueFromPDUData(new byte[] { 0, 5, 0, 30, 0, 14, 0, 0, 0, 9, 0, 3, 0, 24 }, 0);
-            Assert.Equal("09.03.2024 14:30:05", date.StringValue);
+            Assert.Equal("09.03.2024_14:30:05", date.StringValue);
         }
 
         [Fact]

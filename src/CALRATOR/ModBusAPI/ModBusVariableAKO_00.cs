@@ -49,18 +49,19 @@ namespace CALRATOR.ModBusAPI
         }
 
         /// <summary>
-        /// "dd.MM.yyyy HH:mm:ss", shown as the registers hold it even if it is no valid date.
+        /// "dd.MM.yyyy_HH:mm:ss", shown as the registers hold it even if it is no valid date; no
+        /// blank in it, since the saved-values file ends a value at a blank.
         /// </summary>
         public override string StringValue
         {
             get
             {
-                return string.Format("{0:D2}.{1:D2}.{2:D4} {3:D2}:{4:D2}:{5:D2}", Reg(4), Reg(5), Reg(6) + 2000, Reg(2), Reg(1), Reg(0));
+                return string.Format("{0:D2}.{1:D2}.{2:D4}_{3:D2}:{4:D2}:{5:D2}", Reg(4), Reg(5), Reg(6) + 2000, Reg(2), Reg(1), Reg(0));
             }
             set
             {
                 DateTime dt;
-                if (!DateTime.TryParseExact((value ?? string.Empty).Trim(), new string[] { "dd.MM.yyyy HH:mm:ss", "d.M.yyyy H:mm:ss", "d.M.yyyy H:mm" },
+                if (!DateTime.TryParseExact((value ?? string.Empty).Trim(), new string[] { "dd.MM.yyyy_HH:mm:ss", "dd.MM.yyyy HH:mm:ss", "d.M.yyyy H:mm:ss", "d.M.yyyy H:mm" },
                     CultureInfo.InvariantCulture, DateTimeStyles.None, out dt) || dt.Year < 2000)
                     throw new FormatException(string.Format("Недопустимая дата \"{0}\", нужно ДД.ММ.ГГГГ ЧЧ:ММ:СС", value));
                 int[] regs = { dt.Second, dt.Minute, dt.Hour, 0, dt.Day, dt.Month, dt.Year - 2000 };

@@ -285,6 +285,7 @@ namespace CALRATOR.ModBus.SPISC
                 {
                     mdev.GetSlaveDeviceReferenceByNum(0).ChangeVariableSettings(e.RowIndex, fEdit.UserVariableSettings);
                     LoadSlaveDevice(mdev.GetSlaveDeviceReferenceByNum(0), 14);  // перезагружаем весь контент
+                    e.Cancel = true; // the rows were rebuilt, so the cell being edited is gone
                 }
                 fEdit.Dispose();
             }

@@ -855,7 +855,7 @@ namespace CALRATOR.ModBus.SPISC
             // reply must fit in the 512-byte buffer.
             do
             {
-                int received = serialPort.Read(buff, totalRecv, serialPort.BytesToRead);
+                int received = (serialPort.BytesToRead > 0) ? serialPort.Read(buff, totalRecv, serialPort.BytesToRead) : 0;
                 totalRecv += received;
                 Thread.Sleep(0x3e8);
             }
