@@ -65,6 +65,10 @@ Additions of this stand-in:
     connectdelay = 1               seconds before the ATD answer
     gmi = ... / gmm = ... / gmr = ... / gsn = ...
                                    modem identity lines for AT+GMI/GMM/GMR/GSN (gsn digits only)
+    cpin = READY / csq = 21,0 / creg = 0,1 / cpas = 0
+                                   the modem's SIM, signal, network and activity state, answered
+                                   to AT+CPIN?, AT+CSQ, AT+CREG?, AT+CPAS; AT+CLIP, AT+CMEE and
+                                   AT+IPR answer what was last set (default 0, 0, 9600)
     include tfg2s.dat              reads another data file (path relative to this one) here
 
 Options: --unit N overrides the data file; --state FILE writes, after every write and before
@@ -172,7 +176,8 @@ class Slave:
         self.clock, self.clock_offset = None, 0.0   # (bank, address), seconds
         self.archives = {}
         self.modem, self.dial, self.connect_delay = False, {}, 1.0
-        self.info = {'gmi': 'Stand-in', 'gmm': 'AT modem stand-in', 'gmr': '1.0', 'gsn': '100000000000001'}
+        self.info = {'gmi': 'Stand-in', 'gmm': 'AT modem stand-in', 'gmr': '1.0', 'gsn': '100000000000001',
+                     'cpin': 'READY', 'csq': '21,0', 'creg': '0,1', 'cpas': '0'}
         self.written = {}          # address -> value, for the state file
         self.records = {}          # key -> text line, for the state file
         self.mem4k = {}            # file -> (bytearray data, bytearray written mask)
@@ -405,6 +410,7 @@ class Link:
         self.data_mode = not slave.modem   # False: AT command mode
         self.in_call = False
         self.echo = True
+        self.settings = {'CLIP': '0', 'CMEE': '0', 'IPR': '9600'}   # AT+X=n, answered to AT+X?
         self.last_rx = 0.0
         self.quiet = 0.0                   # silence before the first byte in buf
         self.dialing = None                # (time due, answer) while ATD waits
@@ -474,8 +480,8 @@ class Link:
 
     def command(self, cmd, up):
         info = {'+GMI': 'gmi', '+GMM': 'gmm', '+GMR': 'gmr', '+GSN': 'gsn'}
-        canned = {'+CLIP?': '+CLIP: 0,1', '+CMEE?': '+CMEE: 0', '+CPIN?': '+CPIN: READY',
-                  '+CSQ': '+CSQ: 21,0', '+CREG?': '+CREG: 0,1', '+IPR?': '+IPR: 9600', '+CPAS': '+CPAS: 0'}
+        state = {'+CPIN?': 'cpin', '+CSQ': 'csq', '+CREG?': 'creg', '+CPAS': 'cpas'}
+        setting = re.fullmatch(r'\+(CLIP|CMEE|IPR)(\?|=(\d+))', up)
         if up.startswith('D'):
             number = re.sub(r'\D', '', cmd[1:])
             answer = self.slave.dial.get(number, 'CONNECT 9600')
@@ -485,8 +491,14 @@ class Link:
             self.result('OK')
         elif up in info:
             self.result(self.slave.info[info[up]], 'OK')
-        elif up in canned:
-            self.result(canned[up], 'OK')
+        elif up in state:
+            self.result('%s: %s' % (up.rstrip('?'), self.slave.info[state[up]]), 'OK')
+        elif setting and setting.group(3) is not None:
+            self.settings[setting.group(1)] = setting.group(3)
+            self.result('OK')
+        elif setting:
+            value = self.settings[setting.group(1)]
+            self.result('+%s: %s' % (setting.group(1), value + ',1' if setting.group(1) == 'CLIP' else value), 'OK')
         elif up in ('H', 'H0'):
             self.in_call = False
             self.result('OK')
@@ -498,7 +510,7 @@ class Link:
                 self.result('NO CARRIER')
         elif up == 'A':
             self.result('NO CARRIER')
-        elif re.fullmatch(r'|[VXQ]\d?|&[CDSW]\d?|\+(IFC=\d,\d|ICF=\d|CLIP=\d|CMEE=\d|IPR=\d+|CFUN=1)', up):
+        elif re.fullmatch(r'|[VXQ]\d?|&[CDSW]\d?|\+(IFC=\d,\d|ICF=\d|CFUN=1)', up):
             self.result('OK')
         else:
             self.result('ERROR')

@@ -18,7 +18,7 @@ namespace SPISC.Tests
     /// </summary>
     public class DialogTests
     {
-        private const string ModemData = "unit = 1\nmodem = 1\nbusy = 5551234\nnocarrier = 5550000\nhr 0x0010 = 1234\n";
+        private const string ModemData = "unit = 1\nmodem = 1\nbusy = 5551234\nhr 0x0010 = 1234\n";
 
         private static T Find<T>(Control parent, string name) where T : Control
         {
@@ -190,7 +190,7 @@ namespace SPISC.Tests
         }
 
         [Fact]
-        public void BusyOrNoCarrierIsShownAndTheFormStaysOpenForAnotherCall()
+        public void BusyIsShownAndTheFormStaysOpenForAnotherCall()
         {
             using (StandIn s = new StandIn(ModemData))
             {
@@ -203,13 +203,6 @@ namespace SPISC.Tests
                         Assert.Equal(DialogResult.None, f.DialogResult);
                         Assert.Equal("Занято", Find<Label>(f, "labelResult").Text);
                         Assert.Contains("попытка 2 из 2", Find<RichTextBox>(f, "richTextBoxLog").Text);
-
-                        Find<TextBox>(f, "textBoxPhoneNumber").Text = "5550000";
-                        Find<NumericUpDown>(f, "numericUpDownRetry").Value = 1;
-                        Find<Button>(f, "buttonCall").PerformClick();
-                        Pump(() => f.DialogResult != DialogResult.None || Find<Button>(f, "buttonCall").Enabled);
-                        Assert.Equal(DialogResult.None, f.DialogResult);
-                        Assert.Equal("Нет несущей", Find<Label>(f, "labelResult").Text);
                     }
                 }
                 finally

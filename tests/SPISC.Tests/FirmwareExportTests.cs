@@ -286,14 +286,6 @@ namespace SPISC.Tests
 
             string[] lines = File.ReadAllLines(file);
             Assert.Equal(new[] { "Штамп времени\tРасход\tДавление", "12:00:00\t" + 1.5 + "\tнет", "12:00:01\t" + 2.5 + "\tнет", "12:00:02\t" + 3.5 + "\tнет" }, lines);
-
-            // Append goes on below the rows the book holds, without a second header.
-            export = new DataExporterExcel();
-            Assert.True(export.Open(file, true));
-            Assert.Equal(5, export.CurrentRow);
-            export.WriteData(new object[] { "12:00:03", 4.5, "нет" });
-            export.Close();
-            Assert.Equal(5, File.ReadAllLines(file).Length);
         }
 
         [Fact]

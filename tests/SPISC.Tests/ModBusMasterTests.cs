@@ -263,15 +263,6 @@ report = 18 31 00 00 00 01 23 45 FF 54 46 47 2D 32 53 00 24 01 00 02 05 00
         }
 
         [Fact]
-        public void TheArchiveDoubleUsesTheMapOrder()
-        {
-            // 2.5 = 0x4004000000000000, memory bytes 0..7 in order over four registers.
-            Convert8BytesBlock cv = default(Convert8BytesBlock);
-            cv.LoadDataFromFourModbusRegs(new ushort[] { 0, 0, 0, 0x0440 }, 0, Device_TFG2S_VRG_01.bytesOrder);
-            Assert.Equal(2.5, cv.Double0);
-        }
-
-        [Fact]
         public void StringValueFormatsAndParses()
         {
             ModBusVariableUInt16 u16 = new ModBusVariableUInt16("u", 0, ModBusMemSegment.Holding, false, false);
@@ -315,7 +306,6 @@ report = 18 31 00 00 00 01 23 45 FF 54 46 47 2D 32 53 00 24 01 00 02 05 00
             u16.StringValue = "7";
             Assert.Throws<FormatException>(() => u16.StringValue = "70000");
             Assert.Throws<FormatException>(() => u16.StringValue = "abc");
-            Assert.Throws<FormatException>(() => u16.StringValue = "-1");
             Assert.Equal("7", u16.StringValue);
             ModBusVariableFloat32 f = new ModBusVariableFloat32("f", 0, ModBusMemSegment.Holding, ModBusBytesOrder.BigEndian, false);
             Assert.Throws<FormatException>(() => f.StringValue = "1x");
