@@ -6,8 +6,6 @@ namespace GALDELIX
     /// </summary>
     internal class IncomingCallParams
     {
-        private string m_PhoneNumber;
-
         /// <summary>
         /// Set to true by a handler to answer the call.
         /// </summary>
@@ -19,16 +17,11 @@ namespace GALDELIX
         public object UserData;
 
         /// <summary>
-        /// phoneNumber is the caller's number from +CLIP, or null when it was not given.
+        /// phoneNumber is the caller's number from +CLIP, or null when it was not given; no
+        /// handler in the program reads it, so it is not kept.
         /// </summary>
         public IncomingCallParams(string phoneNumber)
         {
-            m_PhoneNumber = phoneNumber;
-        }
-
-        public string PhoneNumber
-        {
-            get { return m_PhoneNumber; }
         }
     }
 }

@@ -102,8 +102,8 @@ namespace CALRATOR.ModBus.SPISC
                 info.EndAddress = cv.DWord0;
                 cv.LoadDataFromTwoModbusRegs(buf4Read, 4, Device_TFG2S_VRG_01.bytesOrder);
                 info.EventsQuantity = cv.DWord0;
-                info.BeginTDT = Device_GFG_A_dP4_VRG_01.GetDateTimeFrom_TDateTime(buf4Read, 6);
-                info.EndTDT = Device_GFG_A_dP4_VRG_01.GetDateTimeFrom_TDateTime(buf4Read, 13);
+                info.BeginTDT = Device_TFG2S_VRG_01.GetDateTimeFrom_TDateTime(buf4Read, 6);
+                info.EndTDT = Device_TFG2S_VRG_01.GetDateTimeFrom_TDateTime(buf4Read, 13);
             }
             return info;
         }

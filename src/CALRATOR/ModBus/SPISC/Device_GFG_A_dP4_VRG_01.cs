@@ -26,24 +26,6 @@ namespace CALRATOR.ModBus.SPISC
         #region static methods
 
         /// <summary>
-        /// Reads the seven-register date used by the VRG family: seconds, minutes, hours, an unused
-        /// register, day, month, year minus 2000 (the layout of
-        /// Device_TFG2S_VRG_01.GetDateTimeFrom_TDateTime). Values that make no date, such as an
-        /// empty record, give DateTime.MinValue.
-        /// </summary>
-        internal static DateTime GetDateTimeFrom_TDateTime(ushort[] regsBuf, int offset)
-        {
-            DateTime dt = DateTime.MinValue;
-            try
-            {
-                dt = new DateTime(regsBuf[offset + 6] + 2000, regsBuf[offset + 5], regsBuf[offset + 4], regsBuf[offset + 2], regsBuf[offset + 1], regsBuf[offset + 0]);
-            }
-            catch
-            { }
-            return dt;
-        }
-
-        /// <summary>
         /// Выставить время на расходомере, с которого будет произведён поиск (блок поиска
         /// предваряется номером архива). Same block as Device_TFG2S_VRG_01.
         /// </summary>
@@ -97,7 +79,7 @@ namespace CALRATOR.ModBus.SPISC
                 oneRecord.Adr = (((uint)buf4Read[offs]) << 16) | (((uint)buf4Read[offs + 1]) << 8) | buf4Read[offs + 2];
                 offs += 3;
 
-                oneRecord.RecordDate = GetDateTimeFrom_TDateTime(buf4Read, offs);
+                oneRecord.RecordDate = Device_TFG2S_VRG_01.GetDateTimeFrom_TDateTime(buf4Read, offs);
                 offs += 7;
 
                 cv.LoadDataFromFourModbusRegs(buf4Read, offs, bytesOrder);

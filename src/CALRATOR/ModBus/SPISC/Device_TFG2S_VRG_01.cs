@@ -341,7 +341,7 @@ namespace CALRATOR.ModBus.SPISC
         /// unused register, day, month, year minus 2000. For example, regs {5,30,14,x,9,3,24} give
         /// 2024-03-09 14:30:05.
         /// </summary>
-        static DateTime GetDateTimeFrom_TDateTime(ushort[] regsBuf, int offset)
+        internal static DateTime GetDateTimeFrom_TDateTime(ushort[] regsBuf, int offset)
         {
             DateTime dt = DateTime.MinValue;
             // Out-of-range values, such as month 0 from an empty record, make the constructor

@@ -154,7 +154,8 @@ namespace CALRATOR.ModBus.SPISC
         /// Чтение архива КО в фоновом потоке. The same argument as the other archive workers:
         /// Item1 search start, Item2 number of records, Item3 search-request register, Item4 archive
         /// code (4096 hour, 8192 day, 12288 month), Item5/Item6 re-send the search time before
-        /// every record. The records have the dP4 layout and are read with its static reader.
+        /// every record. Unlike dP4 there is no archive number to send first; the records have the
+        /// dP4 layout and are read with its static reader.
         /// </summary>
         private void ReadKO_Archive_DoWork(object sender, DoWorkEventArgs e)
         {
@@ -164,14 +165,6 @@ namespace CALRATOR.ModBus.SPISC
             {
                 string recordError = null;
                 DateTime dt = param.Item1;
-
-                // With Item6 set and Item5 clear, the search time is sent once and records are
-                // read one after another. With both set, it is sent again before each record.
-                if (param.Item6 && !param.Item5)
-                {
-                    worker.ReportProgress(-1, "Отправка запроса с данными...");
-                    recordError = Device_GFG_A_dP4_VRG_01.SetTimeOfSearchArcRecord(this.mdev, dt, param.Item3);
-                }
 
                 worker.ReportProgress(-1, "Чтение данных архива...");
                 for (int cti = 0; string.IsNullOrEmpty(recordError) && cti < param.Item2 && !worker.CancellationPending; ++cti)
@@ -222,29 +215,8 @@ namespace CALRATOR.ModBus.SPISC
 
         private void ReadKO_Archive_ProgressChanged(object sender, ProgressChangedEventArgs e)
         {
-            // Progress -1 with a string is a status line. Anything else is a record, plus a
-            // progress value when it is 0 or more.
-            if (e.ProgressPercentage == -1 && e.UserState is string)
-            {
-                this.label24.Visible = true;
-                this.label24.Text = e.UserState as string;
-            }
-            else
-            {
-                if (e.UserState is Device_GFG_A_dP4_VRG_01.ArchiveSingleRecord)
-                {
-                    AddSingleGFGA_dP4_RecordToTable(e.UserState as Device_GFG_A_dP4_VRG_01.ArchiveSingleRecord);
-                    if (m_ReportId >= 0)
-                        AddSingleGFGA_dP4_RecordToReportTable(e.UserState as Device_GFG_A_dP4_VRG_01.ArchiveSingleRecord);
-                }
-                if (e.ProgressPercentage >= 0)
-                {
-                    this.progressBar1.Visible = true;
-                    this.progressBar1.Value = e.ProgressPercentage;
-                    this.progressBar3.Visible = true;
-                    this.progressBar3.Value = e.ProgressPercentage;
-                }
-            }
+            // The records are the dP4 ones, shown the same way.
+            ReadGFGA_dP4_Archive_ProgressChanged(sender, e);
         }
 
         /// <summary>

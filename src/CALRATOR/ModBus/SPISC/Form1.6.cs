@@ -860,12 +860,12 @@ namespace CALRATOR.ModBus.SPISC
                     float test;
                     if (float.TryParse(fline[k], out test))
                     {
-                        dataGridView2[c_ind, j].Value = test;
+                        dataGridView2[c_ind + k, j].Value = test;
                     }
                     else
                     {
                         // A field that does not parse clears the cell.
-                        dataGridView2[c_ind, j].Value = null;
+                        dataGridView2[c_ind + k, j].Value = null;
                     }
                 }
             }

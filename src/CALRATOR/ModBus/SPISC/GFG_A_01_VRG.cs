@@ -76,7 +76,7 @@ namespace CALRATOR.ModBus.SPISC
                 oneRecord.TimeUnwork = cv.DWord0;
                 offs += 2;
 
-                oneRecord.RecordDate = Device_GFG_A_dP4_VRG_01.GetDateTimeFrom_TDateTime(buf4Read, offs);
+                oneRecord.RecordDate = Device_TFG2S_VRG_01.GetDateTimeFrom_TDateTime(buf4Read, offs);
                 offs += 7;
 
                 cv.LoadDataFromFourModbusRegs(buf4Read, offs, bytesOrder);
