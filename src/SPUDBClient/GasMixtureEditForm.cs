@@ -326,7 +326,7 @@ namespace SPUDBClient
 
 			// Empty or non-numeric text is rejected and the cell keeps focus until a number is
 			// entered.
-			if( double.TryParse( e.FormattedValue as string, out d ) ) return;
+			if( double.TryParse( Convert.ToString( e.FormattedValue ), out d ) ) return;
 
 			MessageBox.Show( "Ведено недопустимое значение" );
 			e.Cancel = true;

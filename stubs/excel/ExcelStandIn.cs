@@ -63,21 +63,6 @@ namespace ExcelStandIn
             Books.Add(book);
             return book;
         }
-
-        /// <summary>Reads a file written by SaveAs back into the cells.</summary>
-        public Workbook Open(string fileName)
-        {
-            Workbook book = Add();
-            string[] lines = File.ReadAllLines(fileName, Encoding.UTF8);
-            for (int r = 0; r < lines.Length; r++)
-            {
-                string[] values = lines[r].Split('\t');
-                for (int c = 0; c < values.Length; c++)
-                    if (values[c].Length > 0)
-                        book.ActiveSheet.Cells[r + 1, c + 1].Value = values[c];
-            }
-            return book;
-        }
     }
 
     [ComVisible(true)]
@@ -94,7 +79,7 @@ namespace ExcelStandIn
         public void SaveAs(string fileName)
         {
             Dictionary<long, object> cells = sheet.Cells.Values;
-            int rows = sheet.UsedRange.Rows.Count, cols = sheet.UsedColumns;
+            int rows = sheet.UsedRows, cols = sheet.UsedColumns;
             StringBuilder text = new StringBuilder();
             for (int r = 1; r <= rows; r++)
             {
@@ -123,15 +108,14 @@ namespace ExcelStandIn
             get { return cells; }
         }
 
-        /// <summary>Rows 1 to the last row holding a value (at least one row, as in Excel).</summary>
-        public Range UsedRange
+        internal int UsedRows
         {
             get
             {
                 int last = 1;
                 foreach (long key in cells.Values.Keys)
                     last = Math.Max(last, (int)(key >> 32));
-                return new Range(null, last, 0);
+                return last;
             }
         }
 
@@ -148,7 +132,7 @@ namespace ExcelStandIn
     }
 
     /// <summary>
-    /// The sheet's cells (Item), one cell (Value), or a block of rows (Rows, Count).
+    /// The sheet's cells (Item) or one cell (Value).
     /// </summary>
     [ComVisible(true)]
     public class Range
@@ -181,17 +165,6 @@ namespace ExcelStandIn
                 return Values.TryGetValue(Key(row, column), out value) ? value : null;
             }
             set { Values[Key(row, column)] = value; }
-        }
-
-        /// <summary>Of a UsedRange: its rows, whose Count is the number of rows.</summary>
-        public Range Rows
-        {
-            get { return this; }
-        }
-
-        public int Count
-        {
-            get { return row; }
         }
     }
 }

@@ -79,17 +79,14 @@ namespace CALRATOR.ModBusAPI
 
         /// <summary>
         /// Setting it to false stops a reply wait in progress at once (the request fails as
-        /// unanswered). Requests started later run as usual, since the archive and journal
-        /// readers never set it back to true.
+        /// unanswered); requests started later run as usual.
         /// </summary>
         public bool DoWork
         {
-            get { return doWork; }
             set
             {
                 if (!value)
                     stopCount++;
-                doWork = value;
             }
         }
 
@@ -385,7 +382,7 @@ namespace CALRATOR.ModBusAPI
 
         #endregion Methods
 
-        #region Fields (6)
+        #region Fields (4)
 
         List<ModBusSlaveDevice> slaves = new List<ModBusSlaveDevice>();
 
@@ -395,8 +392,6 @@ namespace CALRATOR.ModBusAPI
         protected readonly object ioLock = new object();
 
         protected ModBusEventCounters counters = new ModBusEventCounters();
-
-        volatile bool doWork = true;
 
         /// <summary>
         /// Counts DoWork = false; a wait that sees it change stops.

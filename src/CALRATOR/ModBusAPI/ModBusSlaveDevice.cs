@@ -18,14 +18,13 @@ namespace CALRATOR.ModBusAPI
         /// <param name="delayAfterWrite">Пауза после запроса записи, мс</param>
         /// <param name="maxResponseTimeout">Время ожидания ответа, мс</param>
         /// <param name="regroupCount">"variables count regrouping" (EK_270.cs); the files do not
-        /// show how it is applied, so it is only kept</param>
+        /// show how it is applied, so it is not used</param>
         protected ModBusSlaveDevice(int unitId, string name, int delayAfterWrite, int maxResponseTimeout, int regroupCount)
         {
             this.UnitID = (byte)unitId;
             this.Name = name;
             this.DelayAfterWrite = delayAfterWrite;
             this.ResponseTimeOut = maxResponseTimeout;
-            this.regroupCount = regroupCount;
             this.GroupsList = new List<ModbusVariablesGroup>();
         }
 
@@ -96,20 +95,19 @@ namespace CALRATOR.ModBusAPI
         }
 
         /// <summary>
-        /// Groups the variables with indices [beginIndex, endIndex) of variablesList.
+        /// Groups the variables with indices [beginIndex, endIndex) of variablesList; the title is
+        /// shown nowhere, so it is not kept.
         /// </summary>
         protected void MakeNewGroupAndAddToBuf(int beginIndex, int endIndex, Color color, string title)
         {
-            GroupsList.Add(new ModbusVariablesGroup(variablesList.GetRange(beginIndex, endIndex - beginIndex), color, title));
+            GroupsList.Add(new ModbusVariablesGroup(variablesList.GetRange(beginIndex, endIndex - beginIndex), color));
         }
 
         #endregion Methods
 
-        #region Fields (2)
+        #region Fields (1)
 
         protected List<ModBusVariable> variablesList = new List<ModBusVariable>();
-
-        protected int regroupCount;
 
         #endregion Fields
     }

@@ -160,7 +160,7 @@ namespace CALRATOR.ModBusAPI
         /// </summary>
         protected byte[] pduData;
 
-        protected ModBusBytesOrder bytesOrder;
+        protected internal ModBusBytesOrder bytesOrder;
 
         #endregion Fields
     }
@@ -303,6 +303,6 @@ namespace CALRATOR.ModBusAPI
         /// <summary>
         /// 0 - старший байт регистра, 1 - младший
         /// </summary>
-        int byteIndex;
+        internal int byteIndex;
     }
 }

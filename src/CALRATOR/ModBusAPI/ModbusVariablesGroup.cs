@@ -13,25 +13,22 @@ namespace CALRATOR.ModBusAPI
     {
         #region Constructors (1)
 
-        public ModbusVariablesGroup(List<ModBusVariable> variables, Color backgroundColor, string title)
+        public ModbusVariablesGroup(List<ModBusVariable> variables, Color backgroundColor)
         {
             this.Variables = variables;
             this.BackgroundColor = backgroundColor;
-            this.Title = title;
         }
 
         #endregion Constructors
 
-        #region Properties (4)
+        #region Properties (3)
 
         public List<ModBusVariable> Variables { get; private set; }
 
         public Color BackgroundColor { get; private set; }
 
-        public string Title { get; private set; }
-
         /// <summary>
-        /// Result of the group's last read or write, set by the caller.
+        /// Result of the group's last read or write, set by the caller; loading registers clears it.
         /// </summary>
         public ModBusError LastError { get; set; }
 
@@ -76,6 +73,7 @@ namespace CALRATOR.ModBusAPI
         /// </summary>
         public void LoadRegisters(byte[] data, ushort startAddr, ushort count, bool inputRegs)
         {
+            this.LastError = ModBusError.NoError;
             foreach (ModBusVariable v in this.Variables)
             {
                 if ((v.Segment == ModBusMemSegment.Input) == inputRegs && v.MemAddress >= startAddr && v.MemAddress + v.Quantity <= startAddr + count)

@@ -11,11 +11,6 @@ namespace CALRATOR.ModBus.SPISC
     /// </summary>
     internal class ArcSPi_SingleRecord
     {
-        /// <summary>
-        /// Размер записи в байтах.
-        /// </summary>
-        public const int C_RecordSize = 30;
-
         public ushort DateSPi;
         public ushort TimeSPi;
         public float GasVolumeNormal;

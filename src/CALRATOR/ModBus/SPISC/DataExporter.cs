@@ -36,12 +36,10 @@ namespace CALRATOR.ModBus.SPISC
         public abstract void WriteData(object[] data);
 
         /// <summary>
-        /// Отмечает завершение опроса. An exporter that writes an end marker overrides this; the
-        /// base only marks the session as ended.
+        /// Отмечает завершение опроса. An exporter that writes an end marker overrides this.
         /// </summary>
         public virtual void WriteDoneHeader()
         {
-            doneHeaderHasBeenWrited = true;
         }
 
         /// <summary>

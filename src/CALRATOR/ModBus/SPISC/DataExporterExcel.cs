@@ -29,8 +29,8 @@ namespace CALRATOR.ModBus.SPISC
         string version;
 
         /// <summary>
-        /// Worksheet rows are counted from 1, so a new book starts at row 1 and Form1 writes the
-        /// header only while the exporter is still there.
+        /// Worksheet rows are counted from 1, so a new book starts at row 1; Form1 writes the
+        /// header while nothing has been written yet (CurrentRow == 1).
         /// </summary>
         int currentRow = 1;
 
@@ -73,12 +73,8 @@ namespace CALRATOR.ModBus.SPISC
         /// </summary>
         public override void WriteStartHeader(string[] header)
         {
-            // Nothing is written unless Open succeeded.
-            if (state_good)
-            {
-                WriteData(header);
-                doneHeaderHasBeenWrited = false;
-            }
+            // The header is a row like the data; nothing is written unless Open succeeded.
+            WriteData(header);
         }
 
         /// <summary>
@@ -114,21 +110,11 @@ namespace CALRATOR.ModBus.SPISC
                 // SaveAs on Close replaces an existing file without asking.
                 Interaction.CallByName(excelApp, "DisplayAlerts", CallType.Let, false);
 
+                // A new book each time: Form1 opens the exporter with append false.
                 object workBooks = Interaction.CallByName(excelApp, "Workbooks", CallType.Get);
-                if (append && File.Exists(workBookFileName))
-                {
-                    workBook = Interaction.CallByName(workBooks, "Open", CallType.Method, workBookFileName);
-                    workSheet = Interaction.CallByName(workBook, "ActiveSheet", CallType.Get);
-                    // New rows go below the rows the book already holds.
-                    object usedRows = Interaction.CallByName(Interaction.CallByName(workSheet, "UsedRange", CallType.Get), "Rows", CallType.Get);
-                    currentRow = Convert.ToInt32(Interaction.CallByName(usedRows, "Count", CallType.Get)) + 1;
-                }
-                else
-                {
-                    workBook = Interaction.CallByName(workBooks, "Add", CallType.Method);
-                    workSheet = Interaction.CallByName(workBook, "ActiveSheet", CallType.Get);
-                    currentRow = 1;
-                }
+                workBook = Interaction.CallByName(workBooks, "Add", CallType.Method);
+                workSheet = Interaction.CallByName(workBook, "ActiveSheet", CallType.Get);
+                currentRow = 1;
                 state_good = true;
             }
             catch (Exception e)
@@ -147,10 +133,7 @@ namespace CALRATOR.ModBus.SPISC
             try
             {
                 if (workBook != null)
-                {
-                    WriteDoneHeader();
                     Interaction.CallByName(workBook, "SaveAs", CallType.Method, workBookFileName);
-                }
             }
             catch (Exception e)
             {

@@ -541,6 +541,7 @@ namespace CALRATOR.ModBus.SPISC
         }
         private void ReadSPi_Ex_Archives()
         {
+            this.buttonGetRecord.Enabled = true;
             // The list comes from the chosen hourly or daily archive. With neither option selected
             // there is nothing to search.
             List<ArcSPi_SingleRecord> hoursdb = this.radioButtonH.Checked ? this.HoursRecordsList : radioButtonD.Checked ? this.DaysRecordsList : null;

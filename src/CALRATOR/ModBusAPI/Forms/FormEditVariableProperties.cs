@@ -353,44 +353,18 @@ namespace CALRATOR.ModBusAPI.Forms
         }
 
         /// <summary>
-        /// The value of a copy of v loaded with the register bytes 01 02 03 ..., in hex. The
-        /// variable classes keep their byte order (and which byte a Byte variable takes) to
-        /// themselves; two variables of one class give the same text only if they decode their
-        /// registers the same way.
-        /// </summary>
-        private static string ProbeValue(ModBusVariable v)
-        {
-            ModBusVariable copy = ObjToStr.DeserializeFromString(ObjToStr.SerializeToString(v)) as ModBusVariable;
-            byte[] regs = new byte[2 * copy.Quantity];
-            for (int i = 0; i < regs.Length; i++)
-                regs[i] = (byte)(i + 1);
-            copy.IsBCD = false;
-            copy.ShowHex = true;
-            copy.SetValueFromPDUData(regs, 0);
-            return copy.StringValue;
-        }
-
-        /// <summary>
-        /// Type index and byte order of v: the kind of the same class that reads the probe
-        /// registers as v does. A class the list does not offer gives type index -1.
+        /// Type index of v in C_TypeNames (-1 for a class the list does not offer) and its byte
+        /// order.
         /// </summary>
         private static void FindTypeAndBytesOrder(ModBusVariable v, out int typeIndex, out ModBusBytesOrder bytesOrder)
         {
-            string probe = ProbeValue(v);
-            for (typeIndex = 0; typeIndex < C_TypeNames.Length; typeIndex++)
-            {
-                foreach (ModBusBytesOrder order in C_BytesOrders)
-                {
-                    bytesOrder = order;
-                    ModBusVariable kind = CreateVariable(typeIndex, v.Name, v.MemAddress, v.Segment, order, false, false);
-                    if (kind.GetType() == v.GetType() && ProbeValue(kind) == probe)
-                        return;
-                    if (!HasBytesOrder(typeIndex))
-                        break;
-                }
-            }
-            typeIndex = -1;
-            bytesOrder = ModBusBytesOrder.BigEndian;
+            Type[] types = { typeof(ModBusVariableFloat32), typeof(ModBusVariableUInt32), typeof(ModBusVariableInt32), typeof(ModBusVariableUInt64),
+                typeof(ModBusVariableUInt16), typeof(ModBusVariableByte), typeof(ModBusVariableByte), typeof(ModBusVariableTelefonAKO_00), typeof(ModBusVariableDateAKO_00) };
+            typeIndex = Array.IndexOf(types, v.GetType());
+            // The low byte of a register is the second Byte kind.
+            if (v is ModBusVariableByte && ((ModBusVariableByte)v).byteIndex == 1)
+                typeIndex = 6;
+            bytesOrder = v.bytesOrder;
         }
 
         #endregion
