@@ -19,7 +19,7 @@ namespace SPISC.Tests
         /// TFG-2S at unit 1: live values (IR 0x5000..) and settings (HR 0x4000..0x4075), values in
         /// the map's byte order (first_0_1_2_3__4_5_6_7 = DCBA), and the slave report.
         /// </summary>
-        const string Tfg2sData = @"
+        internal const string Tfg2sData = @"
 unit = 1
 order = DCBA
 ir 0x5000..0x501B = 0
@@ -70,38 +70,6 @@ report = 18 31 00 00 00 01 23 45 FF 54 46 47 2D 32 53 00 24 01 00 02 05 00
                 m.Disconnect();
                 Assert.False(m.IsConnected);
                 Assert.Equal(ModBusMasterState.Disconnected, events[events.Count - 1].TypeOfAction);
-            }
-        }
-
-        [Fact]
-        public void ReadGroupAndVariableOfTfg2sMap()
-        {
-            using (StandIn s = new StandIn(Tfg2sData))
-            {
-                Device_TFG2S_VRG_01 dev = new Device_TFG2S_VRG_01();
-                ModBusMasterDeviceRTU m = Open(s, dev);
-                // The group read of Form1.3.cs (grid button with groups on).
-                ModbusVariablesGroup group = dev.GetGroupByVariableRef(dev.GetVariableReference(0));
-                Tuple<ushort, ushort> info = group.GetIrRegistersInfo();
-                Assert.Equal(Tuple.Create((ushort)0x5000, (ushort)28), info);
-                Assert.Equal(0, group.GetHRegistersInfo().Item2);
-                ushort[] readBuf = new ushort[125];
-                byte[] groupBuf = new byte[250];
-                ModBusError mbt;
-                Assert.True(m.ReadRegVariables(0, true, info.Item1, info.Item2, out mbt, readBuf));
-                for (int i = 0; i < info.Item2; i++)
-                {
-                    groupBuf[2 * i] = (byte)(readBuf[i] >> 8);
-                    groupBuf[2 * i + 1] = (byte)(readBuf[i] & 0xFF);
-                }
-                group.LoadRegisters(groupBuf, info.Item1, info.Item2, true);
-                Assert.Equal(12.5f.ToString(), dev.GetVariableReference(0).StringValue);
-                Assert.Equal(2f.ToString(), dev.GetVariableReference(1).StringValue);
-                Assert.Equal("0x12345678", dev.GetVariableReference(12).StringValue);
-
-                // Single variable (no group): "Начало суток (час)", HR 0x4000.
-                Assert.True(m.ReadVariableValue(0, 14, out mbt));
-                Assert.Equal("10", dev.GetVariableReference(14).StringValue);
             }
         }
 
