@@ -88,6 +88,8 @@ namespace SPUDBClient
 			this.dataGridView1.TabIndex = 0;
 			this.dataGridView1.CellValidated += new DataGridViewCellEventHandler( this.dataGridView1_CellValidated );
 			this.dataGridView1.CellValidating += new DataGridViewCellValidatingEventHandler( this.dataGridView1_CellValidating );
+			// Mono stores the typed value only after CellValidated, so the sum is checked again when the edit ends.
+			this.dataGridView1.CellEndEdit += new DataGridViewCellEventHandler( this.dataGridView1_CellValidated );
 
 			// ColumnGasName
 			this.ColumnGasName.AutoSizeMode = DataGridViewAutoSizeColumnMode.Fill;
