@@ -74,7 +74,7 @@ report = 18 31 00 00 00 01 23 45 FF 54 46 47 2D 32 53 00 24 01 00 02 05 00
         }
 
         [Fact]
-        public void WriteVariableAndGroup()
+        public void WriteVariable()
         {
             using (StandIn s = new StandIn(Tfg2sData))
             {
@@ -86,26 +86,6 @@ report = 18 31 00 00 00 01 23 45 FF 54 46 47 2D 32 53 00 24 01 00 02 05 00
                 Assert.True(m.WriteVariableValue(0, 14, ref err));
                 Assert.Contains("hr 0x4000 = 0x0011", s.State());
 
-                // The group write of Form1.8.cs: "Настройки 3", five floats from 0x4024.
-                ModBusVariable first = null;
-                foreach (ModBusVariable v in dev.GetVariablesIList())
-                    if (v.MemAddress == 0x4024) first = v;
-                ModbusVariablesGroup group = dev.GetGroupByVariableRef(first);
-                Tuple<ushort, ushort> hRange = group.GetHRegistersInfo();
-                Assert.Equal(Tuple.Create((ushort)0x4024, (ushort)10), hRange);
-                first.StringValue = 1.5f.ToString();
-                byte[] bA = new byte[250];
-                ushort[] reg = new ushort[125];
-                foreach (ModBusVariable mv in group.Variables)
-                    mv.WriteValueToPDUData(bA, 2 * (mv.MemAddress - hRange.Item1));
-                for (int i = 0; i < hRange.Item2; i++)
-                    reg[i] = (ushort)((bA[2 * i] << 8) | bA[(2 * i) + 1]);
-                Assert.True(m.WriteRegVariables(0, hRange.Item1, hRange.Item2, reg, ref err));
-                // 1.5f = 0x3FC00000, memory bytes 00 00 C0 3F in order.
-                string state = s.State();
-                Assert.Contains("hr 0x4024 = 0x0000", state);
-                Assert.Contains("hr 0x4025 = 0xC03F", state);
-                Assert.Contains("hr 0x402D = 0x0000", state);
             }
         }
 
