@@ -6,7 +6,8 @@ script plays one so that the program reaches it through its own serial-port code
 
     socat pty,raw,echo=0,link=/dev/ttyUSB90 EXEC:"python3 stubs/modbus_slave.py DATAFILE [--state FILE]"
 
-Python 3 standard library only.
+Python 3 standard library, and for the secure session (`session`) the TripleDES of Debian's
+python3-pycryptodome (module Cryptodome), which only /usr/bin/python3 sees: run it with that.
 
 Wire: Modbus RTU, CRC-16 (poly 0xA001, init 0xFFFF, low byte first). Frames are found by CRC
 with resync: bytes are skipped until a frame that starts with our unit id and has a good CRC,
@@ -69,6 +70,15 @@ Additions of this stand-in:
                                    the modem's SIM, signal, network and activity state, answered
                                    to AT+CPIN?, AT+CSQ, AT+CREG?, AT+CPAS; AT+CLIP, AT+CMEE and
                                    AT+IPR answer what was last set (default 0, 0, 9600)
+    session hr 0xB000 [km HEX] [kd HEX]
+                                   the device's side of the SPI-Grand secure session
+                                   (backgroundWorkerSPiGr_SecureSession_DoWork, Form1.9.cs) at 4
+                                   registers there: a write keeps RND_S and draws RND_D, the next
+                                   read answers RND_D; the write after it is deciphered and the
+                                   log tells whether it is RND_D; the read after that answers
+                                   RND_S enciphered. Key and IV as MakeSessionKey forms them
+                                   (two-key TripleDES, CBC, no padding) from Km and Kd, 16 bytes
+                                   each in hex (zero when not given, as in the program)
     include tfg2s.dat              reads another data file (path relative to this one) here
 
 Options: --unit N overrides the data file; --state FILE writes, after every write and before
@@ -168,6 +178,38 @@ class Archive:
         return i if 0 <= i < self.klen else None
 
 
+class Session:
+    """The device's side of the secure session: RND_S in, RND_D out, then both enciphered."""
+
+    def __init__(self, at, km, kd):
+        self.at, self.km, self.kd = at, km, kd
+        self.rnd_s = self.rnd_d = None
+        self.phase = 'idle'            # 'sent' after RND_S, 'read' after RND_D, 'checked' after step 2
+
+    def cipher(self):
+        from Cryptodome.Cipher import DES3
+        key = bytes(m ^ d ^ r for m, d, r in zip(self.km, self.kd, self.rnd_s + self.rnd_d))
+        return DES3.new(key, DES3.MODE_CBC, iv=bytes(a ^ b for a, b in zip(self.rnd_s, self.rnd_d)))
+
+    def write(self, data, note):
+        if self.phase == 'read':
+            ok = self.cipher().decrypt(data) == self.rnd_d
+            note('session: the enciphered message is %sRND_D' % ('' if ok else 'not '))
+            self.phase = 'checked'
+        else:
+            self.rnd_s, self.rnd_d, self.phase = data, os.urandom(8), 'sent'
+            note('session: RND_S %s, RND_D %s' % (data.hex(' '), self.rnd_d.hex(' ')))
+
+    def read(self):
+        if self.phase == 'checked':
+            self.phase = 'idle'
+            return self.cipher().encrypt(self.rnd_s)
+        if self.phase == 'idle':
+            return bytes(8)
+        self.phase = 'read'
+        return self.rnd_d
+
+
 class Slave:
     def __init__(self, path):
         self.unit, self.order, self.mirror = 1, 'ABCD', False
@@ -175,6 +217,7 @@ class Slave:
         self.report = None
         self.clock, self.clock_offset = None, 0.0   # (bank, address), seconds
         self.archives = {}
+        self.session, self.log = None, None
         self.modem, self.dial, self.connect_delay = False, {}, 1.0
         self.info = {'gmi': 'Stand-in', 'gmm': 'AT modem stand-in', 'gmr': '1.0', 'gsn': '100000000000001',
                      'cpin': 'READY', 'csq': '21,0', 'creg': '0,1', 'cpas': '0'}
@@ -229,6 +272,9 @@ class Slave:
             a.records[tuple(k)] = words(vals, self.order)
         elif key == 'clock':
             self.clock = (head[1].lower(), num(head[2]))
+        elif key == 'session':
+            keys = dict(zip(head[3::2], (bytes.fromhex(x) for x in head[4::2])))
+            self.session = Session((head[1].lower(), num(head[2])), keys.get('km', bytes(16)), keys.get('kd', bytes(16)))
         elif key == 'report':
             self.report = bytes(int(x, 16) for x in vals)
         elif key in ('busy', 'nocarrier', 'noanswer'):
@@ -259,6 +305,8 @@ class Slave:
 
     def read(self, bank, addr, count):
         """The words of a read, or None when an address is not held."""
+        if self.session and self.session.at == (bank, addr) and count == 4:
+            return list(struct.unpack('>4H', self.session.read()))
         for a in self.archives.values():
             if a.win == (bank, addr) and count <= a.size:
                 return self.read_window(a, count)
@@ -287,6 +335,9 @@ class Slave:
 
     def write(self, addr, values):
         """Holding register write; False (nothing kept) when an address is not held."""
+        if self.session and self.session.at == ('hr', addr) and len(values) == 4:
+            self.session.write(struct.pack('>4H', *values), self.note)
+            return True
         slots = []
         for i in range(len(values)):
             x = addr + i
@@ -315,6 +366,11 @@ class Slave:
                 return True
             self.clock_offset = (wanted - datetime.datetime.now()).total_seconds()
         return True
+
+    def note(self, text):
+        if self.log:
+            self.log.write('%.3f %s\n' % (time.time(), text))
+            self.log.flush()
 
     def state_text(self):
         lines = ['hr 0x%04X = 0x%04X' % (a, v) for a, v in sorted(self.written.items())]
@@ -578,7 +634,7 @@ def main(argv):
     slave = Slave(args[0])
     if '--unit' in opts:
         slave.unit = num(opts['--unit'])
-    log = open(opts['--log'], 'a') if '--log' in opts else None
+    log = slave.log = open(opts['--log'], 'a') if '--log' in opts else None
     Link(slave, opts.get('--state'), float(opts.get('--gap', 50)) / 1000, log).run()
 
 

@@ -6,7 +6,8 @@
 # SerialPort.GetPortNames lists), runs the program with the shim preloaded, and stops the
 # stand-in when the program exits. Registers written and file records received are in
 # stubs/out/state.txt; the stand-in's traffic log is stubs/out/standin.log.
-# Puts the Excel stand-in (stubs/excel) next to the exe. Needs: dotnet, mono, socat, gcc, python3.
+# Puts the Excel stand-in (stubs/excel) next to the exe. Needs: dotnet, mono, socat, gcc, python3,
+# python3-pycryptodome (for the secure session of stubs/spigrand.dat).
 set -e
 stubs=$(cd "$(dirname "$0")" && pwd)
 repo=$(dirname "$stubs")
@@ -31,7 +32,7 @@ fi
 rm -f "$stubs/out/state.txt"
 # socat splits the EXEC command at blanks: the script is named relative to stubs/.
 (cd "$stubs" && exec socat pty,raw,echo=0,link="$port" \
-    EXEC:"python3 modbus_slave.py $data --state $stubs/out/state.txt --log $stubs/out/standin.log") &
+    EXEC:"/usr/bin/python3 modbus_slave.py $data --state $stubs/out/state.txt --log $stubs/out/standin.log") &
 socat_pid=$!
 trap 'kill $socat_pid 2>/dev/null || true' EXIT INT TERM
 i=0

@@ -31,7 +31,6 @@ namespace SPISC.Tests
         public StandIn(string dataText)
         {
             string stubs = FindStubsFolder();
-            FindProgram("python3");
             this.folder = Path.Combine("/tmp", string.Format("standin-{0}-{1}-{2}",
                 Process.GetCurrentProcess().Id, Interlocked.Increment(ref counter), Guid.NewGuid().ToString("N").Substring(0, 8)));
             Directory.CreateDirectory(this.folder);
@@ -43,7 +42,7 @@ namespace SPISC.Tests
             // socat splits the EXEC command on blanks, so the script is named relative to its
             // folder (the working directory) and the files live in a blank-free /tmp folder.
             ProcessStartInfo psi = new ProcessStartInfo(FindProgram("socat"),
-                string.Format("pty,raw,echo=0,link={0} \"EXEC:python3 modbus_slave.py {1} --state {2}\"",
+                string.Format("pty,raw,echo=0,link={0} \"EXEC:/usr/bin/python3 modbus_slave.py {1} --state {2}\"",
                     this.PortName, dataPath, this.statePath));
             psi.WorkingDirectory = stubs;
             psi.UseShellExecute = false;
