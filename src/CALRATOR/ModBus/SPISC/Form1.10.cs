@@ -323,5 +323,15 @@ namespace CALRATOR.ModBus.SPISC
         }
 
         #endregion
+
+        /// <summary>
+        /// Отмечена ли строка для опроса: as the grid draws the box, from the open edit while it
+        /// is not yet stored, else from the value (true, or the column's TrueValue "1").
+        /// </summary>
+        private static bool IsPollTicked(DataGridViewCheckBoxCell cell)
+        {
+            object v = cell.EditingCellValueChanged ? cell.EditingCellFormattedValue : cell.Value;
+            return true.Equals(v) || "1".Equals(v);
+        }
     }
 }

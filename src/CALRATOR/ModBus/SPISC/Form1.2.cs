@@ -148,7 +148,7 @@ namespace CALRATOR.ModBus.SPISC
                     // list may now belong to another model.
                     if (localSelRows[i] < dataGridViewWorkVariables.RowCount)
                     {
-                        dataGridViewWorkVariables[colIdx, localSelRows[i]].Value = "1";
+                        dataGridViewWorkVariables[colIdx, localSelRows[i]].Value = true;
                     }
                 }
             }

@@ -357,9 +357,8 @@ namespace CALRATOR.ModBus.SPISC
                 cb = item.Cells[columnautoread] as DataGridViewCheckBoxCell;
                 if (cb.Value != null)
                 {
-                    // EditingCellFormattedValue picks up a checkbox still being edited. The "1"
-                    // test picks up values loaded as text.
-                    if ((bool)cb.EditingCellFormattedValue || (cb.Value.ToString() == "1"))
+                    // IsPollTicked reads the box as the grid draws it, an open edit included.
+                    if (IsPollTicked(cb))
                     {
                         selIdx.Add(item.Index); // выбранная строка/переменная
                     }

@@ -275,7 +275,7 @@ namespace CALRATOR.ModBus.SPISC
                     {
                         var cell = row.Cells[column_AR_index] as DataGridViewCheckBoxCell;
                         if (cell.Value!=null)
-                            if (((bool)cell.EditingCellFormattedValue) || (cell.Value.ToString() == "1"))
+                            if (IsPollTicked(cell))
                             {
                                 cells.Add(row.Index);
                             }
@@ -335,6 +335,7 @@ namespace CALRATOR.ModBus.SPISC
                 // The grid is read-only while polling. Once polling stops, the value and name
                 // columns are made editable again.
                 this.dataGridViewWorkVariables.ReadOnly = checkBoxAutoUpdate.Checked;
+                this.mv_autoReadIsOn = checkBoxAutoUpdate.Checked;
                 //исправление разовых параметров
                 if (!this.dataGridViewWorkVariables.ReadOnly)
                 {
@@ -519,7 +520,7 @@ namespace CALRATOR.ModBus.SPISC
                     {
                         var cell = row.Cells[col] as DataGridViewCheckBoxCell;
                         if (cell.Value != null)
-                            if (((bool)cell.EditingCellFormattedValue) || (cell.Value.ToString() == "1"))
+                            if (IsPollTicked(cell))
                             {
                                 ToWrite.Add(row.Index);
                             }
@@ -581,7 +582,7 @@ namespace CALRATOR.ModBus.SPISC
                         cell = this.dataGridViewWorkVariables[column_AR_index, ind] as DataGridViewCheckBoxCell;
                         // While polling runs, only variables whose row is still chosen are
                         // updated. After it stops, every variable of the group is updated.
-                        if (((!backgroundWorker1.IsBusy) || ((ind >= 0) && (cell != null) && (cell.Value != null) && ((((bool)cell.EditingCellFormattedValue) || (cell.Value.ToString() == "1"))))))
+                        if (((!backgroundWorker1.IsBusy) || ((ind >= 0) && (cell != null) && (cell.Value != null) && IsPollTicked(cell))))
                         {
                             if (t_group.LastError == ModBusError.NoError)
                             {
@@ -646,9 +647,9 @@ namespace CALRATOR.ModBus.SPISC
                 if (vars[row.Index].Segment == mem_seg)
                 {
                     var cell = row.Cells[column_AR_index] as DataGridViewCheckBoxCell;
-                    // "1" is the stored form the poll selection accepts. A selected cell also gets
+                    // true is the stored form every grid draws as ticked. A selected cell also gets
                     // its editing value set, so an open edit shows it as checked.
-                    cell.Value = "1";
+                    cell.Value = true;
                     if (cell.Selected)
                     {
                         cell.EditingCellFormattedValue = true;

@@ -223,7 +223,7 @@ namespace CALRATOR.ModBus.SPISC
 						int iclm = this.dataGridViewWorkVariables.Columns["ColumnAutoRead"].Index;
 						for ( int i = 0; i < iRows.Count; i++ ) {
 							DataGridViewCheckBoxCell cbc = this.dataGridViewWorkVariables[iclm, iRows[i]] as DataGridViewCheckBoxCell;
-							cbc.Value = "1";
+							cbc.Value = true;
 							// For the currently selected cell, the editing value is set as well,
 							// so the checkbox display updates while it is being edited.
 							if ( cbc.Selected ) {

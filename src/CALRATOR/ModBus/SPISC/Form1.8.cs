@@ -710,7 +710,7 @@ namespace CALRATOR.ModBus.SPISC
 
                             // A cell that is being edited also gets its editing value reset, so
                             // the cleared state shows at once.
-                            c1.Value = "0";
+                            c1.Value = false;
                             if (c1.Selected)
                             {
                                 c1.EditingCellFormattedValue = false;
