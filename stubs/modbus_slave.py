@@ -35,6 +35,8 @@ Additions of this stand-in:
                                    device date layout of Device_TFG2S_VRG_01 and its kin);
     dt:today-1T10:00  dt:today-2m  the date may be relative: today, N days (today-N) or N
                                    months (today-Nm) before today, so archives stay current
+    spd:today                      1 word: a date packed as SPIConvert.SPIPackDate packs it (days
+                                   from 2000), relative as dt:
     order = ABCD                   byte order of typed values, A = most significant byte, each
                                    register high byte first on the wire: ABCD (default), CDAB
                                    (words swapped), BADC, DCBA (bytes in memory order, lowest
@@ -144,6 +146,15 @@ def parse_dt(text):
     return datetime.datetime(d.year, d.month, d.day, *(int(x or 0) for x in m.groups()[2:]))
 
 
+SPI_MONTHS = [0x001, 0x020, 0x03C, 0x05B, 0x079, 0x098, 0x0B6, 0x0D5, 0x0F4, 0x112, 0x131, 0x14F]
+
+
+def spi_date(t):
+    y = t.year % 100
+    days = y * 365 + t.day + (y >> 2) + SPI_MONTHS[t.month - 1] - (y % 4 == 0 and t.month < 3)
+    return days - (days > 60 and (t.year // 100) % 4 > 0)
+
+
 def words(tokens, order='ABCD'):
     """Data-file values to 16-bit words (plain numbers or typed values)."""
     out = []
@@ -151,6 +162,8 @@ def words(tokens, order='ABCD'):
         kind, _, val = t.partition(':')
         if kind == 'dt':
             out += dt_words(parse_dt(val))
+        elif kind == 'spd':
+            out.append(spi_date(parse_dt(val)))
         elif kind in TYPES:
             raw = struct.pack(TYPES[kind], float(val) if kind[0] == 'f' else num(val))
             out += ORDERS[order](list(struct.unpack('>%dH' % (len(raw) // 2), raw)))

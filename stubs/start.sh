@@ -47,4 +47,5 @@ done
 echo "Device stand-in on $port ($data). Choose that port in the program: 9600 baud, 8 data bits, no parity."
 
 cd "$repo/src/bin/Debug/net48"
-LD_PRELOAD="$stubs/out/libptyshim.so" MONO_IOMAP=all mono "$exe"
+# The program is written for Russian regional settings (dates dd.MM.yyyy, decimal comma); Mono takes them from LANG.
+LANG=ru_RU.UTF-8 LD_PRELOAD="$stubs/out/libptyshim.so" MONO_IOMAP=all mono "$exe"

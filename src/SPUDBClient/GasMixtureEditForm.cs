@@ -90,6 +90,8 @@ namespace SPUDBClient
 			this.dataGridView1.CellValidating += new DataGridViewCellValidatingEventHandler( this.dataGridView1_CellValidating );
 			// Mono stores the typed value only after CellValidated, so the sum is checked again when the edit ends.
 			this.dataGridView1.CellEndEdit += new DataGridViewCellEventHandler( this.dataGridView1_CellValidated );
+			// Mono turns the typed text into the cell's double before CellValidating and reports a non-number here.
+			this.dataGridView1.DataError += delegate { MessageBox.Show( "Ведено недопустимое значение" ); };
 
 			// ColumnGasName
 			this.ColumnGasName.AutoSizeMode = DataGridViewAutoSizeColumnMode.Fill;

@@ -652,8 +652,8 @@ namespace CALRATOR.ModBus.SPISC
 			float fLeftIndent = 10f;
 			float fTopIndent = 10f;
 			// The top indent is subtracted twice from the width, once for each side.
-			float fWidth = e.PageSettings.PrintableArea.Width - 2.0f * fTopIndent; // сколько всего
-			float fHeight = e.PageSettings.PrintableArea.Height; // сколько всего
+			float fWidth = (e.PageSettings.PrintableArea.IsEmpty ? e.PageBounds : e.PageSettings.PrintableArea).Width - 2.0f * fTopIndent; // сколько всего
+			float fHeight = (e.PageSettings.PrintableArea.IsEmpty ? e.PageBounds : e.PageSettings.PrintableArea).Height; // сколько всего
 			Graphics graphics = e.Graphics;
 			Report_GFGA_DrawPage( fLeftIndent, fTopIndent, fWidth, graphics );
 			// The report always fits on a single page.

@@ -476,7 +476,8 @@ namespace CALRATOR.ModBus.SPISC
         }
 
         /// <summary>
-        /// Margins of 10 units are taken from both sides of the printable area. Everything is drawn
+        /// Margins of 10 units are taken from both sides of the printable area (the page where the
+        /// printer gives none). Everything is drawn
         /// on a single page.
         /// </summary>
         private void printDocument1_SpiExPrintPage(object sender, PrintPageEventArgs e)
@@ -484,8 +485,8 @@ namespace CALRATOR.ModBus.SPISC
             const float LeftOffset = 10;
             const float TopOffset = 10;
             // По ширине страницы области печати
-            float width = e.PageSettings.PrintableArea.Width - 2 * LeftOffset;
-            float height = e.PageSettings.PrintableArea.Height - 2 * TopOffset;
+            float width = (e.PageSettings.PrintableArea.IsEmpty ? e.PageBounds : e.PageSettings.PrintableArea).Width - 2 * LeftOffset;
+            float height = (e.PageSettings.PrintableArea.IsEmpty ? e.PageBounds : e.PageSettings.PrintableArea).Height - 2 * TopOffset;
 
             Graphics gr = e.Graphics;
 
