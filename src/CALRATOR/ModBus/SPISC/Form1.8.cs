@@ -477,8 +477,7 @@ namespace CALRATOR.ModBus.SPISC
 
         /// <summary>
         /// Margins of 10 units are taken from both sides of the printable area (the page where the
-        /// printer gives none). Everything is drawn
-        /// on a single page.
+        /// printer gives none). Everything is drawn on a single page.
         /// </summary>
         private void printDocument1_SpiExPrintPage(object sender, PrintPageEventArgs e)
         {
