@@ -26,7 +26,7 @@ namespace CALRATOR.ModBus.SPISC
 					DataGridViewCheckBoxCell c1 = dgr.Cells[i1c] as DataGridViewCheckBoxCell;
 					// Only rows with the auto-read box checked are saved. Grid row index equals
 					// the index in the device variable list.
-					if (c1.Value == c1.TrueValue || true.Equals(c1.Value)) {
+					if (IsPollTicked(c1)) {
 						ModBusVariable mbvi = mbvars[dgr.Index];
 						if ( mbvi.Segment == ModBusMemSegment.ModbusHR && mbvi.ReadOnly == false ) {
 							// ShowHex is switched off only while StringValue is read, so the file
@@ -179,7 +179,7 @@ namespace CALRATOR.ModBus.SPISC
 				DataGridViewCheckBoxCell c1 = dgr.Cells[i1c] as DataGridViewCheckBoxCell;
 				// The row index doubles as the index into the variable list. Only holding
 				// registers are queued for writing.
-				if ((c1.Value == c1.TrueValue || true.Equals(c1.Value)) && mbvl[c1.RowIndex].Segment == ModBusMemSegment.ModbusHR) {
+				if (IsPollTicked(c1) && mbvl[c1.RowIndex].Segment == ModBusMemSegment.ModbusHR) {
 					toWrite.Add( mbvl[c1.RowIndex].MemAddress );
 				}
 			}
