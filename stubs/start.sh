@@ -7,7 +7,7 @@
 # stand-in when the program exits. Registers written and file records received are in
 # stubs/out/state.txt; the stand-in's traffic log is stubs/out/standin.log.
 # Puts the Excel stand-in (stubs/excel) next to the exe. Needs: dotnet, mono, socat, gcc, python3,
-# python3-pycryptodome (for the secure session of stubs/spigrand.dat).
+# python3-pycryptodome (for the secure session of stubs/spigrand.dat), locales (for ru_RU.UTF-8).
 set -e
 stubs=$(cd "$(dirname "$0")" && pwd)
 repo=$(dirname "$stubs")
@@ -46,6 +46,13 @@ while [ ! -e "$port" ]; do
 done
 echo "Device stand-in on $port ($data). Choose that port in the program: 9600 baud, 8 data bits, no parity."
 
+# Mono takes Encoding.Default (the files the program saves) from the C library's locale: where the
+# system lacks ru_RU.UTF-8, it is built once into stubs/out/locale (Debian's locales package).
+if [ "$(LANG=ru_RU.UTF-8 locale charmap 2>/dev/null)" != UTF-8 ]; then
+    mkdir -p "$stubs/out/locale"
+    [ -d "$stubs/out/locale/ru_RU.UTF-8" ] || localedef -i ru_RU -f UTF-8 "$stubs/out/locale/ru_RU.UTF-8"
+    export LOCPATH="$stubs/out/locale"
+fi
 cd "$repo/src/bin/Debug/net48"
 # The program is written for Russian regional settings (dates dd.MM.yyyy, decimal comma); Mono takes them from LANG.
 LANG=ru_RU.UTF-8 LD_PRELOAD="$stubs/out/libptyshim.so" MONO_IOMAP=all mono "$exe"
