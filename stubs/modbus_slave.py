@@ -37,6 +37,8 @@ Additions of this stand-in:
                                    months (today-Nm) before today, so archives stay current
     spd:today                      1 word: a date packed as SPIConvert.SPIPackDate packs it (days
                                    from 2000), relative as dt:
+    bcd:today                      2 words: a date in BCD as the TFG-S converter takes it at 68
+                                   (FormReadSPiArchieves.ReadTfg_Rec): day and month, year, 0
     order = ABCD                   byte order of typed values, A = most significant byte, each
                                    register high byte first on the wire: ABCD (default), CDAB
                                    (words swapped), BADC, DCBA (bytes in memory order, lowest
@@ -57,6 +59,12 @@ Additions of this stand-in:
     rec NAME KEY.. = WORDS..       one record of archive NAME: its key words (typed values
                                    allowed, e.g. dt:... or u32:5), then the window's words
                                    (padded with 0 to the window length)
+    bytes NAME KEY.. = BYTES..     memory read a byte at a time through archive NAME (window of
+                                   1 word, step 1), as the SPi flash (Archive_SPi_EX_full): one
+                                   record per byte from KEY on. Plain numbers are bytes; u16:N,
+                                   spd:... and the typed values are little-endian (memory order);
+                                   `crc` is the CRC-16 of the bytes after it on the line, low
+                                   byte first
     modem = 1                      an AT modem in front of the slave: command mode first, echo
                                    on until ATE0; ATD<number> answers CONNECT 9600 after
                                    `connectdelay` seconds (default 1) and then carries Modbus
@@ -155,6 +163,29 @@ def spi_date(t):
     return days - (days > 60 and (t.year // 100) % 4 > 0)
 
 
+def bcd(n):
+    return (n // 10) << 4 | n % 10
+
+
+def memory_bytes(tokens):
+    """The values of a `bytes` line (see the top of this file)."""
+    out, at = bytearray(), None
+    for t in tokens:
+        kind, _, val = t.partition(':')
+        if t == 'crc':
+            at = len(out)
+            out += bytes(2)
+        elif kind in ('u16', 'spd'):
+            out += struct.pack('<H', num(val) if kind == 'u16' else spi_date(parse_dt(val)))
+        elif kind in TYPES:
+            out += struct.pack('<' + TYPES[kind][1:], float(val) if kind[0] == 'f' else num(val))
+        else:
+            out.append(num(t) & 0xFF)
+    if at is not None:
+        out[at:at + 2] = struct.pack('<H', crc16(out[at + 2:]))
+    return out
+
+
 def words(tokens, order='ABCD'):
     """Data-file values to 16-bit words (plain numbers or typed values)."""
     out = []
@@ -164,6 +195,9 @@ def words(tokens, order='ABCD'):
             out += dt_words(parse_dt(val))
         elif kind == 'spd':
             out.append(spi_date(parse_dt(val)))
+        elif kind == 'bcd':
+            t = parse_dt(val)
+            out += [bcd(t.day) << 8 | bcd(t.month), bcd(t.year % 100) << 8]
         elif kind in TYPES:
             raw = struct.pack(TYPES[kind], float(val) if kind[0] == 'f' else num(val))
             out += ORDERS[order](list(struct.unpack('>%dH' % (len(raw) // 2), raw)))
@@ -283,6 +317,12 @@ class Slave:
             if len(k) != a.klen:
                 raise ValueError('key of %d words, the command block has %d' % (len(k), a.klen))
             a.records[tuple(k)] = words(vals, self.order)
+        elif key == 'bytes':
+            a = self.archives[head[1]]
+            k = words(head[2:], self.order)
+            for b in memory_bytes(vals):
+                a.records[tuple(k)] = [b]
+                k = self.key_plus(k, 1)
         elif key == 'clock':
             self.clock = (head[1].lower(), num(head[2]))
         elif key == 'session':
@@ -340,11 +380,15 @@ class Slave:
         if rec is None and a.missing == 'exception':
             return None
         if a.step and a.key:
-            w = ORDERS[self.order](a.key) if a.klen in (2, 4) else a.key
-            n = (int(''.join('%04x' % x for x in w), 16) + a.step) % (1 << (16 * len(w)))
-            w = [(n >> (16 * i)) & 0xFFFF for i in reversed(range(len(w)))]
-            a.key = ORDERS[self.order](w) if a.klen in (2, 4) else w
+            a.key = self.key_plus(a.key, a.step)
         return ((rec or []) + [0] * a.size)[:count]
+
+    def key_plus(self, key, n):
+        """An archive key taken as one number in `order`, plus n."""
+        w = ORDERS[self.order](key) if len(key) in (2, 4) else key
+        n = (int(''.join('%04x' % x for x in w), 16) + n) % (1 << (16 * len(w)))
+        w = [(n >> (16 * i)) & 0xFFFF for i in reversed(range(len(w)))]
+        return ORDERS[self.order](w) if len(w) in (2, 4) else w
 
     def write(self, addr, values):
         """Holding register write; False (nothing kept) when an address is not held."""
