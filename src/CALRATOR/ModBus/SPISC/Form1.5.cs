@@ -26,6 +26,8 @@ namespace CALRATOR.ModBus.SPISC
 			if (radioButtonArcDay.Checked == true) arcLen = 8192; //#define IDN_INT_ARC_DAY_LEN     8192
 			else if(radioButtonArcMonth.Checked == true) arcLen = 12288; //#define IDN_INT_ARC_MONTH_LEN   12288
 			label24.ResetText();
+			// Mono paints a grid scrolled to the right past Columns.Clear() and fails; back to the first cell first.
+			if (dataGridView1.Rows.Count > 0) dataGridView1.CurrentCell = dataGridView1[0, 0];
 			dataGridView1.Rows.Clear();
 			dataGridView1.Columns.Clear();
 			if (comboBoxDevice.Tag is GFG_A_03_VRG) {
