@@ -105,6 +105,8 @@ namespace CALRATOR.ModBus.SPISC
 			
 			int arTimeOut = (int)numericUpDown8.Value;
 
+			// Mono paints a grid scrolled to the right past Columns.Clear() and fails; back to the first cell first.
+			if (dataGridView1.Rows.Count > 0) dataGridView1.CurrentCell = dataGridView1[0, 0];
 			dataGridView1.Rows.Clear();
 			dataGridView1.Columns.Clear();
 			if (comboBoxDevice.Tag is Device_GFG_A_dP4_VRG_01){
