@@ -1,5 +1,6 @@
 using System;
 using System.ComponentModel;
+using System.Linq;
 using System.Windows.Forms;
 using CALRATOR.ModBusAPI;
 
@@ -116,9 +117,10 @@ namespace CALRATOR.ModBus.SPISC
             // them by the day.
             int Num = (m_ReportId == 0) ? newRecord.RecordDate.Hour : newRecord.RecordDate.Day;
             int ri = dataGridViewReport.Rows.Add(new object[] { Num, newRecord.Vr, newRecord.Vvost_r, newRecord.Vsum_r, newRecord.Vn, newRecord.Vvost_n, newRecord.Vsum_n, newRecord.Tsr, newRecord.Psr, newRecord.Kod_NS, string.Format("{0} сек", newRecord.timeNS[lastIndex - 1]) });
-            // The first report row sets the baseline, as in AddSingleGFGARecordToReportTable:
-            // interval and restored volumes are summed, the Vsum totalizers keep their first value.
-            if (ri == 0)
+            // The first report row with data sets the baseline, as in AddSingleTFG2S_RecordToReportTable:
+            // interval and restored volumes and the alarm time are summed, the Vsum totalizers keep
+            // their first value.
+            if (dataGridViewReport.Rows.Cast<DataGridViewRow>().Take(ri).All(row => noval.Equals(row.Cells[4].Value)))
             {
                 m_Rep_V[0] = newRecord.Vr;
                 m_Rep_V[1] = newRecord.Vvost_r;
@@ -126,7 +128,7 @@ namespace CALRATOR.ModBus.SPISC
                 m_Rep_V[3] = newRecord.Vn;
                 m_Rep_V[4] = newRecord.Vvost_n;
                 m_Rep_V[5] = newRecord.Vsum_n;
-                m_Rep_NSTime = TimeSpan.Zero;
+                m_Rep_NSTime = new TimeSpan(0, 0, (int)newRecord.timeNS[lastIndex - 1]);
             }
             else
             {
@@ -272,6 +274,7 @@ namespace CALRATOR.ModBus.SPISC
                         }
                     }
                 }
+                else e.Result = "Ошибка чтения данных: " + error;
                 worker.ReportProgress(-1, "Чтение данных завершено...");
             }
             catch (Exception ex)

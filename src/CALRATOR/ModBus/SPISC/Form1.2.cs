@@ -212,10 +212,7 @@ namespace CALRATOR.ModBus.SPISC
                     case 1: slaveDev = ObjToStr.DeserializeFromString(CALRATOR.ModBus.SPISC.Properties.Settings.Default.SlaveSettingsStr) as ModBusSlaveDeviceTFG_S_Conv; if (slaveDev == null) slaveDev = new ModBusSlaveDeviceTFG_S_Conv(); break;
                     case 2: slaveDev = ObjToStr.DeserializeFromString(CALRATOR.ModBus.SPISC.Properties.Settings.Default.SlaveSettingsStr) as Device_Vzlet_ESRV_4177; if (slaveDev == null) slaveDev = new Device_Vzlet_ESRV_4177(); break;
                     case 3: slaveDev = ObjToStr.DeserializeFromString(CALRATOR.ModBus.SPISC.Properties.Settings.Default.SlaveSettingsStr) as GFG_A_438; if (slaveDev == null) slaveDev = new GFG_A_438(); break;
-                    // The saved settings are cast to GFG_A_02 here while the fallback creates
-                    // GFG_A_03, so restored settings and a fresh instance give different types for
-                    // this index.
-                    case 4: slaveDev = ObjToStr.DeserializeFromString(CALRATOR.ModBus.SPISC.Properties.Settings.Default.SlaveSettingsStr) as GFG_A_02; if (slaveDev == null) slaveDev = new GFG_A_03(); break;
+                    case 4: slaveDev = ObjToStr.DeserializeFromString(CALRATOR.ModBus.SPISC.Properties.Settings.Default.SlaveSettingsStr) as GFG_A_03; if (slaveDev == null) slaveDev = new GFG_A_03(); break;
                     case 5: slaveDev = ObjToStr.DeserializeFromString(CALRATOR.ModBus.SPISC.Properties.Settings.Default.SlaveSettingsStr) as GFG_A_02; if (slaveDev == null) slaveDev = new GFG_A_02(); break;
                     case 6: slaveDev = ObjToStr.DeserializeFromString(CALRATOR.ModBus.SPISC.Properties.Settings.Default.SlaveSettingsStr) as GFG_A_01_VRG; if (slaveDev == null) slaveDev = new GFG_A_01_VRG(); break;
                     case 7: slaveDev = ObjToStr.DeserializeFromString(CALRATOR.ModBus.SPISC.Properties.Settings.Default.SlaveSettingsStr) as GFG_A_03_VRG; if (slaveDev == null) slaveDev = new GFG_A_03_VRG(); break;
@@ -304,6 +301,14 @@ namespace CALRATOR.ModBus.SPISC
                         tabControl1.TabPages.Add(tabPage9);
                     }
                 }
+                else if (tabControl1.TabPages.Contains(tabPage9))
+                {
+                    tabControl1.TabPages.Remove(tabPage9);
+                }
+            }
+            else if (tabControl1.TabPages.Contains(tabPage9))
+            {
+                tabControl1.TabPages.Remove(tabPage9);
             }
 
             if (slaveDev is Device_SPISC)
@@ -443,6 +448,10 @@ namespace CALRATOR.ModBus.SPISC
                     tabControl1.TabPages.Remove(tabPage7);
                     tabControl1.TabPages.Remove(tabPage8);
                 }
+            }
+            if (!(slaveDev is Device_SPI_Grand_102_7_8_9_10) && tabControl1.TabPages.Contains(tabPageSPiChangeBalance))
+            {
+                tabControl1.TabPages.Remove(tabPageSPiChangeBalance);
             }
 
             // This repeats the tabPage3 check above, widened to ModBusSlaveDeviceTFG_S_Conv. When

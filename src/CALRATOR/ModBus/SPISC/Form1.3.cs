@@ -535,7 +535,7 @@ namespace CALRATOR.ModBus.SPISC
                     ReadTFG_S_Archives(wantedhour);
                     break;
 
-                default: break;
+                default: empty.Enabled = true; break;
             }
         }
         private void ReadSPi_Ex_Archives()
@@ -627,6 +627,7 @@ namespace CALRATOR.ModBus.SPISC
             if (!mdev.IsConnected)
             {
                 MessageBox.Show("Откройте COM-порт и повторите попытку", "Устройство недоступно", MessageBoxButtons.OK, MessageBoxIcon.Error);
+                this.buttonGetRecord.Enabled = true;
                 return;
             }
             dataGridViewArcData.Rows.Clear();
@@ -659,6 +660,7 @@ namespace CALRATOR.ModBus.SPISC
             {
                 this.label16.Text = "Считывание прервано";
             }
+            rsa.Dispose();
             this.buttonGetRecord.Enabled = true;
             this.buttonMakeReportSPi.Enabled = true;
         }
@@ -670,6 +672,7 @@ namespace CALRATOR.ModBus.SPISC
             if (!mdev.IsConnected)
             {
                 MessageBox.Show("Откройте COM-порт и повторите попытку", "Устройство недоступно", MessageBoxButtons.OK, MessageBoxIcon.Error);
+                this.buttonGetRecord.Enabled = true;
                 return;
             }
             FormReadSPiArchieves rsa = new FormReadSPiArchieves(this.mdev, 0, this.dateTimePicker1.Value, FormReadSPiArchieves.ReadMode.TfgConv,
@@ -696,6 +699,7 @@ namespace CALRATOR.ModBus.SPISC
             {
                 this.label16.Text = "Считывание прервано";
             }
+            rsa.Dispose();
             this.buttonGetRecord.Enabled = true;
         }
         #endregion

@@ -150,6 +150,7 @@ namespace CALRATOR.ModBus.SPISC
                 GasMixtureTFG mixture = new GasMixtureTFG();
                 GasMixtureEditForm form = new GasMixtureEditForm(mixture, 100.0);
                 DialogResult ret = form.ShowDialog();
+                form.Dispose();
                 if (ret == DialogResult.OK)
                 {
                     ushort address = 40;

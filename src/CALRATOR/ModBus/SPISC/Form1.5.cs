@@ -97,11 +97,11 @@ namespace CALRATOR.ModBus.SPISC
 
         private void buttonReadEvents_KO_Click(object sender, EventArgs e)
         {
-			dataGridView4.Rows.Clear();
 			if (backgroundWorker1.IsBusy){
 				MessageBox.Show("Обработчик команд занят. Завершите выполняющиеся задачи и попробуйте снова");
 				return;
 			}
+			dataGridView4.Rows.Clear();
 			
 			int arTimeOut = (int)numericUpDown8.Value;
 
@@ -209,9 +209,8 @@ namespace CALRATOR.ModBus.SPISC
 			// them by the day.
 			int Num = (m_ReportId == 0) ? newRecord.RecordDate.Hour : newRecord.RecordDate.Day;
 			int ri = dataGridViewReport.Rows.Add(new object[] { Num, newRecord.Vr,newRecord.Vvost_r,newRecord.Vsum_r,newRecord.Vn,newRecord.Vvost_n,newRecord.Vsum_n,newRecord.Tsr,newRecord.Psr,newRecord.Kod_NS,string.Format("{0} сек",newRecord.timeNS[lastIndex - 1])});
-			// The first report row sets the baseline. Interval volumes and restored volumes are
-			// summed, while the Vsum totalizers keep their first value. Alarm time starts at zero,
-			// so the first row's alarm time is not counted.
+			// The first report row sets the baseline. Interval volumes, restored volumes and the
+			// alarm time are summed, while the Vsum totalizers keep their first value.
 			if (ri == 0) {
 				m_Rep_V[0] = newRecord.Vr;
 				m_Rep_V[1] = newRecord.Vvost_r;
@@ -219,7 +218,7 @@ namespace CALRATOR.ModBus.SPISC
 				m_Rep_V[3] = newRecord.Vn;
 				m_Rep_V[4] = newRecord.Vvost_n;
 				m_Rep_V[5] = newRecord.Vsum_n;
-				m_Rep_NSTime = TimeSpan.Zero;
+				m_Rep_NSTime = new TimeSpan(0, 0, (int)newRecord.timeNS[lastIndex - 1]);
 			}else{
 				m_Rep_V[0] += newRecord.Vr;
 				m_Rep_V[1] += newRecord.Vvost_r;
@@ -566,6 +565,7 @@ namespace CALRATOR.ModBus.SPISC
 						}
 					}
 				}
+				else e.Result = "Ошибка чтения данных: " + error;
 				worker.ReportProgress(-1, "Чтение данных завершено...");
 			}
 			catch (Exception ex) {
@@ -671,10 +671,10 @@ namespace CALRATOR.ModBus.SPISC
 			dataGridView1[y, ++ri].Value = string.Format("0x{0:X}", newRecord.Kod_NS);
 			dataGridView1[y, ++ri].Value = newRecord.cnt_has;
 			// The loop is bounded by RowCount because this table has a fixed 28 rows, whatever the
-			// length of timeNS.
-			for (int cti = 0;cti < newRecord.timeNS.Length && ri < dataGridView1.RowCount; ++cti)
+			// length of timeNS; the last row is kept for CRC16.
+			for (int cti = 0;cti < newRecord.timeNS.Length && ri < dataGridView1.RowCount - 2; ++cti)
 				dataGridView1[y, ++ri].Value = newRecord.timeNS[cti];
-            if (ri < dataGridView1.RowCount)
+            if (ri < dataGridView1.RowCount - 1)
             {
 				dataGridView1[y, ++ri].Value = newRecord.CRC16;
 			}else dataGridView1[y, ++ri].Value = null;

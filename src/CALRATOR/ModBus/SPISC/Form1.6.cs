@@ -72,18 +72,19 @@ namespace CALRATOR.ModBus.SPISC
                                         newRecord.Kod_NS,
                                         string.Format("{0} сек", newRecord.timeNS[newRecord.timeNS.Length - 1]));
             // обновление итогов
-            if (r == 0)
+            if (dataGridViewReport.Rows.Cast<DataGridViewRow>().Take(r).All(row => noval.Equals(row.Cells[4].Value)))
             {
                 ColumnReport_Vr.Visible = false;
                 ColumnReport_Vr_vost.Visible = false;
                 ColumnReport_Vr_sum.Visible = false;
 
-                // The first report row restarts the totals and stores its cumulative Vsum_n as the
-                // baseline. Later rows only add Vn and Vvost_n.
+                // The first report row with data (the rows before it, if any, are empty) restarts
+                // the totals and stores its cumulative Vsum_n as the baseline. Later rows only add
+                // Vn, Vvost_n and the stop time.
                 m_Rep_V[3] = newRecord.Vn;
                 m_Rep_V[4] = newRecord.Vvost_n;
                 m_Rep_V[5] = newRecord.Vsum_n;
-                m_Rep_NSTime = TimeSpan.Zero;
+                m_Rep_NSTime = new TimeSpan(0, 0, (int)newRecord.timeNS[newRecord.timeNS.Length - 1]);
             }
             else
             {
@@ -551,7 +552,7 @@ namespace CALRATOR.ModBus.SPISC
                             double test_value;
                             // Values that parse as double go in as numbers so Excel can calculate
                             // with them. Other values go in as shown.
-                            if (double.TryParse(dataGridViewWorkVariables[1, ToWrite[h - 1]].Value.ToString(), out test_value))
+                            if (double.TryParse(Convert.ToString(dataGridViewWorkVariables[1, ToWrite[h - 1]].Value), out test_value))
                             {
                                 line[h] = test_value;
                             }
@@ -628,7 +629,9 @@ namespace CALRATOR.ModBus.SPISC
             {
                 MessageBox.Show(ex, "Ошибка при чтении данных", MessageBoxButtons.OK, MessageBoxIcon.Error);
             }
-            // The UI reset goes through the checkbox handler.
+            // The UI reset goes through the checkbox handler; the firmware writer, shut while polling
+            // ran, is open again while the device is.
+            this.buttonFirmwareWriter.Enabled = this.checkBoxAutoUpdate.Enabled;
             this.checkBoxAutoUpdate.Checked = false;
         }
 
@@ -765,7 +768,11 @@ namespace CALRATOR.ModBus.SPISC
                         // firstVar. The list must hold at least as many entries from there as
                         // there are coefficients.
                         var_list[h + mi].StringValue = f_list[h].ToString();
-                        this.mdev.WriteVariableValue(0, h + mi, ref err);
+                        if (!this.mdev.WriteVariableValue(0, h + mi, ref err) || (err != ModBusError.NoError))
+                        {
+                            MessageBox.Show((err == ModBusError.NoError) ? "Нет ответа или данные повреждены" : ("Исключение " + err.ToString()), "Ошибка записи", MessageBoxButtons.OK, MessageBoxIcon.Hand);
+                            return;
+                        }
                     }
                 }
             }

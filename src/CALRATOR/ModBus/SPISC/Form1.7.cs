@@ -66,6 +66,7 @@ namespace CALRATOR.ModBus.SPISC
 				string sBuff;
 				ushort u16addr;
 				int iPos;
+				try {
 				while ( !sr.EndOfStream ) {
 					sBuff = sr.ReadLine();
 					// Lines shorter than 8 characters cannot hold an address, separator and value,
@@ -100,7 +101,9 @@ namespace CALRATOR.ModBus.SPISC
 						}
 					}
 				}
+				} finally {
 				sr.Close();
+				}
 			}
 		}
 		
@@ -270,7 +273,7 @@ namespace CALRATOR.ModBus.SPISC
 			// Splitting on both CR and LF with empty entries removed turns CRLF line ends into
 			// single lines.
 			string[] split = sAll.Split( "\r\n".ToCharArray(), StringSplitOptions.RemoveEmptyEntries );
-			if ( split != null && split.Length > 0 ) {
+			if ( split != null && split.Length > 0 && this.dataGridViewWorkVariables.SelectedCells.Count > 0 ) {
 				ModBusSlaveDevice msd = mdev.GetSlaveDeviceReferenceByNum(0);
 				IList<ModBusVariable> mbvl = msd.GetVariablesIList();
 
@@ -474,10 +477,10 @@ namespace CALRATOR.ModBus.SPISC
 				if ( m_ReportId == 1 ) {
 					radioButtonArcDay.Checked = true;
 					DateTime dt = dateTimePickerReport.Value;
-					// Starts the daily archive request at the count-start day of the chosen month,
-					// or at day 1 otherwise.
+					// Starts the daily archive request at the count-start day of the chosen month
+					// (its last day where the month is shorter), or at day 1 otherwise.
 					if ( t.Item2 > 0 && t.Item2 <= 31 ) {
-						dateTimePicker2.Value = new DateTime( dt.Year, dt.Month, t.Item2 );
+						dateTimePicker2.Value = new DateTime( dt.Year, dt.Month, Math.Min( t.Item2, DateTime.DaysInMonth( dt.Year, dt.Month ) ) );
 					}
 					else
 					{
@@ -579,6 +582,7 @@ namespace CALRATOR.ModBus.SPISC
 			if ( m_GFGA_PrintPageEventHandler == null ) {
 				m_GFGA_PrintPageEventHandler = new System.Drawing.Printing.PrintPageEventHandler(this.printDocument1_PrintPage);
 			}
+			printDocument1.PrintPage -= m_GFGA_PrintPageEventHandler;
 			printDocument1.PrintPage += m_GFGA_PrintPageEventHandler;
 			// With no printer chosen, the list is filled if empty and the first printer is picked.
 			// If there are none, printing still goes ahead with a null name.

@@ -312,6 +312,12 @@ namespace CALRATOR.ModBus.SPISC
             offsetYChg += headHeaderRowHeight;
 
             gr.DrawLine(pen, xc, offsetYChg, width + offsetX, offsetYChg);
+
+            brush.Dispose();
+            pen.Dispose();
+            sf.Dispose();
+            headHeaderFont.Dispose();
+            headTableFont.Dispose();
         }
 
         /// <summary>
@@ -348,10 +354,12 @@ namespace CALRATOR.ModBus.SPISC
                     Report_GFGA_DrawPage(0, 0, img.Width, gr);
 
                     img.Save(saveFileDialog2.FileName, System.Drawing.Imaging.ImageFormat.Png);
+                    gr.Dispose();
+                    img.Dispose();
                 }
-                catch
+                catch (Exception ex)
                 {
-
+                    MessageBox.Show(ex.Message, "Не удалось сохранить отчёт", MessageBoxButtons.OK, MessageBoxIcon.Error);
                 }
             }
         }
@@ -439,6 +447,7 @@ namespace CALRATOR.ModBus.SPISC
             {
                 this.m_SPiEx_PrintPageEventHandler = new PrintPageEventHandler(this.printDocument1_SpiExPrintPage);
             }
+            this.printDocument1.PrintPage -= this.m_SPiEx_PrintPageEventHandler;
             this.printDocument1.PrintPage += this.m_SPiEx_PrintPageEventHandler;
 
             // With no selection the first printer in the list is used. With an empty list only a
@@ -727,7 +736,7 @@ namespace CALRATOR.ModBus.SPISC
         /// </summary>
         private void WriteGroup(DataGridView srcObject, int rowNumber)
         {
-            if (rowNumber < 0 && this.mdev.IsConnected == false) return;
+            if (rowNumber < 0 || this.mdev.IsConnected == false) return;
 
             this.mdev.DoWork = true;
 
@@ -751,7 +760,7 @@ namespace CALRATOR.ModBus.SPISC
                         {
                             // A group member is taken only if it is a holding register. List rows
                             // are matched to it by address alone.
-                            if (vr.Segment == ModBusMemSegment.HReg && vr.MemAddress == vList[i].MemAddress)
+                            if (vr.Segment == ModBusMemSegment.HReg && vr.MemAddress == vList[i].MemAddress && vList[i].Segment == vr.Segment)
                             {
                                 groupVarIndexes.Add(i);
                             }

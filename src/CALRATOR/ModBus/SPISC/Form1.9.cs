@@ -153,6 +153,13 @@ namespace CALRATOR.ModBus.SPISC
         }
       }
 
+      // A stop (button16) ends the loop before the last step without an error of its own.
+      if (Result && RND == null)
+      {
+        Result = false;
+        Error_Result = "Транзакция прервана";
+      }
+
       // Error_Result is reported only on failure. On success e.Result stays null unless the echo
       // check below sets it.
       if (mdbError != ModBusError.None || !Result)
@@ -419,17 +426,17 @@ namespace CALRATOR.ModBus.SPISC
         if ((dataGridView3[0, i].Value is DateTime))
           d0 = ((DateTime)dataGridView3[0, i].Value);
         else
-          if (dataGridView3[0, i].Value != null)
-            DateTime.TryParseExact(dataGridView3[0, i].Value.ToString(), dataGridView3.Columns[0].DefaultCellStyle.Format,
-              null, System.Globalization.DateTimeStyles.AssumeLocal, out d0);
+          if (dataGridView3[0, i].Value != null && !DateTime.TryParseExact(dataGridView3[0, i].Value.ToString(), dataGridView3.Columns[0].DefaultCellStyle.Format,
+              null, System.Globalization.DateTimeStyles.AssumeLocal, out d0))
+            d0 = DateTime.MaxValue;
         a[i] = d0;
         d0 = DateTime.MaxValue;
         if ((dataGridView3[1, i].Value is DateTime))
           d0 = ((DateTime)dataGridView3[1, i].Value);
         else
-          if (dataGridView3[1, i].Value != null)
-            DateTime.TryParseExact(dataGridView3[1, i].Value.ToString(), dataGridView3.Columns[1].DefaultCellStyle.Format,
-              null, System.Globalization.DateTimeStyles.AssumeLocal, out d0);
+          if (dataGridView3[1, i].Value != null && !DateTime.TryParseExact(dataGridView3[1, i].Value.ToString(), dataGridView3.Columns[1].DefaultCellStyle.Format,
+              null, System.Globalization.DateTimeStyles.AssumeLocal, out d0))
+            d0 = DateTime.MaxValue;
         a2[i] = d0;
       }
       // The two columns are sorted separately, so a row's pair of dates is not kept together when
