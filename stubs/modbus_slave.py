@@ -90,6 +90,7 @@ Additions of this stand-in:
                                    (two-key TripleDES, CBC, no padding) from Km and Kd, 16 bytes
                                    each in hex (zero when not given, as in the program)
     include tfg2s.dat              reads another data file (path relative to this one) here
+    silent file4k check 0x4100     no answer to the 4K check (or `write`) at that address
 
 Options: --unit N overrides the data file; --state FILE writes, after every write and before
 the reply, the registers written so far and the file records received (text, one per line:
@@ -271,6 +272,7 @@ class Slave:
         self.written = {}          # address -> value, for the state file
         self.records = {}          # key -> text line, for the state file
         self.mem4k = {}            # file -> (bytearray data, bytearray written mask)
+        self.silent = set()        # (sub 7 or 8, address) of 4K calls left unanswered
         self.load(path)
 
     def load(self, path):
@@ -341,6 +343,8 @@ class Slave:
             self.unit = num(vals[0])
         elif key in ('mirror', 'modem'):
             setattr(self, key, num(vals[0]) != 0)
+        elif key == 'silent' and head[1].lower() == 'file4k':
+            self.silent.add(({'write': 7, 'check': 8}[head[2].lower()], num(head[3])))
         elif key == 'connectdelay':
             self.connect_delay = float(vals[0])
         else:
@@ -481,6 +485,8 @@ class Slave:
         data = pdu[11:11 + n]
         if sub not in (7, 8) or len(data) != n:
             return bytes([0x95, 3])
+        if (sub, addr) in self.silent:
+            return None
         mem, mask = self.mem4k.setdefault(file, (bytearray(), bytearray()))
         if len(mem) < addr + n:
             mask.extend(bytes(addr + n - len(mem)))
@@ -564,6 +570,8 @@ class Link:
             del buf[:n]
             self.trace('<<', frame)
             reply = self.slave.handle(frame[1:-2])
+            if reply is None:
+                continue
             if frame[1] in (6, 0x10, 0x15) and not reply[0] & 0x80:
                 self.save_state()
             self.send(with_crc(bytes([unit]) + reply))

@@ -190,6 +190,31 @@ namespace SPISC.Tests
         }
 
         [Fact]
+        public void NoAnswerToTheLastBlockFailsTheWriteAndTheCheck()
+        {
+            string file = Path.Combine(folder, "fw.bin");
+            File.WriteAllBytes(file, MakeFirmware());
+
+            // The last 256-byte block is at 0x4100; its write and its check get no answer.
+            using (StandIn s = new StandIn("unit = 1\nsilent file4k write 0x4100\nsilent file4k check 0x4100\n"))
+            {
+                ModBusMasterDevice mdev = Connect(s);
+                try
+                {
+                    using (FormUniFWReflash form = OpenForm(mdev, file, 256))
+                    {
+                        Assert.Contains("Запись прошивки не выполнена", Click(form, "buttonWrite"));
+                        Assert.Contains("Проверка прошивки не пройдена", Click(form, "buttonCheck"));
+                    }
+                }
+                finally
+                {
+                    mdev.Disconnect();
+                }
+            }
+        }
+
+        [Fact]
         public void MissingOrMalformedFirmwareFileIsRefused()
         {
             string hex = ToIntelHex(MakeFirmware());

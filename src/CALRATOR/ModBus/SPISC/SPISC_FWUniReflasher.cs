@@ -225,9 +225,9 @@ namespace CALRATOR.ModBus.SPISC
             }
             while (DoWork && tmpSucc && (actualAddress + recordLengthIncrement < fileData.Length) && (mbError == ModBusError.Success || mbError == ModBusError.DataNotFound));
 
-            // Success only when the last processed block ends exactly at the image end; a stop
-            // through DoWork gives false.
-            return DoWork && (actualAddress + recordLengthIncrement == fileData.Length);
+            // Success only when the last block was confirmed, so lastAddress reached the image
+            // end; a stop through DoWork gives false.
+            return DoWork && (lastAddress == fileData.Length);
         }
 
         public bool RunReflash(byte fwNumber)
@@ -337,7 +337,7 @@ namespace CALRATOR.ModBus.SPISC
             }
             while (DoWork && tmpSucc && actualAddress + recordLengthIncrement < fileData.Length && mbError == ModBusError.Success);
 
-            return DoWork && (actualAddress + recordLengthIncrement == fileData.Length);
+            return DoWork && (lastAddress == fileData.Length);
         }
     }
 
