@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Diagnostics;
 using System.IO.Ports;
+using System.Linq;
 using System.Threading;
 using System.Windows.Forms;
 using CALRATOR.ModBus.SPISC;
@@ -14,7 +15,8 @@ namespace SPISC.Tests
 {
     /// <summary>
     /// The dialogs Form1 opens: port settings control, variable value and definition dialogs,
-    /// and the modem call and hang-up forms against the device stand-in in modem mode.
+    /// the modem call and hang-up forms against the device stand-in in modem mode, and the journal
+    /// and archive read dialogs against it.
     /// </summary>
     public class DialogTests
     {
@@ -49,6 +51,91 @@ namespace SPISC.Tests
             m.AddSlaveDevice(dev);
             Assert.True(m.Connect(), m.ErrorMessage);
             return m;
+        }
+
+        /// <summary>
+        /// Shows the dialog as Form1 does (ShowDialog); the message boxes it raises are closed,
+        /// and their captions returned.
+        /// </summary>
+        private static List<string> ShowDialogTakingBoxes(Form dialog)
+        {
+            List<string> boxes = new List<string>();
+            using (System.Windows.Forms.Timer closer = new System.Windows.Forms.Timer())
+            {
+                closer.Interval = 200;
+                closer.Tick += (s, e) =>
+                {
+                    foreach (Form f in Application.OpenForms.Cast<Form>().ToArray())
+                        if (f != dialog && f.Modal) { boxes.Add(f.Text); f.Close(); }
+                };
+                closer.Start();
+                dialog.ShowDialog();
+            }
+            dialog.Dispose();
+            return boxes;
+        }
+
+        /// <summary>A journal table as Form1's dataGridViewJournal: five columns.</summary>
+        private static DataGridView JournalTable()
+        {
+            DataGridView table = new DataGridView();
+            table.ColumnCount = 5;
+            table.AllowUserToAddRows = false;
+            return table;
+        }
+
+        [Fact]
+        public void ReadDialogsShowAFailedRequestOrRead()
+        {
+            Action<string, Func<ModBusMasterDevice, Form>> failing = (data, open) =>
+            {
+                using (StandIn s = new StandIn(data))
+                {
+                    ModBusMasterDeviceRTU m = Connect(s, new ModBusVariableUInt16("A", 0x0010, ModBusMemSegment.Holding, false, false));
+                    try
+                    {
+                        Assert.Contains("Ошибка ввода/вывода", ShowDialogTakingBoxes(open(m)));
+                    }
+                    finally
+                    {
+                        m.Disconnect();
+                    }
+                }
+            };
+            // Nothing held at 256: the request write is refused.
+            failing("unit = 1\n", m => new FormReadSPiArchieves(m, 0, DateTime.Today, FormReadSPiArchieves.ReadMode.SpiPart, -1, 1));
+            failing("unit = 1\n", m => new FormReadSPiJournal(m, 0, DateTime.Today, 50, 5, JournalTable()));
+            // 256..258 held: the request is taken, the read of 257..260 refused.
+            failing("unit = 1\nhr 256..258 = 0\n", m => new FormReadSPiJournal(m, 0, DateTime.Today, 50, 5, JournalTable()));
+        }
+
+        [Fact]
+        public void CancelledJournalReadStopsReadingTheDevice()
+        {
+            // Every read of 257..260 is answered, so 100 records take some seconds.
+            using (StandIn s = new StandIn("unit = 1\nhr 256..260 = 0\n"))
+            {
+                ModBusMasterDeviceRTU m = Connect(s, new ModBusVariableUInt16("A", 0x0010, ModBusMemSegment.Holding, false, false));
+                try
+                {
+                    int requests = 0;
+                    m.ConnectionStateChangedEvent += (o, e) => Interlocked.Increment(ref requests);
+                    DataGridView table = JournalTable();
+                    FormReadSPiJournal f = new FormReadSPiJournal(m, 0, DateTime.Today, 50, 100, table);
+                    f.Show();
+                    Pump(() => table.Rows.Count > 0);
+                    Find<Button>(f, "buttonCancel").PerformClick();
+                    f.Dispose();
+                    int atClose = requests;
+                    Stopwatch sw = Stopwatch.StartNew();
+                    Pump(() => sw.ElapsedMilliseconds > 1500);
+                    Assert.InRange(requests - atClose, 0, 1);
+                }
+                finally
+                {
+                    m.Disconnect();
+                }
+            }
         }
 
         [Fact]

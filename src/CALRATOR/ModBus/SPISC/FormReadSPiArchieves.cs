@@ -250,7 +250,7 @@ namespace CALRATOR.ModBus.SPISC
         /// </summary>
         private void backgroundWorker1_DoWork(object sender, DoWorkEventArgs e)
         {
-            string error;
+            string error = null;
             switch (readMode)
             {
                 case ReadMode.SpiFULL:
@@ -263,6 +263,7 @@ namespace CALRATOR.ModBus.SPISC
                     ReadTfg_Rec(e, out error);
                     break;
             }
+            e.Result = error;
             // -100 is a control code, not a percentage. ProgressChanged disables the Cancel button
             // on it. The one-second pause that follows leaves the final messages visible before
             // completion closes the form.
@@ -302,8 +303,8 @@ namespace CALRATOR.ModBus.SPISC
         {
             if (IsDisposed)
                 return;
-            // The result is shown only if DoWork put a string into e.Result.
-            string errorMsg = e.Result as string;
+            // An exception of DoWork, or a string DoWork put into e.Result, is shown.
+            string errorMsg = e.Error != null ? e.Error.Message : e.Result as string;
             if (!string.IsNullOrEmpty(errorMsg))
             {
                 MessageBox.Show(errorMsg,"Ошибка ввода/вывода",MessageBoxButtons.OK,MessageBoxIcon.Error);
@@ -463,7 +464,7 @@ namespace CALRATOR.ModBus.SPISC
 
 
                 List<ArcSPi_SingleRecord> resRecList = new List<ArcSPi_SingleRecord>();
-                for (int i = 0, recCounter = 0; recCounter < this.numberOfRecords; recCounter++)
+                for (int i = 0, recCounter = 0; recCounter < this.numberOfRecords && !backgroundWorker1.CancellationPending; recCounter++)
                 {
                     // i counts failed reads overall. Once any read has failed, every later record
                     // gets a single attempt instead of 4.
@@ -520,7 +521,8 @@ namespace CALRATOR.ModBus.SPISC
             {
                 // если ошибка записи иди не было запроса
 
-                backgroundWorker1.ReportProgress(0, modBusError == ModBusError.NO_ERROR ? "Нет ответа или данные повреждены" : "Исключение " + modBusError);
+                errorStr = modBusError == ModBusError.NO_ERROR ? "Нет ответа или данные повреждены" : "Исключение " + modBusError;
+                backgroundWorker1.ReportProgress(0, errorStr);
 
             }
         }
@@ -544,14 +546,15 @@ namespace CALRATOR.ModBus.SPISC
             ModBusError ModBusError = 0;
             // Both words go to address 68, which is the UInt32 "Выбрать день" in the device map.
             bool write_ok = mdev.WriteRegVariables(0, adr, (ushort)dataToTFG.Length, dataToTFG, ref ModBusError);
-            // A failed write is reported, but the read below still runs.
+            // A failed write is reported and shown at the end, but the read below still runs.
             if (write_ok && ModBusError == ModBusError.NO_ERROR)
             {
                 backgroundWorker1.ReportProgress(-1, "Запись данных выполнена");
             }
             else
             {
-                backgroundWorker1.ReportProgress(0, ModBusError == ModBusError.NO_ERROR ? "Нет ответа или данные повреждены" : "Исключение " + ModBusError);
+                errorStr = ModBusError == ModBusError.NO_ERROR ? "Нет ответа или данные повреждены" : "Исключение " + ModBusError;
+                backgroundWorker1.ReportProgress(0, errorStr);
             }
 
             backgroundWorker1.ReportProgress(-1, "Выполняется формирование данных");         // отображение прогреса вручную - как заглушка

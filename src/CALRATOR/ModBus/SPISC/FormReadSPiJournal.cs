@@ -184,7 +184,7 @@ namespace CALRATOR.ModBus.SPISC
 		{
 			if( this.IsDisposed ) return;
 
-			string _res = e.Result as string;
+			string _res = e.Error != null ? e.Error.Message : e.Result as string;
 
 			if( !string.IsNullOrEmpty( _res ) )
 			{
@@ -211,8 +211,8 @@ namespace CALRATOR.ModBus.SPISC
 		// Закрытие формы
 		private void FormReadSPiArchieves_FormClosing( object sender, FormClosingEventArgs e )
 		{
-			// The worker reads CancellationPending only if DoWork checks it; the DoWork shown
-			// never checks it, so the read runs on after the form closes.
+			// DoWork checks CancellationPending before each record, so the read stops after the
+			// record in progress.
 			if( backgroundWorker1.IsBusy )
 			{
 				textBoxMessages.Text += "Отмена операций...";
@@ -270,7 +270,7 @@ namespace CALRATOR.ModBus.SPISC
 				Convert8BytesBlock converter = new Convert8BytesBlock();
 
 				// Ierr counts failed reads over the whole journal; after 3 failures reading stops.
-				for( int Ierr = 0, i = 0; i < numberOfRecords && Ierr < 3; i++ )
+				for( int Ierr = 0, i = 0; i < numberOfRecords && Ierr < 3 && !backgroundWorker1.CancellationPending; i++ )
 				{
 					// While nothing has failed a record gets up to 4 attempts, afterwards only 1.
 					int count = Ierr == 0 ? 4 : 1;
@@ -310,6 +310,9 @@ namespace CALRATOR.ModBus.SPISC
 					}
 					while( --count > 0 && Merr == ModBusError.NoErrors && !readSuccess );
 
+					if( !readSuccess ) e.Result = Merr == ModBusError.NoErrors ?
+							"Нет ответа или данные повреждены" : "Исключение " + Merr;
+
 					// A ModBus exception from the device ends the whole read, not just this
 					// record.
 					if( Merr != ModBusError.NoErrors ) break;
@@ -318,8 +321,9 @@ namespace CALRATOR.ModBus.SPISC
 
 			else  // Сообщение об ошибке
 			{
-				backgroundWorker1.ReportProgress( 0, Merr == ModBusError.NoErrors ?
-						"Нет ответа или данные повреждены" : "Исключение " + Merr );
+				e.Result = Merr == ModBusError.NoErrors ?
+						"Нет ответа или данные повреждены" : "Исключение " + Merr;
+				backgroundWorker1.ReportProgress( 0, e.Result );
 			}
 
 			// Cancel is disabled before the final pause so the user cannot close the form while
