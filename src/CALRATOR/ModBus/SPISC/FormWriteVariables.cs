@@ -172,6 +172,11 @@ namespace CALRATOR.ModBus.SPISC
         /// </summary>
         private void backgroundWorker1_RunWorkerCompleted(object sender, RunWorkerCompletedEventArgs e)
         {            
+            if (e.Error != null)
+            {
+                m_WriteErrorAddresses += e.Error.Message;
+            }
+
             if (m_WriteErrorAddresses.Length > 0)
             {
                 MessageBox.Show(m_WriteErrorAddresses, "Ошибка записи данных в регистры устройства", MessageBoxButtons.OK, MessageBoxIcon.Error);
