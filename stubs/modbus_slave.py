@@ -69,7 +69,8 @@ Additions of this stand-in:
                                    on until ATE0; ATD<number> answers CONNECT 9600 after
                                    `connectdelay` seconds (default 1) and then carries Modbus
                                    frames until "+++" between 1 s silences (answer OK, command
-                                   mode; ATO resumes, ATH hangs up)
+                                   mode; ATO resumes, ATH hangs up); ATD<number>; (a voice
+                                   call) answers OK and stays in command mode
     busy = 5551234                 ATD to this number answers BUSY (several numbers allowed,
     nocarrier = 5550000            only digits are compared); likewise NO CARRIER
     noanswer = 5559999             and NO ANSWER
@@ -605,7 +606,7 @@ class Link:
         setting = re.fullmatch(r'\+(CLIP|CMEE|IPR)(\?|=(\d+))', up)
         if up.startswith('D'):
             number = re.sub(r'\D', '', cmd[1:])
-            answer = self.slave.dial.get(number, 'CONNECT 9600')
+            answer = self.slave.dial.get(number, 'OK' if cmd.endswith(';') else 'CONNECT 9600')
             self.dialing = (time.time() + self.slave.connect_delay, answer)
         elif up in ('E0', 'E1', 'E'):
             self.echo = up == 'E1'

@@ -1201,7 +1201,9 @@ namespace GALDELIX
             {
                 bool hasError;
                 int readedLines;
-                string answer = ReadAnswer(3, out readedLines, out hasError);
+                // OK, the answer to a voice call (ATD...;), is kept in the answer.
+                string answer = ReadAnswer(C_AnswerOKStr, 3, m_Recomm_Answer_OK_ReadTimeout,
+                    out readedLines, out hasError);
                 AddLogMessage(answer);
                 int connectPos = answer.IndexOf(C_ConnectStr);
                 if (connectPos >= 0)
@@ -1218,8 +1220,9 @@ namespace GALDELIX
                 }
                 else if (answer == C_AnswerOKStr)
                 {
+                    // After OK the modem stays in command mode for the voice call.
                     result = CallResult.ConnectOK;
-                    mv_IsCommandMode = false;
+                    mv_IsCommandMode = true;
                     mv_State = StateEnum.CommVoice;
                     mv_CarrierOK = true;
                 }

@@ -290,7 +290,21 @@ namespace SPISC.Tests
                         Assert.Equal(DialogResult.None, f.DialogResult);
                         Assert.Equal("Занято", Find<Label>(f, "labelResult").Text);
                         Assert.Contains("попытка 2 из 2", Find<RichTextBox>(f, "richTextBoxLog").Text);
+
+                        // The other call is a voice call, which the modem confirms with OK and
+                        // which leaves it in command mode; it is hung up as Form1 does.
+                        Find<TextBox>(f, "textBoxPhoneNumber").Text = "89001234567;";
+                        Find<Button>(f, "buttonCall").PerformClick();
+                        Pump(() => f.DialogResult != DialogResult.None || Find<Button>(f, "buttonCall").Enabled);
+                        Assert.Equal(DialogResult.OK, f.DialogResult);
                     }
+                    Assert.Equal(StateEnum.CommVoice, modem.State);
+                    using (FormDisconnectModem d = new FormDisconnectModem(modem))
+                    {
+                        d.Show();
+                        Pump(() => !d.Visible);
+                    }
+                    Assert.Equal(StateEnum.Ready, modem.State);
                 }
                 finally
                 {
