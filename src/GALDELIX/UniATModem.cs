@@ -1051,6 +1051,7 @@ namespace GALDELIX
             int readedLines;
             string answer;
             bool success = false;
+            bool hasError;
             try
             {
                 StateEnum oldState = mv_State;
@@ -1069,10 +1070,9 @@ namespace GALDELIX
                         m_SerialPort.DtrEnable = false;
                         Thread.Sleep(50);
                         mv_State = oldState;
-                        // The out parameter receives ReadAnswer's hasError. It is overwritten
-                        // below when the answer is an exact NO CARRIER or NO DIALTONE.
+                        // Only an exact NO CARRIER or NO DIALTONE confirms the hang-up.
                         answer = ReadAnswer(C_NoCarrierStr, 3, C_Answer_OK_ReadTimeout,
-                            out readedLines, out success);
+                            out readedLines, out hasError);
                         if (answer == C_NoCarrierStr || answer == C_NoCarrierStr2)
                         {
                             success = true;
@@ -1080,7 +1080,11 @@ namespace GALDELIX
                         }
                     } while (--tryCnt > 0 && answer == null);
                     if (success)
+                    {
                         mv_IsCommandMode = true;
+                        mv_State = StateEnum.Ready;
+                        mv_CarrierOK = false;
+                    }
                     else
                     {
                         V25_CheckAndSetCmdMode();
