@@ -1421,8 +1421,13 @@ namespace GALDELIX
             if (mv_CarrierOK && !mv_IsCommandMode)
             {
                 int readedBytes = m_SerialPort.Read(buffer, offset, count);
-                if (readedBytes > 0)
-                    AddBytesAndCheck_NOCARRIER(buffer, offset, readedBytes);
+                // NO CARRIER from the modem ends the call and returns it to command mode.
+                if (readedBytes > 0 && AddBytesAndCheck_NOCARRIER(buffer, offset, readedBytes))
+                {
+                    mv_IsCommandMode = true;
+                    mv_CarrierOK = false;
+                    mv_State = StateEnum.Ready;
+                }
                 return readedBytes;
             }
             return -1;
