@@ -1864,7 +1864,8 @@ namespace GALDELIX
                     ci += 4;
                 }
 
-                if (mv_State != StateEnum.NotConnected)
+                // During a data call the modem takes no AT commands, so the call state is kept.
+                if (mv_State != StateEnum.NotConnected && mv_IsCommandMode)
                 {
                     GsmRegStatus gsmRegStatus = GSM07_RegStatus;
                     // When the modem is not registered and not searching, the SIM is checked and
