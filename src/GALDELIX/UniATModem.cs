@@ -2044,7 +2044,7 @@ namespace GALDELIX
                             }
                         }
                         sPort.StopBits = StopBits.One;
-                        if (comPortParams[3].Length == 1)
+                        if (comPortParams[3].Length > 0)
                         {
                             switch (comPortParams[3])
                             {
