@@ -61,6 +61,8 @@ namespace CALRATOR.ModBus.SPISC
             // Never set to true, so the method always returns false whether or not decoding
             // succeeded.
             bool ErrCode = false;
+            // End of the block in the buffer
+            int blockEnd = offset + length;
             try
             {
                 #region Decode common information
@@ -76,16 +78,15 @@ namespace CALRATOR.ModBus.SPISC
                 ++offset;
 
                 // Serial number representation
-                UInt64 SN = (((UInt64)data[offset]) << 48) |
+                UInt64 SN = (((UInt64)data[offset]) << 40) |
                     (((UInt64)data[offset + 1]) << 32) |
                     (((UInt64)data[offset + 2]) << 24) |
                     (((UInt64)data[offset + 3]) << 16) |
                     (((UInt64)data[offset + 4]) << 8) |
                     ((UInt64)data[offset + 5]);
 
-                // Byte offset+2 shifts by 24 just like offset+3 would at 32, so the six bytes are
-                // not one contiguous big-endian value; for bytes 00 00 00 00 00 01 the text is
-                // "1".
+                // The six bytes are one big-endian value; for bytes 00 00 00 00 00 01 the text
+                // is "1".
                 SerialNumber = SN.ToString();
 
                 offset += 6;
@@ -116,7 +117,7 @@ namespace CALRATOR.ModBus.SPISC
 
 
                 // Extended items start right after the zero terminator.
-                if (ExtData && endOff < data.Length)
+                if (ExtData && endOff >= 0)
                 {
                     int offExt = endOff + 1;
 
@@ -126,9 +127,8 @@ namespace CALRATOR.ModBus.SPISC
                         // followed by that payload; the high bits select the item.
                         int itemLen = data[offExt] & 0x0F;
 
-                        // Stops the walk when the payload would reach or pass the end of the
-                        // buffer.
-                        if ((offExt + itemLen + 1) < data.Length)
+                        // Stops the walk when the payload would pass the end of the buffer.
+                        if ((offExt + itemLen + 1) <= data.Length)
                         {
                             switch (data[offExt++])
                             {
@@ -164,7 +164,7 @@ namespace CALRATOR.ModBus.SPISC
                             offExt = data.Length;
                         }
                         
-                    } while ((offExt < data.Length) && offExt < length);                    
+                    } while ((offExt < data.Length) && offExt < blockEnd);                    
                 }
 
                 #endregion
