@@ -87,10 +87,9 @@ namespace SPIAPI
 
         public static TimeSpan SPIUnpackTime(ushort packedTime)
         {
-            // Adding one before scaling back rounds toward the later second, so unpacking 2730
-            // gives 01:00:01.
-            packedTime++;
-            int hours = (packedTime * 675) >> 9;
+            // Gives the latest second that packs to the value, so unpacking 2730 gives 01:00:00
+            // and 65535 gives 23:59:59.
+            int hours = ((packedTime + 1) * 675 - 1) >> 9;
             int seconds;
             hours = Math.DivRem(hours, 60, out seconds);
             return new TimeSpan(hours / 60, hours % 60, seconds);
@@ -143,8 +142,7 @@ namespace SPIAPI
 // Вычисляем номер текущего месяца 
             while ((m < 11) && (days >= months[m + 1])) m++;
 
-            packedTime++;
-            int hours = (packedTime * 675) >> 9;
+            int hours = ((packedTime + 1) * 675 - 1) >> 9;
             int minutes, seconds;
             hours = Math.DivRem(hours, 60, out minutes);
             // The remainder of DivRem is seconds, taken over from the variable named minutes.
