@@ -241,18 +241,20 @@ namespace SPUDBClient
 			this.waitingSum = waitingSum;
 		}
 
-		// Загрузить смесь газов из входного объекта
-		private void LoadGasMixtureInternal()
+		// Загрузить смесь газов из входного объекта (или из данной смеси)
+		private void LoadGasMixtureInternal( GasMixtureTFG gasMixture = null )
 		{
+			if( gasMixture == null ) gasMixture = gasMixtureShared;
+
 			// NaN marks that no mixture was given; the parameterless constructor leaves the grid
 			// empty.
-			if( gasMixtureShared != null && !double.IsNaN( waitingSum ) )
+			if( gasMixture != null && !double.IsNaN( waitingSum ) )
 			{
 				double[] fractions;
 				string[] names;
 
 				// Читаем из входного объекта состав смеси
-				gasMixtureShared.GetMixture( out fractions, out names );
+				gasMixture.GetMixture( out fractions, out names );
 
 				// Чистим предыдущий контент
 				if( dataGridView1.RowCount > 0 ) dataGridView1.Rows.Clear();
@@ -402,11 +404,12 @@ namespace SPUDBClient
 				{
 					// Загрузка в виртуальный объект
 
-					gasMixtureShared.LoadMixture( molarParts );
+					GasMixtureTFG gasMixtureLoaded = new GasMixtureTFG();
+					gasMixtureLoaded.LoadMixture( molarParts );
 
 					// Загрузка в таблицу
 
-					LoadGasMixtureInternal();
+					LoadGasMixtureInternal( gasMixtureLoaded );
 				}
 			}
 		}

@@ -9,6 +9,7 @@ using CALRATOR.ModBus.SPISC;
 using CALRATOR.ModBusAPI;
 using CALRATOR.ModBusAPI.Forms;
 using GALDELIX;
+using SPUDBClient;
 using Xunit;
 
 namespace SPISC.Tests
@@ -310,6 +311,30 @@ namespace SPISC.Tests
                 {
                     m.Disconnect();
                 }
+            }
+        }
+
+        [Fact]
+        public void GasFormTakesTheClipboardIntoTheTableAndChangesTheMixtureOnlyOnApply()
+        {
+            Clipboard.SetText("90\n4\n2\n1\n0.5\n1.5\n1\n0\n");
+            // As button3_Click opens it: a new mixture and 100 %; the clipboard, then Cancel.
+            GasMixtureTFG mixture = new GasMixtureTFG();
+            foreach (string button in new[] { "buttonCancel", "buttonAccept" })
+                using (GasMixtureEditForm form = new GasMixtureEditForm(mixture, 100.0))
+                {
+                    form.Show();
+                    Find<Button>(form, "buttonLoadFromClipboard").PerformClick();
+                    Assert.Equal(90.0, (double)Find<DataGridView>(form, "dataGridView1")[1, 0].Value, 6);
+                    Find<Button>(form, button).PerformClick();
+                    Assert.Equal(button == "buttonAccept" ? 90.0 : 0.0, mixture.Metan, 6);
+                }
+            // Without a mixture the button leaves the form as it is.
+            using (GasMixtureEditForm form = new GasMixtureEditForm())
+            {
+                form.Show();
+                Find<Button>(form, "buttonLoadFromClipboard").PerformClick();
+                Assert.Equal(0, Find<DataGridView>(form, "dataGridView1").RowCount);
             }
         }
     }
