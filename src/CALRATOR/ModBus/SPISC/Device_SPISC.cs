@@ -142,9 +142,8 @@ namespace CALRATOR.ModBus.SPISC
             }
             DeviceRunStatus = (reportData[offset + 9] == 0xFF);
 
-            // Search for the name terminator starts at byte 10 but runs to the end of the whole
-            // array, not just this report.
-            int nameTerminatorIndex = Array.IndexOf(reportData, (byte)0, offset + 10);
+            // Search for the name terminator runs from byte 10 to the end of this report.
+            int nameTerminatorIndex = Array.IndexOf(reportData, (byte)0, offset + 10, reportLength - 9);
 
             if (nameTerminatorIndex < 0)
             {
