@@ -586,7 +586,7 @@ namespace CALRATOR.ModBus.SPISC
 
             last = variablesList.Count;                     // нациальный индекс 
 
-            // Addresses 58 to 78: eleven entries, all UInt32 except the Float32 limit at address
+            // Addresses 58 to 80: twelve entries, all UInt32 except the Float32 limit at address
             // 74. The ranges in the labels are not enforced here.
             variablesList.Add(
                 new ModBusVariableUInt32("Кол-во усредняемых отсчётов частоты (1-10) (N_Freq)",
@@ -652,7 +652,7 @@ namespace CALRATOR.ModBus.SPISC
 
             last = variablesList.Count;
 
-            // Addresses 80 to 86.
+            // Addresses 82 to 88.
             variablesList.Add(
                 new ModBusVariableFloat32("Множитель поправки по температуре",
                     a, ms, bo, false)
@@ -674,7 +674,7 @@ namespace CALRATOR.ModBus.SPISC
 
             last = variablesList.Count;
 
-            // Addresses 88 to 92.
+            // Addresses 90 to 94.
             variablesList.Add(
                 new ModBusVariableFloat32("Тестовое значение температуры",
                     a, ms, bo, false)
@@ -692,7 +692,7 @@ namespace CALRATOR.ModBus.SPISC
 
             last = variablesList.Count;
 
-            // Addresses 94 to 100.
+            // Addresses 96 to 102.
             variablesList.Add(
                 new ModBusVariableFloat32("Верхний порог срабатывания НС по темп.",
                     a, ms, bo, false)
@@ -714,7 +714,7 @@ namespace CALRATOR.ModBus.SPISC
 
             last = variablesList.Count;
 
-            // Addresses 102 to 110.
+            // Addresses 104 to 112.
             variablesList.Add(
                 new ModBusVariableFloat32("Макс. Udd",
                     a, ms, bo, false)
@@ -740,7 +740,7 @@ namespace CALRATOR.ModBus.SPISC
 
             last = variablesList.Count;
 
-            // Addresses 112 to 120.
+            // Addresses 114 to 122.
             variablesList.Add(
                 new ModBusVariableFloat32("Cмещение нуля датчика перепада на фильтре",
                     a, ms, bo, false)
@@ -766,7 +766,7 @@ namespace CALRATOR.ModBus.SPISC
 
             last = variablesList.Count;
 
-            // Addresses 122 to 130.
+            // Addresses 124 to 132.
             variablesList.Add(
                 new ModBusVariableFloat32("Cмещение нуля датчика перепада на САГ",
                     a, ms, bo, false)
@@ -792,7 +792,7 @@ namespace CALRATOR.ModBus.SPISC
 
             last = variablesList.Count;
 
-            // Addresses 132 to 142. The first set starts after this block, at address 144.
+            // Addresses 134 to 144. The first set starts after this block, at address 146.
             variablesList.Add(
                 new ModBusVariableFloat32("Внутрение опорное напряжение AD7793",
                     a, ms, bo, false)
@@ -823,8 +823,8 @@ namespace CALRATOR.ModBus.SPISC
             // take the same colour, so they look like one table.
             Color _grpcolor = colPic.GetNextColor();
             // Two identical parameter sets, numbered 1 and 2 in the labels. Each set takes 8 + 5 ×
-            // 64 = 328 floats, or 656 registers. Set 1 covers 144 to 799 and set 2 covers 800 to
-            // 1455.
+            // 64 = 328 floats, or 656 registers. Set 1 covers 146 to 801 and set 2 covers 802 to
+            // 1457.
             for (int i = 1; i<=2; i++)
             {
                 #region Наборы
@@ -843,8 +843,8 @@ namespace CALRATOR.ModBus.SPISC
                 base.MakeNewGroupAndAddToBuf(last, variablesList.Count, Color.Black, "");
                 last = variablesList.Count;
 
-                // The eight scalar settings of a set. For set 1 these are addresses 144 to 158,
-                // and for set 2 they are 800 to 814.
+                // The eight scalar settings of a set. For set 1 these are addresses 146 to 160,
+                // and for set 2 they are 802 to 816.
                 variablesList.Add(
                     new ModBusVariableFloat32(String.Format("Набор {0}: [Dy] Диаметр (100)", i),
                         a, ms, bo, false)
@@ -878,11 +878,11 @@ namespace CALRATOR.ModBus.SPISC
                         a, ms, bo, false)
                     ); a += 2;
 
-                base.MakeNewGroupAndAddToBuf(last, variablesList.Count, colPic.GetNextColor(), "Настр. Параметры набора №1");
+                base.MakeNewGroupAndAddToBuf(last, variablesList.Count, colPic.GetNextColor(), String.Format("Настр. Параметры набора №{0}", i));
 
                 // Each table of 64 floats is split into two groups of 32. The index in the label
                 // is 32 * j + f, so it runs from 0 to 63 across both halves. In set 1, the F table
-                // covers addresses 160 to 287.
+                // covers addresses 162 to 289.
                 for (int j = 0; j < 2; j++)
                 {
                     last = variablesList.Count;
@@ -898,7 +898,7 @@ namespace CALRATOR.ModBus.SPISC
                     base.MakeNewGroupAndAddToBuf(last, variablesList.Count, _grpcolor, "Настройки К1");
                 }
                 _grpcolor = colPic.GetNextColor();
-                // In set 1, the A table covers addresses 288 to 415.
+                // In set 1, the A table covers addresses 290 to 417.
                 for (int j = 0; j < 2; j++)
                 {
                     last = variablesList.Count;
@@ -913,7 +913,7 @@ namespace CALRATOR.ModBus.SPISC
                     base.MakeNewGroupAndAddToBuf(last, variablesList.Count, _grpcolor, "Настройки К2");
                 }
                 _grpcolor = colPic.GetNextColor();
-                // In set 1, the K table covers addresses 416 to 543.
+                // In set 1, the K table covers addresses 418 to 545.
                 for (int j = 0; j < 2; j++)
                 {
                     last = variablesList.Count;
@@ -928,7 +928,7 @@ namespace CALRATOR.ModBus.SPISC
                     base.MakeNewGroupAndAddToBuf(last, variablesList.Count, _grpcolor, "Настройки К3");
                 }
                 _grpcolor = colPic.GetNextColor();
-                // In set 1, the dP table covers addresses 544 to 671.
+                // In set 1, the dP table covers addresses 546 to 673.
                 for (int j = 0; j < 2; j++)
                 {
                     last = variablesList.Count;
@@ -943,7 +943,7 @@ namespace CALRATOR.ModBus.SPISC
                     base.MakeNewGroupAndAddToBuf(last, variablesList.Count, _grpcolor, "Настройки К4");
                 }
                 _grpcolor = colPic.GetNextColor();
-                // In set 1, the Uk table covers addresses 672 to 799.
+                // In set 1, the Uk table covers addresses 674 to 801.
                 for (int j = 0; j < 2; j++)
                 {
                     last = variablesList.Count;
@@ -960,12 +960,12 @@ namespace CALRATOR.ModBus.SPISC
                 #endregion
             }
             #region Таблицы
-            // The shared tables follow the second set at address 1456.
+            // The shared tables follow the second set at address 1458.
             _grpcolor = colPic.GetNextColor();
 
             last = variablesList.Count;
 
-            // 16 floats at 1456 to 1486.
+            // 16 floats at 1458 to 1488.
             for (int j = 0; j < 16; j++)
             {
                 variablesList.Add(
@@ -976,7 +976,7 @@ namespace CALRATOR.ModBus.SPISC
             base.MakeNewGroupAndAddToBuf(last, variablesList.Count, _grpcolor, "Напряжения датчика при 20 грд.С");
 
             // Eight tables of 16 floats each, with parameter numbers 6 to 13 in the labels. They
-            // cover addresses 1488 to 1743, and each one gets its own colour.
+            // cover addresses 1490 to 1745, and each one gets its own colour.
             for (int i = 0; i < 8; i++)
             {
                 _grpcolor = colPic.GetNextColor();
@@ -997,7 +997,7 @@ namespace CALRATOR.ModBus.SPISC
             _grpcolor = colPic.GetNextColor();
             last = variablesList.Count;
 
-            // Addresses 1744 to 1758. The label index is zero-based, but the reference temperature
+            // Addresses 1746 to 1760. The label index is zero-based, but the reference temperature
             // number is one-based.
             for (int j = 0; j < 8; j++)
             {
@@ -1011,7 +1011,7 @@ namespace CALRATOR.ModBus.SPISC
             _grpcolor = colPic.GetNextColor();
             last = variablesList.Count;
 
-            // Addresses 1760 to 1774.
+            // Addresses 1762 to 1776.
             for (int j = 0; j < 8; j++)
             {
                 variablesList.Add(
@@ -1024,7 +1024,7 @@ namespace CALRATOR.ModBus.SPISC
             _grpcolor = colPic.GetNextColor();
             last = variablesList.Count;
 
-            // Addresses 1776 to 1790.
+            // Addresses 1778 to 1792.
             for (int j = 0; j < 8; j++)
             {
                 variablesList.Add(
@@ -1035,7 +1035,7 @@ namespace CALRATOR.ModBus.SPISC
             base.MakeNewGroupAndAddToBuf(last, variablesList.Count, _grpcolor, "Смещение T");
             #endregion
             #region Резерв
-            // Reserve at 1792 and 1794. The last register used is 1795.
+            // Reserve at 1794 and 1796. The last register used is 1797.
             variablesList.Add(
                 new ModBusVariableFloat32("Rezerv0: резерв",
                     a, ms, bo, false)

@@ -436,9 +436,7 @@ namespace CALRATOR.ModBus.SPISC
                         variablesList.Add(new ModBusVariableFloat32(string.Format("Набор {0}: [co2] Состав газа - co2 (0.71)", i), base_address, msct, relocate_bytes, readOnly)); base_address += 2;
                         variablesList.Add(new ModBusVariableFloat32(string.Format("Набор {0}: [Rn_const] Плотность газа - константа (0.696)", i), base_address, msct, relocate_bytes, readOnly)); base_address += 2;
                         endIndex = variablesList.Count; // ставим точку останова разметки
-                        // Both sets are given this same group name, so only the variable labels
-                        // (through {0} = i) tell the sets apart.
-                        MakeNewGroupAndAddToBuf(startIndex, endIndex, cp.GetNextColor(), "Настр. Параметры набора №1");
+                        MakeNewGroupAndAddToBuf(startIndex, endIndex, cp.GetNextColor(), string.Format("Настр. Параметры набора №{0}", i));
 
 
                         // настройки кривых
