@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.Diagnostics;
 using System.IO.Ports;
-using System.Linq;
 using System.Threading;
 using System.Windows.Forms;
 using CALRATOR.ModBus.SPISC;
@@ -60,20 +59,8 @@ namespace SPISC.Tests
         /// </summary>
         private static List<string> ShowDialogTakingBoxes(Form dialog)
         {
-            List<string> boxes = new List<string>();
-            using (System.Windows.Forms.Timer closer = new System.Windows.Forms.Timer())
-            {
-                closer.Interval = 200;
-                closer.Tick += (s, e) =>
-                {
-                    foreach (Form f in Application.OpenForms.Cast<Form>().ToArray())
-                        if (f != dialog && f.Modal) { boxes.Add(f.Text); f.Close(); }
-                };
-                closer.Start();
-                dialog.ShowDialog();
-            }
-            dialog.Dispose();
-            return boxes;
+            using (dialog)
+                return Form1Tests.Answer(() => dialog.ShowDialog(), null, dialog);
         }
 
         /// <summary>A journal table as Form1's dataGridViewJournal: five columns.</summary>
