@@ -55,7 +55,7 @@ report = 18 31 00 00 00 01 23 45 FF 54 46 47 2D 32 53 00 24 01 00 02 05 00
 
                 // Form1.7.cs: ref form, the parser skips the byte count.
                 byte[] data = null;
-                ModBusError err = ModBusError.NONE;
+                ModBusError err = ModBusError.NoError;
                 Assert.True(m.ReportSlaveID(0, ref data, ref err));
                 Assert.Equal(0x16, data[0]);
                 ModbusCmdx11_Parser p = new ModbusCmdx11_Parser();
@@ -80,7 +80,7 @@ report = 18 31 00 00 00 01 23 45 FF 54 46 47 2D 32 53 00 24 01 00 02 05 00
             {
                 Device_TFG2S_VRG_01 dev = new Device_TFG2S_VRG_01();
                 ModBusMasterDeviceRTU m = Open(s, dev);
-                ModBusError err = ModBusError.MODBUS_ERROR_NONE;
+                ModBusError err = ModBusError.NoError;
                 // One register (FC 06), as FormWriteVariables does it.
                 dev.GetVariableReference(14).StringValue = "17";
                 Assert.True(m.WriteVariableValue(0, 14, ref err));
@@ -98,7 +98,7 @@ report = 18 31 00 00 00 01 23 45 FF 54 46 47 2D 32 53 00 24 01 00 02 05 00
                 Device_TFG2S_VRG_01 dev = new Device_TFG2S_VRG_01();
                 ModBusMasterDeviceRTU m = Open(s, dev, events);
                 ushort[] buf = new ushort[10];
-                ModBusError err = ModBusError.None;
+                ModBusError err = ModBusError.NoError;
                 // An address the slave does not hold: exception 02, retrying is pointless.
                 Assert.False(m.ReadRegVariables(0, false, 0x9000, 2, ref err, buf));
                 Assert.Equal(ModBusError.ExceptionIllegalDataAddress, err);
@@ -226,7 +226,7 @@ report = 18 31 00 00 00 01 23 45 FF 54 46 47 2D 32 53 00 24 01 00 02 05 00
             i32.WriteValueToPDUData(pdu, 0);
             Assert.Equal(new byte[] { 0xFF, 0xFF, 0xFF, 0xFE }, pdu);
             Assert.Equal("-2", i32.StringValue);
-            ModBusVariableUInt64 bcd = new ModBusVariableUInt64("b", 0, ModBusMemSegment.Holding, ModBusBytesOrder.INVERSE, true);
+            ModBusVariableUInt64 bcd = new ModBusVariableUInt64("b", 0, ModBusMemSegment.Holding, ModBusBytesOrder.CD_AB, true);
             bcd.IsBCD = true;
             bcd.SetValueFromPDUData(new byte[] { 0x56, 0x78, 0x12, 0x34, 0, 0, 0, 0 }, 0);
             Assert.Equal("12345678", bcd.StringValue);

@@ -3,24 +3,17 @@ using System;
 namespace CALRATOR.ModBusAPI
 {
     /// <summary>
-    /// Result of a Modbus request. Every "no error" spelling is 0, so "err == 0" works as well.
+    /// Result of a Modbus request. NoError is 0, so "err == 0" works as well.
     /// Values 1..255 are the exception code of the slave's exception reply as it came (02 is
     /// ExceptionIllegalDataAddress); the exchange failures follow from 0x100.
     /// </summary>
     public enum ModBusError
     {
         NoError = 0,
-        None = NoError,
-        NONE = NoError,
-        NO_ERROR = NoError,
-        NoErrors = NoError,
-        MODBUS_ERROR_NONE = NoError,
-        Success = NoError,
         /// <summary>Исключение 02: адрес регистра отсутствует в приборе</summary>
         ExceptionIllegalDataAddress = 0x02,
         /// <summary>Не пришло ни одного байта ответа за ResponseTimeOut ведомого</summary>
         DeviceIsNotResponse = 0x100,
-        NoResponse = DeviceIsNotResponse,
         /// <summary>Ответ начался, но не пришёл целиком за ResponseTimeOut</summary>
         Timeout = 0x101,
         /// <summary>Ответ повреждён: не сошлась CRC, чужой адрес или функция</summary>
@@ -33,29 +26,12 @@ namespace CALRATOR.ModBusAPI
 
     /// <summary>
     /// Register segment of a variable: input registers (FC 04, read only by the protocol) or
-    /// holding registers (FC 03 read, FC 06/16 write). The device maps each use their own spelling.
+    /// holding registers (FC 03 read, FC 06/16 write).
     /// </summary>
     public enum ModBusMemSegment
     {
         Input = 0,
-        inputRegister = Input,
-        InputRegister = Input,
-        InputRegisters = Input,
-        InputReg = Input,
-        IR = Input,
-        Analog_Input_Registers = Input,
-        READ_INPUT_REGISTERS = Input,
-        Holding = 1,
-        holdingRegister = Holding,
-        HoldingRegister = Holding,
-        HoldingRegisters = Holding,
-        HoldingReg = Holding,
-        HR = Holding,
-        HReg = Holding,
-        ModbusHR = Holding,
-        SEG_HOLDING = Holding,
-        Analog_Output_Holding_Registers = Holding,
-        READ_HOLDING_REGISTERS = Holding
+        Holding = 1
     }
 
     /// <summary>
@@ -66,18 +42,10 @@ namespace CALRATOR.ModBusAPI
     {
         /// <summary>A B C D: старшее слово первым, в слове старший байт первым</summary>
         BigEndian = 0,
-        /// <summary>Байты 4-3-2-1, старший первым: то же, что BigEndian (смесь газа в Form1.4.cs
-        /// пишется в этот прибор старшим словом вперёд)</summary>
-        tPROT4_PROT3_PROT2_PROT1 = BigEndian,
         /// <summary>C D A B: младшее слово первым, в слове старший байт первым</summary>
         CD_AB = 1,
-        /// <summary>Обратный порядок слов (комментарии EK_270.cs, Device_UltraSound_001.cs)</summary>
-        INVERSE = CD_AB,
         /// <summary>D C B A: байты значения в порядке памяти, младший первым</summary>
-        DCBA = 2,
-        LittleEndian = DCBA,
-        /// <summary>Байты памяти 0,1,2,3 (4,5,6,7) подряд, как в имени: то же, что DCBA</summary>
-        first_0_1_2_3__4_5_6_7 = DCBA
+        DCBA = 2
     }
 
     /// <summary>

@@ -41,7 +41,7 @@ namespace CALRATOR.ModBus.SPISC
 
 		private bool SeekP(int chipNumber, ushort pos)
 		{
-			ModBusError mre = ModBusError.None;
+			ModBusError mre = ModBusError.NoError;
 			bool reqRes;
 			int repeatsToRestart = RetryPasses;
 
@@ -55,12 +55,12 @@ namespace CALRATOR.ModBus.SPISC
 				Thread.Sleep(reqRes ? SleepIfOK : SleepIfBAD);	// пауза
 				// A device-reported error ends the retries at once, since repeating the same
 				// request is not expected to change the answer.
-				if (mre != ModBusError.None) // Если пришла ошибка от устройства
+				if (mre != ModBusError.NoError) // Если пришла ошибка от устройства
 				{
 					break;
 				}
 			} while (--repeatsToRestart > 0 && !reqRes);
-			return (reqRes && mre == ModBusError.None);
+			return (reqRes && mre == ModBusError.NoError);
 		}
 
 		private bool SeekPosAndReadBytes(int chipNumber, ushort pos, int bytesCount, BackgroundWorker backWorker, bool useReport)
@@ -76,10 +76,10 @@ namespace CALRATOR.ModBus.SPISC
 				float rpFloat = 0f;
 				float rpStep = 100f / bytesCount;
 
-				ModBusError mre = ModBusError.None;
+				ModBusError mre = ModBusError.NoError;
 
 				bool reqRes = true;
-				for (int i = 0; i < bytesCount && reqRes && mre == ModBusError.None; i++)
+				for (int i = 0; i < bytesCount && reqRes && mre == ModBusError.NoError; i++)
 				{
 					int repeatsToRestart = RetryPasses;
 					do
@@ -106,7 +106,7 @@ namespace CALRATOR.ModBus.SPISC
 								break;
 							}
 						}
-						if (mre != ModBusError.None) // Если пришла ошибка от устройства
+						if (mre != ModBusError.NoError) // Если пришла ошибка от устройства
 						{
 							break;
 						}
@@ -141,7 +141,7 @@ namespace CALRATOR.ModBus.SPISC
 						OnReadProgressChanged(-1, string.Format("Блок данных по адресу {0} повреждён.", pos + bytesReaded));
 					}
 				}
-				res = (reqRes && mre == ModBusError.None);
+				res = (reqRes && mre == ModBusError.NoError);
 			}
 			return res;
 		}

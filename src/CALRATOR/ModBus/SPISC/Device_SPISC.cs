@@ -20,19 +20,19 @@ namespace CALRATOR.ModBus.SPISC
             // [start, end) of only the variables added here.
             startVarInGroupIndex = variablesList.Count;
 
-            variablesList.Add(new ModBusVariableFloat32("Время работы устройства, ч", 0, ModBusMemSegment.inputRegister, floatBytesOrder, floatHasLastReservedWord, true));
+            variablesList.Add(new ModBusVariableFloat32("Время работы устройства, ч", 0, ModBusMemSegment.Input, floatBytesOrder, floatHasLastReservedWord, true));
             // Float32 values take two registers, so addresses step by 2; the gap between 0 and 6
             // and between 14 and 20 is left unread.
-            variablesList.Add(new ModBusVariableFloat32("Объём за прошлый месяц, нм³", 6, ModBusMemSegment.inputRegister, floatBytesOrder, floatHasLastReservedWord, true));
-            variablesList.Add(new ModBusVariableFloat32("Объём за текущий месяц, нм³", 8, ModBusMemSegment.inputRegister, floatBytesOrder, floatHasLastReservedWord, true));
-            variablesList.Add(new ModBusVariableFloat32("Объём за текущий час, нм³", 10, ModBusMemSegment.inputRegister, floatBytesOrder, floatHasLastReservedWord, true));
-            variablesList.Add(new ModBusVariableFloat32("Температура газа, °С", 12, ModBusMemSegment.inputRegister, floatBytesOrder, floatHasLastReservedWord, true));
-            variablesList.Add(new ModBusVariableFloat32("Давление газа, МПа", 14, ModBusMemSegment.inputRegister, floatBytesOrder, floatHasLastReservedWord, true));
-            variablesList.Add(new ModBusVariableUInt16("Текущие флаги ошибок", 20, ModBusMemSegment.inputRegister, false, false));
-            variablesList.Add(new ModBusVariableUInt16("Расчётный час", 24, ModBusMemSegment.inputRegister, false, false));
+            variablesList.Add(new ModBusVariableFloat32("Объём за прошлый месяц, нм³", 6, ModBusMemSegment.Input, floatBytesOrder, floatHasLastReservedWord, true));
+            variablesList.Add(new ModBusVariableFloat32("Объём за текущий месяц, нм³", 8, ModBusMemSegment.Input, floatBytesOrder, floatHasLastReservedWord, true));
+            variablesList.Add(new ModBusVariableFloat32("Объём за текущий час, нм³", 10, ModBusMemSegment.Input, floatBytesOrder, floatHasLastReservedWord, true));
+            variablesList.Add(new ModBusVariableFloat32("Температура газа, °С", 12, ModBusMemSegment.Input, floatBytesOrder, floatHasLastReservedWord, true));
+            variablesList.Add(new ModBusVariableFloat32("Давление газа, МПа", 14, ModBusMemSegment.Input, floatBytesOrder, floatHasLastReservedWord, true));
+            variablesList.Add(new ModBusVariableUInt16("Текущие флаги ошибок", 20, ModBusMemSegment.Input, false, false));
+            variablesList.Add(new ModBusVariableUInt16("Расчётный час", 24, ModBusMemSegment.Input, false, false));
             // Address 25 follows the UInt16 at 24 directly, so this float is at an odd address,
             // unlike the ones above.
-            variablesList.Add(new ModBusVariableFloat32("Коэффициент сжимаемости", 25, ModBusMemSegment.inputRegister, floatBytesOrder, floatHasLastReservedWord, true));
+            variablesList.Add(new ModBusVariableFloat32("Коэффициент сжимаемости", 25, ModBusMemSegment.Input, floatBytesOrder, floatHasLastReservedWord, true));
 
             // End index is exclusive: Count after the last Add, not the last index.
             endVarInGroupIndex = variablesList.Count;

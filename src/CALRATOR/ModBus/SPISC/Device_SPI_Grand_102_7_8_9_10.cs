@@ -202,15 +202,15 @@ namespace CALRATOR.ModBus.SPISC
                 regs2[i] = HoliHappyDays.PackDay(hh.workHoliDays[i]);
             }
 
-            ModBusError err = ModBusError.None;
-            bool ok = mdev.WriteRegVariables(slaveNum, begAddr, (ushort)regs.Length, regs, ref err) && err == ModBusError.None;
+            ModBusError err = ModBusError.NoError;
+            bool ok = mdev.WriteRegVariables(slaveNum, begAddr, (ushort)regs.Length, regs, ref err) && err == ModBusError.NoError;
             if (ok)
             {
-                ok = mdev.WriteRegVariables(slaveNum, (ushort)(begAddr + regs.Length), (ushort)regs2.Length, regs2, ref err) && err == ModBusError.None;
+                ok = mdev.WriteRegVariables(slaveNum, (ushort)(begAddr + regs.Length), (ushort)regs2.Length, regs2, ref err) && err == ModBusError.NoError;
             }
             if (!ok)
             {
-                resultMsg = (err == ModBusError.None) ? "Нет ответа или данные повреждены" : ("Исключение " + err.ToString());
+                resultMsg = (err == ModBusError.NoError) ? "Нет ответа или данные повреждены" : ("Исключение " + err.ToString());
             }
             return ok;
         }

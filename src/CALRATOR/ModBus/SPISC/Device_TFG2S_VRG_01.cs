@@ -611,7 +611,7 @@ namespace CALRATOR.ModBus.SPISC
         /// Shared by every instance and by the static readers. Changing it affects how all Float32
         /// variables and archive values are decoded.
         /// </summary>
-        internal static ModBusBytesOrder bytesOrder = ModBusBytesOrder.first_0_1_2_3__4_5_6_7;
+        internal static ModBusBytesOrder bytesOrder = ModBusBytesOrder.DCBA;
 
         #endregion Fields
 

@@ -24,7 +24,7 @@ namespace CALRATOR.ModBus.SPISC
             ColorPicker colorPicker = new ColorPicker();
             // Every 32-bit value in this map is read with inverse word order and the non-IEEE
             // float flag. If the meter's word order changes, change it here once.
-            CALRATOR.ModBusAPI.ModBusBytesOrder mbo = ModBusBytesOrder.INVERSE; // Возм.:Direct, Inverse
+            CALRATOR.ModBusAPI.ModBusBytesOrder mbo = ModBusBytesOrder.CD_AB; // Возм.:Direct, Inverse
             bool isfloatIEEE754 = false;
 
             int grBeg, grEnd;
@@ -33,7 +33,7 @@ namespace CALRATOR.ModBus.SPISC
 
             grBeg = variablesList.Count;
 
-            currSeg = ModBusMemSegment.InputRegister;
+            currSeg = ModBusMemSegment.Input;
 
             // Each pass takes two registers. Items 0-9 are Float32 and items 10-19 are UInt32, so
             // input registers 0..38 are mapped and addr ends at 40.
@@ -54,7 +54,7 @@ namespace CALRATOR.ModBus.SPISC
             MakeNewGroupAndAddToBuf(grBeg, grEnd, colorPicker.GetNextColor(), "Параметры 1-9");
 
             // addr is not reset, so the holding-register copy starts at 40 and covers 40..78.
-            currSeg = ModBusMemSegment.HoldingRegister;
+            currSeg = ModBusMemSegment.Holding;
 
             grBeg = variablesList.Count;
 

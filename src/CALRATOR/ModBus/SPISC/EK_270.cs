@@ -26,12 +26,12 @@ namespace CALRATOR.ModBus.SPISC
             ColorPicker colorPicker = new ColorPicker();
             // mbo sets the word order only for values of 32 bits and more. The UInt16 constructors
             // below take no byte order.
-            ModBusBytesOrder mbo = ModBusBytesOrder.INVERSE; // Возм.:Direct, Inverse
+            ModBusBytesOrder mbo = ModBusBytesOrder.CD_AB; // Возм.:Direct, Inverse
             bool isfloatIEEE754 = false;
 
             int grBeg;
             UInt16 addr = 0;
-            CALRATOR.ModBusAPI.ModBusMemSegment currSeg = ModBusMemSegment.HoldingRegister;
+            CALRATOR.ModBusAPI.ModBusMemSegment currSeg = ModBusMemSegment.Holding;
 
             // grBeg records where this block starts in variablesList, so the group covers exactly
             // the variables added after it.

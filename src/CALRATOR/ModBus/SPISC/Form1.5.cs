@@ -67,7 +67,7 @@ namespace CALRATOR.ModBus.SPISC
 					ushort ArcType = 0;
 					if (radioButtonArcDay.Checked == true) ArcType = (ushort)1;
 					else if (radioButtonArcHour.Checked == true) ArcType = (ushort)2;
-					ModBusError modBusError = ModBusError.None;
+					ModBusError modBusError = ModBusError.NoError;
 					// If the archive cannot be selected, the read stops here, before any handler
 					// is attached, so the worker stays free.
 					if (!mdev.WriteRegVariables(0, 0x103D, 0x0001, new ushort[] { ArcType }, ref modBusError))

@@ -392,7 +392,7 @@ namespace CALRATOR.ModBus.SPISC
                         if (rnage.Item2 > 0)
                         {
                             // The error is cleared before each read, so the UI shows only the
-                            // result of this read. A false return is stored as NoResponse.
+                            // result of this read. A false return is stored as DeviceIsNotResponse.
                             group.LastError = ModBusError.NoError;
                             if (mdev.ReadRegVariables(0, false, rnage.Item1, rnage.Item2, ref temperr, taemp_arrayus))
                             {
@@ -414,7 +414,7 @@ namespace CALRATOR.ModBus.SPISC
                             }
                             else
                             {
-                                group.LastError = ModBusError.NoResponse;
+                                group.LastError = ModBusError.DeviceIsNotResponse;
                             }
                             // Progress 0 with a group or variable carries data. Only pass markers
                             // use a positive value.
@@ -448,7 +448,7 @@ namespace CALRATOR.ModBus.SPISC
                             }
                             else
                             {
-                                group.LastError = ModBusError.NoResponse;
+                                group.LastError = ModBusError.DeviceIsNotResponse;
                             }
                             worker.ReportProgress(0, group);
                         }
@@ -462,7 +462,7 @@ namespace CALRATOR.ModBus.SPISC
                     {
                         // When a single variable fails to read, nothing is reported and its shown
                         // value stays.
-                        if (mdev.ReadRegVariables(0, vr.Segment == ModBusMemSegment.IR, vr.MemAddress, vr.Quantity, ref temperr, taemp_arrayus))
+                        if (mdev.ReadRegVariables(0, vr.Segment == ModBusMemSegment.Input, vr.MemAddress, vr.Quantity, ref temperr, taemp_arrayus))
                         {
                             for (int k = 0; k < vr.Quantity; ++k)
                             {
@@ -590,9 +590,9 @@ namespace CALRATOR.ModBus.SPISC
                                 this.dataGridViewWorkVariables[1, ind].Value = var.StringValue;
                             }
                             else
-                                if ((t_group.LastError == ModBusError.NoResponse) || (t_group.LastError == ModBusError.Timeout))
+                                if ((t_group.LastError == ModBusError.DeviceIsNotResponse) || (t_group.LastError == ModBusError.Timeout))
                                 {
-                                    // NoResponse and Timeout share one message. Other errors show
+                                    // DeviceIsNotResponse and Timeout share one message. Other errors show
                                     // the enum name.
                                     this.dataGridViewWorkVariables[1, ind].Value = "НЕТ ОТВЕТА";
                                 }
@@ -644,7 +644,7 @@ namespace CALRATOR.ModBus.SPISC
             int column_AR_index = this.dataGridViewWorkVariables.Columns["ColumnAutoRead"].Index;
             // One handler serves both menu items, and the sender picks the segment. Rows of the
             // other segment keep their marks.
-            ModBusMemSegment mem_seg = object.ReferenceEquals(sender, SelectIR_ToolStripMenuItem) ? ModBusMemSegment.IR : ModBusMemSegment.HR;
+            ModBusMemSegment mem_seg = object.ReferenceEquals(sender, SelectIR_ToolStripMenuItem) ? ModBusMemSegment.Input : ModBusMemSegment.Holding;
             foreach (DataGridViewRow row in this.dataGridViewWorkVariables.Rows)
             {
                 if (vars[row.Index].Segment == mem_seg)
@@ -752,7 +752,7 @@ namespace CALRATOR.ModBus.SPISC
                 {
                     // The first target is the IR variable at the address in numericUpDown5. If
                     // there is none, nothing is written.
-                    if ((v.Segment == ModBusMemSegment.IR) && ((decimal)v.MemAddress == this.numericUpDown5.Value))
+                    if ((v.Segment == ModBusMemSegment.Input) && ((decimal)v.MemAddress == this.numericUpDown5.Value))
                     {
                         firstVar = v;
                         break;

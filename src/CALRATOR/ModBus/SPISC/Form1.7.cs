@@ -28,7 +28,7 @@ namespace CALRATOR.ModBus.SPISC
 					// the index in the device variable list.
 					if (IsPollTicked(c1)) {
 						ModBusVariable mbvi = mbvars[dgr.Index];
-						if ( mbvi.Segment == ModBusMemSegment.ModbusHR && mbvi.ReadOnly == false ) {
+						if ( mbvi.Segment == ModBusMemSegment.Holding && mbvi.ReadOnly == false ) {
 							// ShowHex is switched off only while StringValue is read, so the file
 							// always gets the non-hex form. The flag is then put back.
 							if ( mbvi.ShowHex ) {
@@ -83,7 +83,7 @@ namespace CALRATOR.ModBus.SPISC
 							for ( int ind = 0; ind < mbvl.Count; ind++ ) {
 								// A value is applied to every writable holding register with that
 								// address, not just the first one.
-								if ( mbvl[ind].Segment == ModBusMemSegment.ModbusHR && mbvl[ind].ReadOnly == false && mbvl[ind].MemAddress == u16addr ) {
+								if ( mbvl[ind].Segment == ModBusMemSegment.Holding && mbvl[ind].ReadOnly == false && mbvl[ind].MemAddress == u16addr ) {
 									// As when saving, the value is parsed with ShowHex off and the
 									// flag is restored afterwards.
 									if ( mbvl[ind].ShowHex ) {
@@ -115,11 +115,11 @@ namespace CALRATOR.ModBus.SPISC
 			ushort[] dataToWrite = { (ushort)dt.Second,  (ushort)dt.Minute, (ushort)dt.Hour, 
         							0, 
         							(ushort)dt.Day, (ushort)dt.Month, (ushort)(dt.Year-2000)};
-        	CALRATOR.ModBusAPI.ModBusError mber = ModBusError.NONE;
-        	// If the write fails but mber is still NONE, no Modbus exception came back. The
+        	CALRATOR.ModBusAPI.ModBusError mber = ModBusError.NoError;
+        	// If the write fails but mber is still NoError, no Modbus exception came back. The
         	// message then reports an exchange failure instead.
         	if ( ! mdev.WriteRegVariables( 0, (ushort)0x4159, (ushort)dataToWrite.Length, dataToWrite, ref mber ) ) {
-        		System.Windows.Forms.MessageBox.Show( "Запись не выполнена: " + (( mber == ModBusError.NONE )? "сбой при обмене данными" : mber.ToString()), "Не удалось записать значение в прибор", MessageBoxButtons.OK, MessageBoxIcon.Error );
+        		System.Windows.Forms.MessageBox.Show( "Запись не выполнена: " + (( mber == ModBusError.NoError )? "сбой при обмене данными" : mber.ToString()), "Не удалось записать значение в прибор", MessageBoxButtons.OK, MessageBoxIcon.Error );
         	}
 		}
 		private void button13_Click(object sender, EventArgs e)
@@ -132,7 +132,7 @@ namespace CALRATOR.ModBus.SPISC
 				// Assumes the six list entries after the 0x4159 register are the rest of the clock
 				// block, in the same order as button12 writes them. Grid column 1 is taken to be
 				// the value column.
-				if ( mbvl[i].Segment == ModBusMemSegment.ModbusHR && mbvl[i].MemAddress == 0x4159 ) {
+				if ( mbvl[i].Segment == ModBusMemSegment.Holding && mbvl[i].MemAddress == 0x4159 ) {
 					mbvl[i].StringValue = dtnow.Second.ToString();
 					mbvl[i+1].StringValue = dtnow.Minute.ToString();
 					mbvl[i+2].StringValue = dtnow.Hour.ToString();
@@ -164,7 +164,7 @@ namespace CALRATOR.ModBus.SPISC
 			if ( ifail >= 0 ) {
 				IList<ModBusVariable> mbvl = mdev.GetSlaveDeviceReferenceByNum(0).GetVariablesIList();
 				for ( int i = 0; i < mbvl.Count; i++ ) {
-					if ( mbvl[i].Segment == ModBusMemSegment.ModbusHR
+					if ( mbvl[i].Segment == ModBusMemSegment.Holding
 					    && mbvl[i].MemAddress == ifail ) {
 					    dataGridViewWorkVariables.Rows[i].Selected = true;
 					    break;
@@ -182,7 +182,7 @@ namespace CALRATOR.ModBus.SPISC
 				DataGridViewCheckBoxCell c1 = dgr.Cells[i1c] as DataGridViewCheckBoxCell;
 				// The row index doubles as the index into the variable list. Only holding
 				// registers are queued for writing.
-				if (IsPollTicked(c1) && mbvl[c1.RowIndex].Segment == ModBusMemSegment.ModbusHR) {
+				if (IsPollTicked(c1) && mbvl[c1.RowIndex].Segment == ModBusMemSegment.Holding) {
 					toWrite.Add( mbvl[c1.RowIndex].MemAddress );
 				}
 			}
@@ -192,7 +192,7 @@ namespace CALRATOR.ModBus.SPISC
 			fwv.Dispose();
 			if ( ifail >= 0 ) {
 				for ( int i = 0; i < mbvl.Count; i++ ) {
-					if ( mbvl[i].Segment == ModBusMemSegment.ModbusHR
+					if ( mbvl[i].Segment == ModBusMemSegment.Holding
 					    && mbvl[i].MemAddress == ifail ) {
 					    dataGridViewWorkVariables.Rows[i].Selected = true;
 					    break;
@@ -287,7 +287,7 @@ namespace CALRATOR.ModBus.SPISC
 					int iDlm = split[i].IndexOfAny( " ;\t".ToCharArray() );
 					if ( iDlm < 0 )
 						iDlm = split[i].Length;
-					if ( mbvl[iOffsetRow].Segment == ModBusMemSegment.ModbusHR && ! mbvl[iOffsetRow].ReadOnly ) {
+					if ( mbvl[iOffsetRow].Segment == ModBusMemSegment.Holding && ! mbvl[iOffsetRow].ReadOnly ) {
 						mbvl[iOffsetRow].StringValue = split[i].Substring( 0, iDlm );
 						this.dataGridViewWorkVariables[1, iOffsetRow].Value = mbvl[iOffsetRow].StringValue;
 				
@@ -408,7 +408,7 @@ namespace CALRATOR.ModBus.SPISC
 			iPartialArgument >>= 16;
 			// ReportSlaveID
 			byte[] data = null;
-			ModBusError mber = ModBusError.NONE;
+			ModBusError mber = ModBusError.NoError;
 			if ( mdev.ReportSlaveID( 0, ref data, ref mber ) ) 
 			{
 				ModbusCmdx11_Parser mdp = new ModbusCmdx11_Parser();
@@ -418,14 +418,14 @@ namespace CALRATOR.ModBus.SPISC
 				ushort uhourday = 0;
 				ushort[] iread = new ushort[10];
 				// Час отсчёта
-				if ( iPartialArgument == 0 && mdev.ReadRegVariables( 0, false, ushBitFunction, 1, ref mber, iread ) && mber == ModBusError.NONE ) {
+				if ( iPartialArgument == 0 && mdev.ReadRegVariables( 0, false, ushBitFunction, 1, ref mber, iread ) && mber == ModBusError.NoError ) {
 					// The hour of the count start is kept within 0..23. Any other register value
 					// falls back to 0.
 					int i = ( iread[0] < 0 || iread[0] > 23 ) ? 0 : iread[0];
 					uhourday = (ushort)i;
 				}
 				// День отсчёта
-				if ( iPartialArgument == 1 && mdev.ReadRegVariables( 0, false, ushBitFunction, 1, ref mber, iread ) && mber == ModBusError.NONE ) {
+				if ( iPartialArgument == 1 && mdev.ReadRegVariables( 0, false, ushBitFunction, 1, ref mber, iread ) && mber == ModBusError.NoError ) {
 					// The day of the count start is kept within 1..31. Any other register value,
 					// including 0, falls back to 1.
 					int i = ( iread[0] <= 0 || iread[0] > 31 ) ? 1 : iread[0];
@@ -507,7 +507,7 @@ namespace CALRATOR.ModBus.SPISC
 					for ( int i = 0; i < mbvl.Count; i++ ) {
 						// Finds the first and last holding registers in 0x4000..0x4FFF. Every row
 						// between them is considered for the report.
-						if ( mbvl[i].Segment == ModBusMemSegment.ModbusHR && mbvl[i].MemAddress >= 0x4000 && mbvl[i].MemAddress < 0x5000 ) {
+						if ( mbvl[i].Segment == ModBusMemSegment.Holding && mbvl[i].MemAddress >= 0x4000 && mbvl[i].MemAddress < 0x5000 ) {
 							if ( iN1 < 0 )
 								iN1 = i;	// первый
 							iN2 = i;	// последний

@@ -760,7 +760,7 @@ namespace CALRATOR.ModBus.SPISC
                         {
                             // A group member is taken only if it is a holding register. List rows
                             // are matched to it by address alone.
-                            if (vr.Segment == ModBusMemSegment.HReg && vr.MemAddress == vList[i].MemAddress && vList[i].Segment == vr.Segment)
+                            if (vr.Segment == ModBusMemSegment.Holding && vr.MemAddress == vList[i].MemAddress && vList[i].Segment == vr.Segment)
                             {
                                 groupVarIndexes.Add(i);
                             }

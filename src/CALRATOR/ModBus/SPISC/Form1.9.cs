@@ -38,7 +38,7 @@ namespace CALRATOR.ModBus.SPISC
 
 
       string Error_Result = string.Empty;
-      ModBusError mdbError = ModBusError.None;
+      ModBusError mdbError = ModBusError.NoError;
 
       bool Result = true;
       byte[] RND_S = null;
@@ -47,7 +47,7 @@ namespace CALRATOR.ModBus.SPISC
       KeyValuePair<byte[], byte[]> SessionKey = new KeyValuePair<byte[], byte[]>();
       // Result is set to false at the start of each step. A step counts as passed only if it sets
       // Result to true, so a step with no work would stop the loop.
-      for (int Step = 0; Result && mdbError == ModBusError.None && mv_BALSessionDoWork && Step < 4 && !worker.CancellationPending; Step++)
+      for (int Step = 0; Result && mdbError == ModBusError.NoError && mv_BALSessionDoWork && Step < 4 && !worker.CancellationPending; Step++)
       {
         Error_Result = string.Empty; //формально сбрасываем ошибку в каждом шаге цикла
         Result = false;
@@ -80,7 +80,7 @@ namespace CALRATOR.ModBus.SPISC
 
             Result = mdev.ReadRegVariables(0, false, 0xB000, (ushort)InpRegs.Length, ref mdbError, InpRegs);
 
-            if (Result && mdbError == ModBusError.None)
+            if (Result && mdbError == ModBusError.NoError)
             {
               worker.ReportProgress(-1, "Чтение контрольного текста из устройства выполнено");
 
@@ -109,7 +109,7 @@ namespace CALRATOR.ModBus.SPISC
 
             Result = mdev.WriteRegVariables(0, 0xB000, (ushort)Registers.Length, Registers, ref mdbError);
             worker.ReportProgress(-1, "Передача контрольного шифрованного текста в устройство "
-              + ((Result && mdbError == ModBusError.None) ? "выполнена" : "не выполнена"));
+              + ((Result && mdbError == ModBusError.NoError) ? "выполнена" : "не выполнена"));
             break;
 
           case 3: //чтение контрольного зашифрованого сообщения устройством (D->S)
@@ -119,7 +119,7 @@ namespace CALRATOR.ModBus.SPISC
 
             Result = mdev.ReadRegVariables(0, false, 0xB000, (ushort)InpRegs.Length, ref mdbError, InpRegs);
 
-            if (Result && mdbError == ModBusError.None)
+            if (Result && mdbError == ModBusError.NoError)
             {
               EncryptedMSG = Device_SPI_Grand_102_7_8_9_10.MakeBytesArrayFromSPiRegs(InpRegs);
 
@@ -140,7 +140,7 @@ namespace CALRATOR.ModBus.SPISC
         }
         else
         {
-          if (mdbError != ModBusError.None)
+          if (mdbError != ModBusError.NoError)
           {
             Error_Result = "Ошибка протокола: " + mdbError;
             break;
@@ -162,14 +162,14 @@ namespace CALRATOR.ModBus.SPISC
 
       // Error_Result is reported only on failure. On success e.Result stays null unless the echo
       // check below sets it.
-      if (mdbError != ModBusError.None || !Result)
+      if (mdbError != ModBusError.NoError || !Result)
       {
         worker.ReportProgress(-1, Error_Result);
         e.Result = Error_Result;
       }
 
 
-      if (mdbError == ModBusError.None)
+      if (mdbError == ModBusError.NoError)
       {
         if (Result && RND != null)
         {

@@ -444,7 +444,7 @@ namespace CALRATOR.ModBus.SPISC
                 }
             }
 
-            if (write_ok && modBusError == ModBusError.NO_ERROR)
+            if (write_ok && modBusError == ModBusError.NoError)
             {
 
                 backgroundWorker1.ReportProgress(-1, "Запись данных выполнена");
@@ -521,7 +521,7 @@ namespace CALRATOR.ModBus.SPISC
             {
                 // если ошибка записи иди не было запроса
 
-                errorStr = modBusError == ModBusError.NO_ERROR ? "Нет ответа или данные повреждены" : "Исключение " + modBusError;
+                errorStr = modBusError == ModBusError.NoError ? "Нет ответа или данные повреждены" : "Исключение " + modBusError;
                 backgroundWorker1.ReportProgress(0, errorStr);
 
             }
@@ -547,13 +547,13 @@ namespace CALRATOR.ModBus.SPISC
             // Both words go to address 68, which is the UInt32 "Выбрать день" in the device map.
             bool write_ok = mdev.WriteRegVariables(0, adr, (ushort)dataToTFG.Length, dataToTFG, ref ModBusError);
             // A failed write is reported and shown at the end, but the read below still runs.
-            if (write_ok && ModBusError == ModBusError.NO_ERROR)
+            if (write_ok && ModBusError == ModBusError.NoError)
             {
                 backgroundWorker1.ReportProgress(-1, "Запись данных выполнена");
             }
             else
             {
-                errorStr = ModBusError == ModBusError.NO_ERROR ? "Нет ответа или данные повреждены" : "Исключение " + ModBusError;
+                errorStr = ModBusError == ModBusError.NoError ? "Нет ответа или данные повреждены" : "Исключение " + ModBusError;
                 backgroundWorker1.ReportProgress(0, errorStr);
             }
 

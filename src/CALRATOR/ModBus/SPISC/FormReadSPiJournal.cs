@@ -253,7 +253,7 @@ namespace CALRATOR.ModBus.SPISC
 			}
 				
 
-			if( writeSuccess && Merr == ModBusError.NoErrors )
+			if( writeSuccess && Merr == ModBusError.NoError )
 			{
 				backgroundWorker1.ReportProgress(	-1, "Запись параметров выполнена" );
 				Thread.Sleep( 100 );
@@ -308,20 +308,20 @@ namespace CALRATOR.ModBus.SPISC
 						if( i == 0 ) targetDevice.ResponseTimeOut = oldResponseTimeOut;
 
 					}
-					while( --count > 0 && Merr == ModBusError.NoErrors && !readSuccess );
+					while( --count > 0 && Merr == ModBusError.NoError && !readSuccess );
 
-					if( !readSuccess ) e.Result = Merr == ModBusError.NoErrors ?
+					if( !readSuccess ) e.Result = Merr == ModBusError.NoError ?
 							"Нет ответа или данные повреждены" : "Исключение " + Merr;
 
 					// A ModBus exception from the device ends the whole read, not just this
 					// record.
-					if( Merr != ModBusError.NoErrors ) break;
+					if( Merr != ModBusError.NoError ) break;
 				}
 			}
 
 			else  // Сообщение об ошибке
 			{
-				e.Result = Merr == ModBusError.NoErrors ?
+				e.Result = Merr == ModBusError.NoError ?
 						"Нет ответа или данные повреждены" : "Исключение " + Merr;
 				backgroundWorker1.ReportProgress( 0, e.Result );
 			}

@@ -658,7 +658,7 @@ namespace CALRATOR.ModBus.SPISC
         }
 
         /// <summary>
-        /// A failure shows the engine's error code; "Success" with a false result means no answer.
+        /// A failure shows the engine's error code; NoError with a false result means no answer.
         /// </summary>
         private void backgroundWorker1_RunWorkerCompleted(object sender, RunWorkerCompletedEventArgs e)
         {
@@ -674,7 +674,7 @@ namespace CALRATOR.ModBus.SPISC
                 return;
             }
 
-            bool ok = (bool)e.Result && reflasher.mbError == ModBusError.Success;
+            bool ok = (bool)e.Result && reflasher.mbError == ModBusError.NoError;
 
             if (ok)
             {
@@ -721,7 +721,7 @@ namespace CALRATOR.ModBus.SPISC
                     break;
             }
 
-            string reason = reflasher.mbError == ModBusError.Success
+            string reason = reflasher.mbError == ModBusError.NoError
                           ? "нет ответа или данные повреждены"
                           : reflasher.mbError.ToString();
 

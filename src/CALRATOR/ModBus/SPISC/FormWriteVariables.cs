@@ -77,7 +77,7 @@ namespace CALRATOR.ModBus.SPISC
 
             IList<ModBusVariable> list = mdev.GetSlaveDeviceReferenceByNum(0).GetVariablesIList();            
 
-            ModBusError merr = ModBusError.MODBUS_ERROR_NONE;
+            ModBusError merr = ModBusError.NoError;
 
             bool b_err = true;
 
@@ -87,7 +87,7 @@ namespace CALRATOR.ModBus.SPISC
             // cancellation is requested.
             for (int i = 0; b_err && (i < list.Count) && (!backgroundWorker1.CancellationPending); ++i)
             {
-                if ((list[i].Segment == ModBusMemSegment.SEG_HOLDING) && !list[i].ReadOnly)
+                if ((list[i].Segment == ModBusMemSegment.Holding) && !list[i].ReadOnly)
                 {
                     // A null list means every writable holding register is written.
                     if (m_AddressesList == null || m_AddressesList.Contains(list[i].MemAddress))

@@ -30,14 +30,14 @@ namespace CALRATOR.ModBus.SPISC
 
             // One word order for every numeric entry in both segments. It must match the device
             // firmware, or floats and 32-bit counters decode as garbage.
-            ModBusBytesOrder bo = ModBusBytesOrder.LittleEndian;
+            ModBusBytesOrder bo = ModBusBytesOrder.DCBA;
 
             // Index in variablesList where the group being built starts. MakeNewGroupAndAddToBuf
             // takes the range from last up to the current Count.
             int last;
             // The input-register section comes first. The segment switches to holding registers
             // later and the address restarts at 0 there.
-            ModBusMemSegment ms = ModBusMemSegment.InputRegisters;
+            ModBusMemSegment ms = ModBusMemSegment.Input;
             // Running register address. The position of every entry depends on all the entries
             // before it, so inserting, removing or reordering one moves every later address in the
             // same segment.
@@ -509,7 +509,7 @@ namespace CALRATOR.ModBus.SPISC
             #region Holding Registers
             // From here on every entry is a holding register, and the addressing starts again at
             // 0.
-            ms = ModBusMemSegment.HoldingRegisters;
+            ms = ModBusMemSegment.Holding;
             a = 0;
             // WRITE PARAMETERS //
             last = variablesList.Count;                     // нациальный индекс 

@@ -48,7 +48,7 @@ namespace CALRATOR.ModBus.SPISC
                     // removing a line shifts the address of every later variable in this block.
                     ushort base_address = 0; // Базовый адресс текущей группы регистров
                     // Everything in this block is read from the input register segment.
-                    ModBusMemSegment msct = ModBusMemSegment.Analog_Input_Registers;
+                    ModBusMemSegment msct = ModBusMemSegment.Input;
 
                     // Addresses 0, 2 and 4 hold the three thermometer values. The next group
                     // starts at 6.
@@ -247,7 +247,7 @@ namespace CALRATOR.ModBus.SPISC
                     // sit on holding register 0. That is the same address used by the first
                     // holding register below.
                     ushort file_address = 0; // Базовый файловый адресс текущей группы регистров
-                    ModBusMemSegment msct = ModBusMemSegment.Analog_Output_Holding_Registers;
+                    ModBusMemSegment msct = ModBusMemSegment.Holding;
 
                     startIndex = variablesList.Count; // ставим точку начала разметки
                     // Unnamed and never advanced, so this entry shares its address with the next
@@ -268,7 +268,7 @@ namespace CALRATOR.ModBus.SPISC
                     ushort base_address = 0; // Базовый адресс текущей группы регистров
                     // Everything in this block lives in the holding register segment, which the
                     // device allows to be written.
-                    ModBusMemSegment msct = ModBusMemSegment.Analog_Output_Holding_Registers;  // 
+                    ModBusMemSegment msct = ModBusMemSegment.Holding;  // 
 
                     // Addresses 0 to 6, then four identification fields of 10 registers each,
                     // starting at 8. The group ends at 48.

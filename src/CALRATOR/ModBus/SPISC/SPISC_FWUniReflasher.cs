@@ -132,7 +132,7 @@ namespace CALRATOR.ModBus.SPISC
             bool supportsLargeBlocks = recordLength > 242;
 
 
-            mbError = ModBusError.Success;
+            mbError = ModBusError.NoError;
             DoWork = true;
             if (FWData == null)
             {
@@ -209,7 +209,7 @@ namespace CALRATOR.ModBus.SPISC
                     // Pause between successful blocks before the next request.
                     Thread.Sleep(100);
                 }
-                else if (mbError == ModBusError.Success)
+                else if (mbError == ModBusError.NoError)
                 {
                     OnProgressChanged(actualAddress * 100 / (fileData.Length), "НЕ ВЫПОЛНЕНА (нет ответа или данные повреждены)\r\n");
                 }
@@ -223,7 +223,7 @@ namespace CALRATOR.ModBus.SPISC
                     OnProgressChanged(actualAddress * 100 / (fileData.Length), string.Format("НЕ ВЫПОЛНЕНА ({0})\r\n", mbError));
                 }
             }
-            while (DoWork && tmpSucc && (actualAddress + recordLengthIncrement < fileData.Length) && (mbError == ModBusError.Success || mbError == ModBusError.DataNotFound));
+            while (DoWork && tmpSucc && (actualAddress + recordLengthIncrement < fileData.Length) && (mbError == ModBusError.NoError || mbError == ModBusError.DataNotFound));
 
             // Success only when the last block was confirmed, so lastAddress reached the image
             // end; a stop through DoWork gives false.
@@ -233,19 +233,19 @@ namespace CALRATOR.ModBus.SPISC
         public bool RunReflash(byte fwNumber)
         {
             DoWork = true;
-            mbError = ModBusError.Success;
+            mbError = ModBusError.NoError;
             // Command record: firmware number then 0x01 starts the reflash; DeleteFirmware sends
             // 0x02 in the same record.
             return ((mdev.WriteFileRecord(0, 0x01, 0x0000, new byte[] { fwNumber, 0x01 }, 0, 2, ref mbError, true))
-                                                                                                                          && (mbError == ModBusError.Success));
+                                                                                                                          && (mbError == ModBusError.NoError));
         }
 
         public bool DeleteFirmware(byte fwNumber)
         {
             DoWork = true;
-            mbError = ModBusError.Success;
+            mbError = ModBusError.NoError;
             return ((mdev.WriteFileRecord(0, 0x01, 0x0000, new byte[] { fwNumber, 0x02 }, 0, 2, ref mbError, true))
-                                                                                                                          && (mbError == ModBusError.Success));
+                                                                                                                          && (mbError == ModBusError.NoError));
         }
 
         public bool CheckFirmware_4K(int recordLength, uint[] fwHeader, byte[] FWData, int lastAddress)
@@ -260,7 +260,7 @@ namespace CALRATOR.ModBus.SPISC
                 return false;
             }
 
-            mbError = ModBusError.Success;
+            mbError = ModBusError.NoError;
             DoWork = true;
             if (FWData == null)
             {
@@ -320,7 +320,7 @@ namespace CALRATOR.ModBus.SPISC
 
                     Thread.Sleep(100);
                 }
-                else if (mbError == ModBusError.Success)
+                else if (mbError == ModBusError.NoError)
                 {
                     OnProgressChanged(actualAddress * 100 / (fileData.Length), "НЕ ВЫПОЛНЕНА (нет ответа или ошибка связи)\r\n");
                 }
@@ -335,7 +335,7 @@ namespace CALRATOR.ModBus.SPISC
                 }
 
             }
-            while (DoWork && tmpSucc && actualAddress + recordLengthIncrement < fileData.Length && mbError == ModBusError.Success);
+            while (DoWork && tmpSucc && actualAddress + recordLengthIncrement < fileData.Length && mbError == ModBusError.NoError);
 
             return DoWork && (lastAddress == fileData.Length);
         }

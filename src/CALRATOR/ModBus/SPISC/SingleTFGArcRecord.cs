@@ -22,7 +22,7 @@ namespace CALRATOR.ModBus.SPISC
 
         public SingleTFGArcRecord(ushort[] regs, int offset, int hour)
         {
-            ModBusBytesOrder order = ModBusBytesOrder.tPROT4_PROT3_PROT2_PROT1;
+            ModBusBytesOrder order = ModBusBytesOrder.BigEndian;
             Convert8BytesBlock cv = default(Convert8BytesBlock);
             this.Hour = hour;
             cv.LoadDataFromTwoModbusRegs(regs, offset, order);

@@ -26,7 +26,7 @@ namespace CALRATOR.ModBus.SPISC {
       // Each group covers the rows from startRowId up to, but not including, the count taken after
       // its last Add. The counts are ushort, which is enough for the few thousand rows built here.
       ushort baseAdr, startRowId, endRowId;
-      ModBusMemSegment segment = ModBusMemSegment.HoldingReg;
+      ModBusMemSegment segment = ModBusMemSegment.Holding;
 
       // Every Float32 and UInt32 variable spans two 16-bit registers, so each one must be followed
       // by baseAdr += 2. Leaving out one increment, or adding one, shifts the address of every
@@ -308,7 +308,7 @@ namespace CALRATOR.ModBus.SPISC {
 
       // From here on, addresses belong to the input register space and count again from 0. They do
       // not overlap the holding registers above, even where the numbers are the same.
-      segment = ModBusMemSegment.InputReg;
+      segment = ModBusMemSegment.Input;
       baseAdr = 0;
 
       startRowId = (ushort)variablesList.Count;
