@@ -83,7 +83,7 @@ Additions of this stand-in:
                                    AT+IPR answer what was last set (default 0, 0, 9600)
     session hr 0xB000 [km HEX] [kd HEX]
                                    the device's side of the SPI-Grand secure session
-                                   (backgroundWorkerSPiGr_SecureSession_DoWork, Form1.9.cs) at 4
+                                   (backgroundWorkerSPiGr_SecureSession_DoWork, Form1.SPIGrand.cs) at 4
                                    registers there: a write keeps RND_S and draws RND_D, the next
                                    read answers RND_D; the write after it is deciphered and the
                                    log tells whether it is RND_D; the read after that answers

@@ -53,7 +53,7 @@ report = 18 31 00 00 00 01 23 45 FF 54 46 47 2D 32 53 00 24 01 00 02 05 00
                 Assert.True(m.IsConnected);
                 Assert.Equal(ModBusMasterState.Connected, events[0].TypeOfAction);
 
-                // Form1.7.cs: ref form, the parser skips the byte count.
+                // Form1.ValuesAndReports.cs: ref form, the parser skips the byte count.
                 byte[] data = null;
                 ModBusError err = ModBusError.NoError;
                 Assert.True(m.ReportSlaveID(0, ref data, ref err));
@@ -62,7 +62,7 @@ report = 18 31 00 00 00 01 23 45 FF 54 46 47 2D 32 53 00 24 01 00 02 05 00
                 p.LoadAndParseData(data, 1, data.Length - 1);
                 Assert.Equal("TFG-2S", p.DeviceIdentificator);
                 Assert.Equal("1.0", p.FirmwareVer);
-                // Form1.3.cs: out form gives the same bytes.
+                // Form1.PortAndVariables.cs: out form gives the same bytes.
                 byte[] rep;
                 Assert.True(m.ReportSlaveID(0, out rep, out err));
                 Assert.Equal(data, rep);
@@ -104,7 +104,7 @@ report = 18 31 00 00 00 01 23 45 FF 54 46 47 2D 32 53 00 24 01 00 02 05 00
                 Assert.Equal(ModBusError.ExceptionIllegalDataAddress, err);
 
                 // Nobody at unit 7: register level gives false with 0 ("нет ответа"), the
-                // variable level the reason, shown as "НЕТ ОТВЕТА" by Form1.3.cs.
+                // variable level the reason, shown as "НЕТ ОТВЕТА" by Form1.PortAndVariables.cs.
                 dev.UnitID = 7;
                 dev.ResponseTimeOut = 300;
                 Assert.False(m.WriteRegVariables(0, 0x4000, 1, buf, ref err));
@@ -177,7 +177,7 @@ report = 18 31 00 00 00 01 23 45 FF 54 46 47 2D 32 53 00 24 01 00 02 05 00
             Assert.Equal(dev.GetVariablesIList().Count, back.GetVariablesIList().Count);
             Assert.Equal("5", back.GetVariableReference(14).StringValue);
             Assert.Same(back.GetVariableReference(14), back.GetGroupByVariableRef(back.GetVariableReference(14)).Variables[0]);
-            // Form1.2.cs asks for a name that is no saved device: null, then a new device.
+            // Form1.Startup.cs asks for a name that is no saved device: null, then a new device.
             Assert.Null(ObjToStr.DeserializeFromString("TFG-2S_ВРГ_01"));
         }
 

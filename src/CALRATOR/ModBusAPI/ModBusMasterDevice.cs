@@ -149,7 +149,7 @@ namespace CALRATOR.ModBusAPI
         }
 
         /// <summary>
-        /// The same with out (Form1.3.cs). The optional parameter is never passed: it only makes
+        /// The same with out (Form1.PortAndVariables.cs). The optional parameter is never passed: it only makes
         /// this overload legal beside the ref one, as C# cannot overload on ref/out alone.
         /// </summary>
         public bool ReadRegVariables(int slaveNum, bool inputRegs, ushort startAddr, ushort count, out ModBusError err, ushort[] buf, object unused = null)
@@ -198,7 +198,7 @@ namespace CALRATOR.ModBusAPI
         }
 
         /// <summary>
-        /// The same with out (Form1.3.cs); the optional parameter as for ReadRegVariables.
+        /// The same with out (Form1.PortAndVariables.cs); the optional parameter as for ReadRegVariables.
         /// </summary>
         public bool WriteVariableValue(int slaveNum, int varIndex, out ModBusError err, object unused = null)
         {
@@ -219,7 +219,7 @@ namespace CALRATOR.ModBusAPI
         }
 
         /// <summary>
-        /// The same with ref (Form1.7.cs); the optional parameter as for ReadRegVariables.
+        /// The same with ref (Form1.ValuesAndReports.cs); the optional parameter as for ReadRegVariables.
         /// </summary>
         public bool ReportSlaveID(int slaveNum, ref byte[] report, ref ModBusError err, object unused = null)
         {

@@ -32,7 +32,7 @@ namespace CALRATOR.ModBusAPI
     public interface ISerialPortSettings
     {
         /// <summary>
-        /// Shows the given settings in the control. Form1.2.cs passes false for flag; the files
+        /// Shows the given settings in the control. Form1.Startup.cs passes false for flag; the files
         /// show nothing more of its meaning.
         /// </summary>
         void LoadSerialPortIOSettings(SerialPortIOSettings settings, bool flag);

@@ -66,7 +66,7 @@ namespace CALRATOR.ModBus.SPISC
         // The session exchanges 8-byte messages (four registers) and uses 16-byte keys, which is
         // the shape of two-key Triple DES (8-byte block, 16-byte key). Assumed here: the session
         // key is Km ^ Kd ^ (RND_S followed by RND_D), after the offline step's formula
-        // "Ks = Q ^ Km ^ KdS ^ KdD" (Form1.8.cs), whose Q, KdS and KdD the files do not define;
+        // "Ks = Q ^ Km ^ KdS ^ KdD" (Form1.ReportPages.cs), whose Q, KdS and KdD the files do not define;
         // the second part of the pair is the initialisation vector RND_S ^ RND_D; messages are
         // enciphered in CBC mode with no padding.
 

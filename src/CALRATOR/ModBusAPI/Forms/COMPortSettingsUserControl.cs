@@ -199,7 +199,7 @@ namespace CALRATOR.ModBusAPI.Forms
 
         /// <summary>
         /// Shows the given settings. A baud rate or stop bits value that is not offered is added
-        /// to its list, so the settings come back unchanged. flag: the only caller (Form1.2.cs)
+        /// to its list, so the settings come back unchanged. flag: the only caller (Form1.Startup.cs)
         /// passes false and nothing shows another meaning, so it changes nothing here.
         /// </summary>
         public void LoadSerialPortIOSettings(SerialPortIOSettings settings, bool flag)
