@@ -13,7 +13,6 @@ namespace CALRATOR.ModBus.SPISC
     using CALRATOR.ModBusAPI.Forms;
     using SPIAPI;
     using SPUDBClient;
-    using TFG_GFG_OldProto;
     using GALDELIX;
 
     public partial class Form1 : Form

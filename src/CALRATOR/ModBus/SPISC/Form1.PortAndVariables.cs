@@ -10,7 +10,6 @@ using Microsoft.VisualBasic;
 using CALRATOR.ModBusAPI;
 using CALRATOR.ModBusAPI.Forms;
 using CALRATOR.ModBus.SPISC.Properties;
-using TFG_GFG_OldProto;
 using SPIAPI;
 
 namespace CALRATOR.ModBus.SPISC

@@ -5,7 +5,6 @@ using System.Windows.Forms;
 using System.Drawing.Printing;
 using CALRATOR.ModBusAPI;
 using CALRATOR.ModBusAPI.Forms;
-using CALRATOR.Utils;
 using System.Xml.Schema;
 using Microsoft.VisualBasic;
 
