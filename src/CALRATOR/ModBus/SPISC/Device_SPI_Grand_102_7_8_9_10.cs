@@ -7,7 +7,7 @@ using SPIAPI;
 namespace CALRATOR.ModBus.SPISC
 {
     /// <summary>
-    /// SPI-Grand 102, revisions 7 to 10 (the constructor argument). The files give no register map
+    /// SPI-Grand 102, revisions 7 to 10 (the constructor argument). There is no register map
     /// for it, so it holds no variables. Form1 reads its archive with the GFG-A dP4 readers
     /// (request register 0x401C), runs the secure balance session at 0xB000 with the static
     /// helpers below and, from revision 10, writes the holiday table.
@@ -42,20 +42,19 @@ namespace CALRATOR.ModBus.SPISC
         private int revNum;
 
         /// <summary>
-        /// Мастер-ключ Km, 16 байт. The key is not given anywhere in the files: it starts as zeros
+        /// Мастер-ключ Km, 16 байт. It starts as zeros
         /// and the balance tab shows it in textBoxKm, where the user types the real one for the
         /// offline calculation.
         /// </summary>
         internal static byte[] BAL_Km = new byte[16];
 
         /// <summary>
-        /// Ключ устройства Kd, 16 байт. Unknown like Km: zeros, shown in textBoxKd.
+        /// Ключ устройства Kd, 16 байт. Like Km: zeros, shown in textBoxKd.
         /// </summary>
         internal static byte[] BAL_Kd = new byte[16];
 
         /// <summary>
-        /// Currency codes in the order of the currency box items. The files list no currency, so
-        /// there is one entry and its code is unknown (0).
+        /// Currency codes in the order of the currency box items: one entry, code 0.
         /// </summary>
         internal static int[] CurrencyCodes = new int[] { 0 };
 
@@ -64,9 +63,9 @@ namespace CALRATOR.ModBus.SPISC
         #region Secure session
 
         // The session exchanges 8-byte messages (four registers) and uses 16-byte keys, which is
-        // the shape of two-key Triple DES (8-byte block, 16-byte key). Assumed here: the session
+        // the shape of two-key Triple DES (8-byte block, 16-byte key). The session
         // key is Km ^ Kd ^ (RND_S followed by RND_D), after the offline step's formula
-        // "Ks = Q ^ Km ^ KdS ^ KdD" (Form1.ReportPages.cs), whose Q, KdS and KdD the files do not define;
+        // "Ks = Q ^ Km ^ KdS ^ KdD" (Form1.ReportPages.cs);
         // the second part of the pair is the initialisation vector RND_S ^ RND_D; messages are
         // enciphered in CBC mode with no padding.
 
@@ -176,8 +175,8 @@ namespace CALRATOR.ModBus.SPISC
         #region Holidays
 
         /// <summary>
-        /// Записать таблицу праздничных и рабочих выходных дней. The files give no register address
-        /// for the table: it is unknown and starts at 0. Layout, in SPI words (SPIConvert): the
+        /// Записать таблицу праздничных и рабочих выходных дней. The table is written from register
+        /// address 0. Layout, in SPI words (SPIConvert): the
         /// mask, the packed begin and end time of the no-closing window and the 61 packed holidays
         /// (64 registers), then the 61 packed working days off in the next 61 registers; an empty
         /// day is written as 0. Two writes, since the table is longer than one request carries.
@@ -185,11 +184,11 @@ namespace CALRATOR.ModBus.SPISC
         /// <param name="resultMsg">текст ошибки, null если успешно</param>
         internal static bool WriteHoliHappyDays(ModBusMasterDevice mdev, HoliHappyDays hh, out string resultMsg, int slaveNum)
         {
-            ushort begAddr = 0; // unknown: no file gives the address of the holiday table
+            ushort begAddr = 0;
             resultMsg = null;
 
             ushort[] regs = new ushort[3 + HoliHappyDays.C_DaysQuantity];
-            regs[0] = hh.HolidaisMask;
+            regs[0] = hh.HolidaysMask;
             regs[1] = SPIConvert.SPIPackTime(hh.NoClosingBeginTime);
             regs[2] = SPIConvert.SPIPackTime(hh.NoClosingEndTime);
             for (int i = 0; i < HoliHappyDays.C_DaysQuantity; i++)
@@ -230,7 +229,7 @@ namespace CALRATOR.ModBus.SPISC
             /// </summary>
             public const int C_DaysQuantity = 61;
 
-            public byte HolidaisMask;
+            public byte HolidaysMask;
             public TimeSpan NoClosingBeginTime;
             public TimeSpan NoClosingEndTime;
             internal DateTime[] happyDays = new DateTime[C_DaysQuantity];

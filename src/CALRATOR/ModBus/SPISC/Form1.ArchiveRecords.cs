@@ -112,15 +112,15 @@ namespace CALRATOR.ModBus.SPISC
                 return;
             }
 
-            int lastIndex = newRecord.timeNS.Length;
+            int timeNSLength = newRecord.timeNS.Length;
             // Report id 0 numbers the rows by the hour of the record, and any other id numbers
             // them by the day.
             int Num = (m_ReportId == 0) ? newRecord.RecordDate.Hour : newRecord.RecordDate.Day;
-            int ri = dataGridViewReport.Rows.Add(new object[] { Num, newRecord.Vr, newRecord.Vvost_r, newRecord.Vsum_r, newRecord.Vn, newRecord.Vvost_n, newRecord.Vsum_n, newRecord.Tsr, newRecord.Psr, newRecord.Kod_NS, string.Format("{0} сек", newRecord.timeNS[lastIndex - 1]) });
+            int ri = dataGridViewReport.Rows.Add(new object[] { Num, newRecord.Vr, newRecord.Vvost_r, newRecord.Vsum_r, newRecord.Vn, newRecord.Vvost_n, newRecord.Vsum_n, newRecord.Tsr, newRecord.Psr, newRecord.Kod_NS, string.Format("{0} сек", newRecord.timeNS[timeNSLength - 1]) });
             // The first report row with data sets the baseline, as in AddSingleTFG2S_RecordToReportTable:
             // interval and restored volumes and the alarm time are summed, the Vsum totalizers keep
             // their first value.
-            if (dataGridViewReport.Rows.Cast<DataGridViewRow>().Take(ri).All(row => noval.Equals(row.Cells[4].Value)))
+            if (dataGridViewReport.Rows.Cast<DataGridViewRow>().Take(ri).All(row => noval.Equals(row.Cells[ColumnReport_Vn.Index].Value)))
             {
                 m_Rep_V[0] = newRecord.Vr;
                 m_Rep_V[1] = newRecord.Vvost_r;
@@ -128,7 +128,7 @@ namespace CALRATOR.ModBus.SPISC
                 m_Rep_V[3] = newRecord.Vn;
                 m_Rep_V[4] = newRecord.Vvost_n;
                 m_Rep_V[5] = newRecord.Vsum_n;
-                m_Rep_NSTime = new TimeSpan(0, 0, (int)newRecord.timeNS[lastIndex - 1]);
+                m_Rep_NSTime = new TimeSpan(0, 0, newRecord.timeNS[timeNSLength - 1]);
             }
             else
             {
@@ -136,7 +136,7 @@ namespace CALRATOR.ModBus.SPISC
                 m_Rep_V[1] += newRecord.Vvost_r;
                 m_Rep_V[3] += newRecord.Vn;
                 m_Rep_V[4] += newRecord.Vvost_n;
-                m_Rep_NSTime = m_Rep_NSTime.Add(new TimeSpan(0, 0, (int)newRecord.timeNS[lastIndex - 1]));
+                m_Rep_NSTime = m_Rep_NSTime.Add(new TimeSpan(0, 0, newRecord.timeNS[timeNSLength - 1]));
             }
 
             labelRep_Vr.Text = m_Rep_V[0].ToString("N2");
@@ -243,7 +243,7 @@ namespace CALRATOR.ModBus.SPISC
                     for (uint cti = param.Item2; (cti < (param.Item2 + param.Item3)) && !worker.CancellationPending; ++cti)
                     {
                         System.Threading.Thread.Sleep(100);
-                        Device_TFG2S_VRG_01.EventSingleRecord record = Device_TFG2S_VRG_01.ReadSingleJournalRecord(this.mdev, out error, (ushort)24576);
+                        Device_TFG2S_VRG_01.EventSingleRecord record = Device_TFG2S_VRG_01.ReadSingleJournalRecord(this.mdev, out error, 24576);
                         if (record != null)
                         {
                             record.EventNumber = cti;
@@ -258,7 +258,7 @@ namespace CALRATOR.ModBus.SPISC
                             if (string.IsNullOrEmpty(error))
                             {
                                 System.Threading.Thread.Sleep(100);
-                                record = Device_TFG2S_VRG_01.ReadSingleJournalRecord(this.mdev, out error, (ushort)24576);
+                                record = Device_TFG2S_VRG_01.ReadSingleJournalRecord(this.mdev, out error, 24576);
                                 if (record != null)
                                 {
                                     record.EventNumber = cti;

@@ -109,7 +109,7 @@ namespace CALRATOR.ModBus.SPISC
                 {
                     // Only the first 9 columns are retitled, so each title array needs at least 9
                     // entries. An empty title hides its column.
-                    if (colIndex >= 9)
+                    if (colIndex >= Columns)
                     {
                         break;
                     }
@@ -198,8 +198,7 @@ namespace CALRATOR.ModBus.SPISC
                     }
                     else
                     {
-                        string text = (error == 0) ? "Нет ответа или данные повреждены" : ("Исключение " + error.ToString());
-                        MessageBox.Show(text, "Ошибка чтения", MessageBoxButtons.OK, MessageBoxIcon.Hand);
+                        MessageBox.Show((error == 0) ? "Нет ответа или данные повреждены" : ("Исключение " + error.ToString()), "Ошибка чтения", MessageBoxButtons.OK, MessageBoxIcon.Hand);
                     }
                 }
             }
@@ -281,7 +280,7 @@ namespace CALRATOR.ModBus.SPISC
         private void CopyToClipboardToolStripMenuItem_Click(object sender, EventArgs e)
         {
             ToolStripMenuItem item = sender as ToolStripMenuItem;
-            ContextMenuStrip cms = ((ToolStrip) item.Owner) as ContextMenuStrip;
+            ContextMenuStrip cms = item.Owner as ContextMenuStrip;
             DataGridView table = cms.SourceControl as DataGridView;
             string txt = string.Empty;
             char sep = ' ';
@@ -355,35 +354,35 @@ namespace CALRATOR.ModBus.SPISC
                         break;
                 }
                 StringWriter strWriter = new StringWriter();
-                // Despite its name, isFirst becomes true once the first field is written, and from
+                // needSeparator becomes true once the first field is written, and from
                 // then on a separator goes before each field.
-                bool isFirst = false;
+                bool needSeparator = false;
                 // All columns are copied here, including hidden ones, with no trailing separator.
                 foreach (DataGridViewColumn col in arcGrid.Columns)
                 {
-                    if (isFirst)
+                    if (needSeparator)
                     {
                         strWriter.Write(sep);
                     }
                     else
                     {
-                        isFirst = true;
+                        needSeparator = true;
                     }
                     strWriter.Write(col.HeaderText);
                 }
                 strWriter.WriteLine();
                 foreach (DataGridViewRow row in (IEnumerable) arcGrid.Rows)
                 {
-                    isFirst = false;
+                    needSeparator = false;
                     foreach (DataGridViewColumn col in arcGrid.Columns)
                     {
-                        if (isFirst)
+                        if (needSeparator)
                         {
                             strWriter.Write(sep);
                         }
                         else
                         {
-                            isFirst = true;
+                            needSeparator = true;
                         }
                         // A null cell value writes nothing, which leaves an empty field between
                         // separators.
@@ -398,55 +397,54 @@ namespace CALRATOR.ModBus.SPISC
         private void сохранитьВФавToolStripMenuItem_Click(object sender, EventArgs e)
         {
             DataGridView grd;
-            bool b;
+            bool isArchive;
             // Only this menu item saves the archive grid, and any other sender saves the journal.
             if (ReferenceEquals(sender, this.сохранитьВФавToolStripMenuItem))
             {
                 grd = this.dataGridViewArcData;
-                b = true;
+                isArchive = true;
             }
             else
             {
                 grd = this.dataGridViewJournal;
-                b = false;
+                isArchive = false;
             }
             this.saveFileDialog1.InitialDirectory = Environment.GetFolderPath(Environment.SpecialFolder.DesktopDirectory);
             // The default name combines the archive or journal type with today's date, using the
             // current culture's month abbreviation.
-            this.saveFileDialog1.FileName = string.Format("{0} {1}", (b ? (this.radioButtonH.Checked ? "Часовой архив" : "Суточный архив") : "Журнал"), DateTime.Now.ToString("ddMMMyyyy"));
-            DialogResult res = this.saveFileDialog1.ShowDialog();
-            if (res == DialogResult.OK)
+            this.saveFileDialog1.FileName = string.Format("{0} {1}", (isArchive ? (this.radioButtonH.Checked ? "Часовой архив" : "Суточный архив") : "Журнал"), DateTime.Now.ToString("ddMMMyyyy"));
+            if (this.saveFileDialog1.ShowDialog() == DialogResult.OK)
             {
                 // FilterIndex is 1-based: the first filter writes semicolon-separated text, and
                 // any other writes tab-separated text.
                 string sep = (this.saveFileDialog1.FilterIndex == 1) ? ";" : "\t";
                 StringWriter strWriter = new StringWriter();
-                bool isFirst = false;
+                bool needSeparator = false;
                 foreach (DataGridViewColumn col in grd.Columns)
                 {
-                    if (isFirst)
+                    if (needSeparator)
                     {
                         strWriter.Write(sep);
                     }
                     else
                     {
-                        isFirst = true;
+                        needSeparator = true;
                     }
                     strWriter.Write(col.HeaderText);
                 }
                 strWriter.WriteLine();
                 foreach (DataGridViewRow row in (IEnumerable) grd.Rows)
                 {
-                    isFirst = false;
+                    needSeparator = false;
                     foreach (DataGridViewColumn col in grd.Columns)
                     {
-                        if (isFirst)
+                        if (needSeparator)
                         {
                             strWriter.Write(sep);
                         }
                         else
                         {
-                            isFirst = true;
+                            needSeparator = true;
                         }
                         strWriter.Write(row.Cells[col.Index].Value);
                     }
@@ -805,10 +803,10 @@ namespace CALRATOR.ModBus.SPISC
                 {
                     this.groupBox8.Text = "Связь через модем - ОК";
                     // After a modem call the response timeout is raised to at least 5.
-                    if (this.numericUpDownTimeout.Value < (decimal) 5.0M)
+                    if (this.numericUpDownTimeout.Value < 5.0M)
                     {
-                        Properties.Settings.Default.ResponceTimeout = (decimal) 5.0M;
-                        this.numericUpDownTimeout.Value = (decimal) 5.0M;
+                        Properties.Settings.Default.ResponceTimeout = 5.0M;
+                        this.numericUpDownTimeout.Value = 5.0M;
                     }
                     // The handler is called directly because ValueChanged does not fire when the
                     // value is already 5 or more, and the new link still needs the timeout

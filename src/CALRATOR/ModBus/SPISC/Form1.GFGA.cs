@@ -65,8 +65,8 @@ namespace CALRATOR.ModBus.SPISC
 					// Hour.
 					arcLen = 4096; //#define IDN_INT_ARC_HOUR_LEN    4096
 					ushort ArcType = 0;
-					if (radioButtonArcDay.Checked == true) ArcType = (ushort)1;
-					else if (radioButtonArcHour.Checked == true) ArcType = (ushort)2;
+					if (radioButtonArcDay.Checked == true) ArcType = 1;
+					else if (radioButtonArcHour.Checked == true) ArcType = 2;
 					ModBusError modBusError = ModBusError.NoError;
 					// If the archive cannot be selected, the read stops here, before any handler
 					// is attached, so the worker stays free.
@@ -103,7 +103,7 @@ namespace CALRATOR.ModBus.SPISC
 			}
 			dataGridView4.Rows.Clear();
 			
-			int arTimeOut = (int)numericUpDown8.Value;
+			int eventSelectAddr = (int)numericUpDown8.Value;
 
 			// Mono paints a grid scrolled to the right past Columns.Clear() and fails; back to the first cell first.
 			if (dataGridView1.Rows.Count > 0) dataGridView1.CurrentCell = dataGridView1[0, 0];
@@ -123,7 +123,7 @@ namespace CALRATOR.ModBus.SPISC
 			uint eventNumber = (uint)numericUpDown6.Value;
 			uint numberOfEvents = (uint)numericUpDown7.Value;
 
-			backgroundWorker1.RunWorkerAsync(new Tuple<int,uint,uint>(arTimeOut, eventNumber, numberOfEvents));
+			backgroundWorker1.RunWorkerAsync(new Tuple<int,uint,uint>(eventSelectAddr, eventNumber, numberOfEvents));
 		}
 
 		private void AddSingleGFGARecordToTable(GFGA_ArchiveSingleRecord newRecord)
@@ -204,11 +204,11 @@ namespace CALRATOR.ModBus.SPISC
 
 		private void AddSingleGFGARecordToReportTable(GFGA_ArchiveSingleRecord newRecord)
 		{
-			int lastIndex = newRecord.timeNS.Length;
+			int timeNSLength = newRecord.timeNS.Length;
 			// Report id 0 numbers the rows by the hour of the record, and any other id numbers
 			// them by the day.
 			int Num = (m_ReportId == 0) ? newRecord.RecordDate.Hour : newRecord.RecordDate.Day;
-			int ri = dataGridViewReport.Rows.Add(new object[] { Num, newRecord.Vr,newRecord.Vvost_r,newRecord.Vsum_r,newRecord.Vn,newRecord.Vvost_n,newRecord.Vsum_n,newRecord.Tsr,newRecord.Psr,newRecord.Kod_NS,string.Format("{0} сек",newRecord.timeNS[lastIndex - 1])});
+			int ri = dataGridViewReport.Rows.Add(new object[] { Num, newRecord.Vr,newRecord.Vvost_r,newRecord.Vsum_r,newRecord.Vn,newRecord.Vvost_n,newRecord.Vsum_n,newRecord.Tsr,newRecord.Psr,newRecord.Kod_NS,string.Format("{0} сек",newRecord.timeNS[timeNSLength - 1])});
 			// The first report row sets the baseline. Interval volumes, restored volumes and the
 			// alarm time are summed, while the Vsum totalizers keep their first value.
 			if (ri == 0) {
@@ -218,14 +218,14 @@ namespace CALRATOR.ModBus.SPISC
 				m_Rep_V[3] = newRecord.Vn;
 				m_Rep_V[4] = newRecord.Vvost_n;
 				m_Rep_V[5] = newRecord.Vsum_n;
-				m_Rep_NSTime = new TimeSpan(0, 0, (int)newRecord.timeNS[lastIndex - 1]);
+				m_Rep_NSTime = new TimeSpan(0, 0, newRecord.timeNS[timeNSLength - 1]);
 			}else{
 				m_Rep_V[0] += newRecord.Vr;
 				m_Rep_V[1] += newRecord.Vvost_r;
 				m_Rep_V[3] += newRecord.Vn;
 				m_Rep_V[4] += newRecord.Vvost_n;
 				// The total alarm time, the last timeNS element, is read as whole seconds.
-				m_Rep_NSTime = m_Rep_NSTime.Add(new TimeSpan(0, 0, (int)newRecord.timeNS[lastIndex - 1]));
+				m_Rep_NSTime = m_Rep_NSTime.Add(new TimeSpan(0, 0, newRecord.timeNS[timeNSLength - 1]));
 			}
 
 			labelRep_Vr.Text = m_Rep_V[0].ToString("N2");
@@ -510,7 +510,7 @@ namespace CALRATOR.ModBus.SPISC
 			// Column9 is shown only when journal rows of this device type are added.
 			if (!this.dataGridView4.Columns["Column9"].Visible)
 				this.dataGridView4.Columns["Column9"].Visible = true;
-			int ri = dataGridView4.Rows.Add(new object[] { newRecord.EventNumber, newRecord.EventTS, 
+			dataGridView4.Rows.Add(new object[] { newRecord.EventNumber, newRecord.EventTS, 
 				newRecord.EventID, newRecord.ParamID, newRecord.DataRAW + " ID" + newRecord.ParamDataTypeID.ToString(), 
 				newRecord.Data, newRecord.Access , newRecord.CRC16});
 		}
@@ -533,7 +533,7 @@ namespace CALRATOR.ModBus.SPISC
 					// count skips the loop, so the division never runs with a zero divisor.
 					for (uint cti = param.Item2; (cti < (param.Item2 + param.Item3)) && !worker.CancellationPending; ++cti){
 						System.Threading.Thread.Sleep(100);
-						Device_GFG_A_dP4_VRG_01.EventSingleRecord record = Device_GFG_A_dP4_VRG_01.ReadSingleJournalRecord(this.mdev, out error,(ushort)24576);
+						Device_GFG_A_dP4_VRG_01.EventSingleRecord record = Device_GFG_A_dP4_VRG_01.ReadSingleJournalRecord(this.mdev, out error,24576);
 						if (record != null)
 						{
 							record.EventNumber = cti;//record 00 иногда возвращает неверный номер стоит присвоить его вручную
@@ -546,7 +546,7 @@ namespace CALRATOR.ModBus.SPISC
 							if (string.IsNullOrEmpty(error))
 							{
 								System.Threading.Thread.Sleep(100);
-								record = Device_GFG_A_dP4_VRG_01.ReadSingleJournalRecord(this.mdev, out error,(ushort)24576);
+								record = Device_GFG_A_dP4_VRG_01.ReadSingleJournalRecord(this.mdev, out error,24576);
 								if (record != null)
                                 {
 									record.EventNumber = cti; //record 00 иногда возвращает неверный номер стоит присвоить его вручную

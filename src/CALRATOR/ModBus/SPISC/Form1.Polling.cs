@@ -72,7 +72,7 @@ namespace CALRATOR.ModBus.SPISC
                                         newRecord.Kod_NS,
                                         string.Format("{0} сек", newRecord.timeNS[newRecord.timeNS.Length - 1]));
             // обновление итогов
-            if (dataGridViewReport.Rows.Cast<DataGridViewRow>().Take(r).All(row => noval.Equals(row.Cells[4].Value)))
+            if (dataGridViewReport.Rows.Cast<DataGridViewRow>().Take(r).All(row => noval.Equals(row.Cells[ColumnReport_Vn.Index].Value)))
             {
                 ColumnReport_Vr.Visible = false;
                 ColumnReport_Vr_vost.Visible = false;
@@ -84,14 +84,13 @@ namespace CALRATOR.ModBus.SPISC
                 m_Rep_V[3] = newRecord.Vn;
                 m_Rep_V[4] = newRecord.Vvost_n;
                 m_Rep_V[5] = newRecord.Vsum_n;
-                m_Rep_NSTime = new TimeSpan(0, 0, (int)newRecord.timeNS[newRecord.timeNS.Length - 1]);
+                m_Rep_NSTime = new TimeSpan(0, 0, newRecord.timeNS[newRecord.timeNS.Length - 1]);
             }
             else
             {
                 m_Rep_V[3] += newRecord.Vn;
                 m_Rep_V[4] += newRecord.Vvost_n;
-                // The int cast drops fractions, so only whole seconds are added.
-                m_Rep_NSTime = m_Rep_NSTime.Add(new TimeSpan(0, 0, (int)newRecord.timeNS[newRecord.timeNS.Length - 1]));
+                m_Rep_NSTime = m_Rep_NSTime.Add(new TimeSpan(0, 0, newRecord.timeNS[newRecord.timeNS.Length - 1]));
             }
 
             labelRep_Vr.Text = noval;
@@ -160,7 +159,7 @@ namespace CALRATOR.ModBus.SPISC
                             }
                             // The percentage runs 0..99 inside the loop; for example, record 23 of
                             // 24 gives 95. -1 is reserved for status text.
-                            worker.ReportProgress((int)((i * 100) / args.Item2), record);
+                            worker.ReportProgress((i * 100) / args.Item2, record);
                         }
                     }
                 }
@@ -376,7 +375,7 @@ namespace CALRATOR.ModBus.SPISC
                     }
                 }
                 //основной цикл перебора параметров
-                ushort[] taemp_arrayus = new ushort[125];
+                ushort[] temp_arrayus = new ushort[125];
                 byte[] temp_arraybt = new byte[250];
                 ModBusError temperr = default(ModBusError);
                 int asc;
@@ -388,24 +387,24 @@ namespace CALRATOR.ModBus.SPISC
                     foreach (ModbusVariablesGroup group in toUpdate_group)
                     {
                         //опрос HR
-                        var rnage = group.GetHRegistersInfo();
-                        if (rnage.Item2 > 0)
+                        var range = group.GetHRegistersInfo();
+                        if (range.Item2 > 0)
                         {
                             // The error is cleared before each read, so the UI shows only the
                             // result of this read. A false return is stored as DeviceIsNotResponse.
                             group.LastError = ModBusError.NoError;
-                            if (mdev.ReadRegVariables(0, false, rnage.Item1, rnage.Item2, ref temperr, taemp_arrayus))
+                            if (mdev.ReadRegVariables(0, false, range.Item1, range.Item2, ref temperr, temp_arrayus))
                             {
                                 if (temperr == ModBusError.NoError)
                                 {
-                                    for (int k = 0; k < rnage.Item2; ++k)
+                                    for (int k = 0; k < range.Item2; ++k)
                                     {
                                         // Each register is stored high byte first, which is the
                                         // PDU byte order.
-                                        temp_arraybt[2 * k] = (byte)(taemp_arrayus[k] >> 8);
-                                        temp_arraybt[2 * k + 1] = (byte)(taemp_arrayus[k] & 0xff);
+                                        temp_arraybt[2 * k] = (byte)(temp_arrayus[k] >> 8);
+                                        temp_arraybt[2 * k + 1] = (byte)(temp_arrayus[k] & 0xff);
                                     }
-                                    group.LoadRegisters(temp_arraybt, rnage.Item1, rnage.Item2, false);
+                                    group.LoadRegisters(temp_arraybt, range.Item1, range.Item2, false);
                                 }
                                 else
                                 {
@@ -426,20 +425,20 @@ namespace CALRATOR.ModBus.SPISC
                         }
 
                         //опрос IR
-                        rnage = group.GetIrRegistersInfo();
-                        if (rnage.Item2 > 0)
+                        range = group.GetIrRegistersInfo();
+                        if (range.Item2 > 0)
                         {
                             group.LastError = ModBusError.NoError;
-                            if (mdev.ReadRegVariables(0, true, rnage.Item1, rnage.Item2, ref temperr, taemp_arrayus))
+                            if (mdev.ReadRegVariables(0, true, range.Item1, range.Item2, ref temperr, temp_arrayus))
                             {
                                 if (temperr == ModBusError.NoError)
                                 {
-                                    for (int k = 0; k < rnage.Item2; ++k)
+                                    for (int k = 0; k < range.Item2; ++k)
                                     {
-                                        temp_arraybt[2 * k] = (byte)(taemp_arrayus[k] >> 8);
-                                        temp_arraybt[2 * k + 1] = (byte)(taemp_arrayus[k] & 0xff);
+                                        temp_arraybt[2 * k] = (byte)(temp_arrayus[k] >> 8);
+                                        temp_arraybt[2 * k + 1] = (byte)(temp_arrayus[k] & 0xff);
                                     }
-                                    group.LoadRegisters(temp_arraybt, rnage.Item1, rnage.Item2, true);
+                                    group.LoadRegisters(temp_arraybt, range.Item1, range.Item2, true);
                                 }
                                 else
                                 {
@@ -462,12 +461,12 @@ namespace CALRATOR.ModBus.SPISC
                     {
                         // When a single variable fails to read, nothing is reported and its shown
                         // value stays.
-                        if (mdev.ReadRegVariables(0, vr.Segment == ModBusMemSegment.Input, vr.MemAddress, vr.Quantity, ref temperr, taemp_arrayus))
+                        if (mdev.ReadRegVariables(0, vr.Segment == ModBusMemSegment.Input, vr.MemAddress, vr.Quantity, ref temperr, temp_arrayus))
                         {
                             for (int k = 0; k < vr.Quantity; ++k)
                             {
-                                temp_arraybt[2 * k] = (byte)(taemp_arrayus[k] >> 8);
-                                temp_arraybt[2 * k + 1] = (byte)(taemp_arrayus[k] & 0xff);
+                                temp_arraybt[2 * k] = (byte)(temp_arrayus[k] >> 8);
+                                temp_arraybt[2 * k + 1] = (byte)(temp_arrayus[k] & 0xff);
                             }
                             vr.SetValueFromPDUData(temp_arraybt, 0);
                             worker.ReportProgress(0, vr);
@@ -538,7 +537,7 @@ namespace CALRATOR.ModBus.SPISC
                             start_line[0] = "Штамп времени";
                             for (int h = 1; h <= ToWrite.Count; h++)
                             {
-                                start_line[h] = this.dataGridViewWorkVariables[0, ToWrite[h - 1]].Value as string;
+                                start_line[h] = this.dataGridViewWorkVariables[ColumnVarName.Index, ToWrite[h - 1]].Value as string;
                             }
                             dataExport.WriteStartHeader(start_line);
                         }
@@ -552,13 +551,13 @@ namespace CALRATOR.ModBus.SPISC
                             double test_value;
                             // Values that parse as double go in as numbers so Excel can calculate
                             // with them. Other values go in as shown.
-                            if (double.TryParse(Convert.ToString(dataGridViewWorkVariables[1, ToWrite[h - 1]].Value), out test_value))
+                            if (double.TryParse(Convert.ToString(dataGridViewWorkVariables[ColumnVarValue.Index, ToWrite[h - 1]].Value), out test_value))
                             {
                                 line[h] = test_value;
                             }
                             else
                             {
-                                line[h] = dataGridViewWorkVariables[1, ToWrite[h - 1]].Value;
+                                line[h] = dataGridViewWorkVariables[ColumnVarValue.Index, ToWrite[h - 1]].Value;
                             }
                         }
                         dataExport.WriteData(line);
@@ -587,18 +586,18 @@ namespace CALRATOR.ModBus.SPISC
                         {
                             if (t_group.LastError == ModBusError.NoError)
                             {
-                                this.dataGridViewWorkVariables[1, ind].Value = var.StringValue;
+                                this.dataGridViewWorkVariables[ColumnVarValue.Index, ind].Value = var.StringValue;
                             }
                             else
                                 if ((t_group.LastError == ModBusError.DeviceIsNotResponse) || (t_group.LastError == ModBusError.Timeout))
                                 {
                                     // DeviceIsNotResponse and Timeout share one message. Other errors show
                                     // the enum name.
-                                    this.dataGridViewWorkVariables[1, ind].Value = "НЕТ ОТВЕТА";
+                                    this.dataGridViewWorkVariables[ColumnVarValue.Index, ind].Value = "НЕТ ОТВЕТА";
                                 }
                                 else
                                 {
-                                    this.dataGridViewWorkVariables[1, ind].Value = t_group.LastError.ToString();
+                                    this.dataGridViewWorkVariables[ColumnVarValue.Index, ind].Value = t_group.LastError.ToString();
                                 }
                         }
                     }
@@ -608,7 +607,7 @@ namespace CALRATOR.ModBus.SPISC
                     ind = mvars.IndexOf(t_var);
                     if (ind >= 0)
                     {
-                        this.dataGridViewWorkVariables[1, ind].Value = t_var.StringValue;
+                        this.dataGridViewWorkVariables[ColumnVarValue.Index, ind].Value = t_var.StringValue;
                     }
                 }
             }
@@ -752,7 +751,7 @@ namespace CALRATOR.ModBus.SPISC
                 {
                     // The first target is the IR variable at the address in numericUpDown5. If
                     // there is none, nothing is written.
-                    if ((v.Segment == ModBusMemSegment.Input) && ((decimal)v.MemAddress == this.numericUpDown5.Value))
+                    if ((v.Segment == ModBusMemSegment.Input) && (v.MemAddress == this.numericUpDown5.Value))
                     {
                         firstVar = v;
                         break;

@@ -406,9 +406,9 @@ namespace CALRATOR.ModBus.SPISC
             // попытка сохранить настройки SlaveDevice в настройках
             if (devSettings != null)
             {
-                string rwvertring;
-                ObjToStr.SerializeToString(devSettings, out rwvertring);
-                Settings.Default.SlaveSettingsStr = rwvertring;
+                string settingsString;
+                ObjToStr.SerializeToString(devSettings, out settingsString);
+                Settings.Default.SlaveSettingsStr = settingsString;
             }
             Settings.Default.LastDevicce = comboBoxDevice.SelectedIndex;
 
@@ -511,8 +511,8 @@ namespace CALRATOR.ModBus.SPISC
         #region Чтение и отображение данных сопловика +++
         private void button2_Click(object sender, EventArgs e)
         {
-            Button empty = sender as Button;
-            empty.Enabled = false;
+            Button clickedButton = sender as Button;
+            clickedButton.Enabled = false;
             buttonMakeReportSPi.Enabled = false;
             buttonPrintReportSPi.Enabled = false;
             dataGridViewArcData.Rows.Clear();
@@ -534,7 +534,7 @@ namespace CALRATOR.ModBus.SPISC
                     ReadTFG_S_Archives(wantedhour);
                     break;
 
-                default: empty.Enabled = true; break;
+                default: clickedButton.Enabled = true; break;
             }
         }
         private void ReadSPi_Ex_Archives()
@@ -542,13 +542,13 @@ namespace CALRATOR.ModBus.SPISC
             this.buttonGetRecord.Enabled = true;
             // The list comes from the chosen hourly or daily archive. With neither option selected
             // there is nothing to search.
-            List<ArcSPi_SingleRecord> hoursdb = this.radioButtonH.Checked ? this.HoursRecordsList : radioButtonD.Checked ? this.DaysRecordsList : null;
-            if (hoursdb == null)
+            List<ArcSPi_SingleRecord> recordsList = this.radioButtonH.Checked ? this.HoursRecordsList : radioButtonD.Checked ? this.DaysRecordsList : null;
+            if (recordsList == null)
                 return;
             // The picker's date is packed into the device's date word so it can be compared
             // directly with DateSPi.
             ushort testWord = SPIConvert.SPIPackDate(dateTimePicker1.Value);
-            bool inArc = hoursdb != null && hoursdb.Count > 0;
+            bool inArc = recordsList != null && recordsList.Count > 0;
             int numberOfRecords = 0;
             
             if (inArc)
@@ -556,7 +556,7 @@ namespace CALRATOR.ModBus.SPISC
                 ArcSPi_SingleRecord requAsc = new ArcSPi_SingleRecord(testWord);
                 // BinarySearch needs the list sorted by the same comparer. It returns any one
                 // matching record, so the range is widened in both directions below.
-                int indexac = hoursdb.BinarySearch(requAsc, new ArcSPi_SingleRecordComparer());
+                int indexac = recordsList.BinarySearch(requAsc, new ArcSPi_SingleRecordComparer());
                 if(indexac >= 0) // найден
                 {
                     int beginIndex = indexac;
@@ -565,8 +565,8 @@ namespace CALRATOR.ModBus.SPISC
                     int endIndex = indexac + 1;
 
                     // начало и конец зоны продления поиска
-                    for (; (beginIndex > 0) && (hoursdb[beginIndex-1].DateSPi == testWord); beginIndex--) ;
-                    for (; (endIndex < hoursdb.Count) && (hoursdb[endIndex].DateSPi == testWord); endIndex++) ;
+                    for (; (beginIndex > 0) && (recordsList[beginIndex-1].DateSPi == testWord); beginIndex--) ;
+                    for (; (endIndex < recordsList.Count) && (recordsList[endIndex].DateSPi == testWord); endIndex++) ;
 
                     if (this.radioButtonH.Checked) // часы присутствуют, проверяем на ноль часов
                     {
@@ -577,7 +577,7 @@ namespace CALRATOR.ModBus.SPISC
                         // of 2.
                         for (int curIndex = beginIndex; curIndex != endIndex; curIndex++)
                         {
-                            int curHourOfReading =  SPIConvert.SPIUnpackTime(hoursdb[curIndex].TimeSPi).Hours;
+                            int curHourOfReading =  SPIConvert.SPIUnpackTime(recordsList[curIndex].TimeSPi).Hours;
                             if (curHourOfReading == hourOfReading)
                             {
                                 if (readingIndexsWTime < 0) readingIndexsWTime = curIndex;
@@ -585,11 +585,11 @@ namespace CALRATOR.ModBus.SPISC
                                     numberOfRecords++;
                             }
                         }
-                        requAsc = readingIndexsWTime<0 ? null : hoursdb[readingIndexsWTime];
+                        requAsc = readingIndexsWTime<0 ? null : recordsList[readingIndexsWTime];
                     }
                     else
                     {
-                        requAsc = hoursdb[beginIndex];
+                        requAsc = recordsList[beginIndex];
                         // Same rule for days. The first record of the date is shown and the rest
                         // are counted: three records give 2.
                         numberOfRecords = endIndex - beginIndex - 1;
@@ -632,8 +632,7 @@ namespace CALRATOR.ModBus.SPISC
             dataGridViewArcData.Rows.Clear();
             FormReadSPiArchieves rsa = new FormReadSPiArchieves(this.mdev, 0, this.dateTimePicker1.Value, FormReadSPiArchieves.ReadMode.SpiPart,
                 hourData, numberOfRecords);
-            DialogResult dr = rsa.ShowDialog();
-            if (dr == DialogResult.OK)
+            if (rsa.ShowDialog() == DialogResult.OK)
             {
                 // hourData below zero means a daily read, so the daily list is taken.
                 List<ArcSPi_SingleRecord> arcContent = hourData < 0 ? rsa.DaysRecordsList : rsa.HoursRecordsList;
@@ -676,8 +675,7 @@ namespace CALRATOR.ModBus.SPISC
             }
             FormReadSPiArchieves rsa = new FormReadSPiArchieves(this.mdev, 0, this.dateTimePicker1.Value, FormReadSPiArchieves.ReadMode.TfgConv,
                 hourData, 1); // читаем только одну запись, период не имеет значения
-            DialogResult dr = rsa.ShowDialog();
-            if (dr == DialogResult.OK)
+            if (rsa.ShowDialog() == DialogResult.OK)
             {
                 List<SingleTFGArcRecord> arcContent = rsa.TFGArcRecordsList;
                 if (arcContent != null)
@@ -685,12 +683,12 @@ namespace CALRATOR.ModBus.SPISC
                     // A single record is shown without hour or event code. Several records get one
                     // row each, with the hour and event code.
                     if (arcContent.Count == 1)
-                        dataGridViewArcData.Rows.Add(null, arcContent[0].Flow, null, arcContent[0].Tempetature, arcContent[0].Pressure, null, arcContent[0].NSTime, null, null, null);
+                        dataGridViewArcData.Rows.Add(null, arcContent[0].Flow, null, arcContent[0].Temperature, arcContent[0].Pressure, null, arcContent[0].NSTime, null, null, null);
                     else
                     {
                         for (int i = 0; i < arcContent.Count; i++)
                             dataGridViewArcData.Rows.Add(arcContent[i].Hour, arcContent[i].Flow,
-                                null, arcContent[i].Tempetature, arcContent[i].Pressure, arcContent[i].NSCode, arcContent[i].NSTime, null, null, null);
+                                null, arcContent[i].Temperature, arcContent[i].Pressure, arcContent[i].NSCode, arcContent[i].NSTime, null, null, null);
                     }
                 }
             }

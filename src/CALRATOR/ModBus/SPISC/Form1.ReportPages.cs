@@ -22,7 +22,7 @@ namespace CALRATOR.ModBus.SPISC
         {
             // Device_TFG2S_VRG_01 has no working-volume columns. It gets 8 table columns instead
             // of 11, and the working-volume totals below the table are left out.
-            bool devFlag = (comboBoxDevice.Tag is Device_TFG2S_VRG_01);       
+            bool isTFG2S = (comboBoxDevice.Tag is Device_TFG2S_VRG_01);       
 
             // Fonts and pen widths are defined for an 800-unit-wide page and scaled to the real
             // width. The 2100-pixel PNG gives 2100 / 800 = 2.625, so the 12 pt header font becomes
@@ -51,7 +51,7 @@ namespace CALRATOR.ModBus.SPISC
 
             // Report type 2 is the device settings view. It shows only the first two columns,
             // although the name array still holds the full set.
-            int tableColumnCount = (devFlag ? 8 : 11);
+            int tableColumnCount = (isTFG2S ? 8 : 11);
             int dispColumnCount = ((rType == 2) ? 2 : tableColumnCount);
             int rowCount = dataGridViewReport.RowCount;
 
@@ -62,7 +62,7 @@ namespace CALRATOR.ModBus.SPISC
             // stops at the two-entry width array, so the extra names are never drawn.
             string[] headColumnNames = new string[tableColumnCount];
             headColumnNames[0] = ColumnReport_H.HeaderText;
-            if (devFlag)
+            if (isTFG2S)
             {
                 headColumnNames[1] = ColumnReport_Vn.HeaderText;
                 headColumnNames[2] = ColumnReport_Vn_vost.HeaderText;
@@ -100,7 +100,7 @@ namespace CALRATOR.ModBus.SPISC
                 headColumnWidth = new float[tableColumnCount];
                 headColumnWidth[0] = ColumnReport_H.Width;
 
-                if (devFlag)
+                if (isTFG2S)
                 {
                     headColumnWidth[1] = ColumnReport_Vn.Width;
                     headColumnWidth[2] = ColumnReport_Vn_vost.Width;
@@ -128,7 +128,7 @@ namespace CALRATOR.ModBus.SPISC
             // In settings mode the grid widths get a fixed 1.2 factor. Otherwise the columns are
             // stretched to fill the page exactly: grid widths summing to 700 on a 2100-wide page
             // give 3.0.
-            float scaleK = (rType == 2 ? 1.2F : (((float)width)/ headColumnWidth.Sum()));
+            float scaleK = (rType == 2 ? 1.2F : (width / headColumnWidth.Sum()));
 
             // Only the displayed columns are scaled. In settings mode the width array has exactly
             // two entries, so the bound matches its length.
@@ -222,7 +222,7 @@ namespace CALRATOR.ModBus.SPISC
                 {
                     rowContent[0] = dataGridViewReport[ColumnReport_H.Index, rr].FormattedValue.ToString();
 
-                    if (devFlag)
+                    if (isTFG2S)
                     {
                         rowContent[1] = dataGridViewReport[ColumnReport_Vn.Index, rr].FormattedValue.ToString();
                         rowContent[2] = dataGridViewReport[ColumnReport_Vn_vost.Index, rr].FormattedValue.ToString();
@@ -259,7 +259,7 @@ namespace CALRATOR.ModBus.SPISC
            
             // m_Rep_V is read by position: 0 and 1 are the working totals, 3 and 4 the normal
             // totals. Index 2 is not printed here.
-            if (devFlag == false)
+            if (isTFG2S == false)
             {
                 var rect5 = new RectangleF(offsetX, offsetYChg, width / 2 - offsetX, headHeaderRowHeight);
 
@@ -274,7 +274,7 @@ namespace CALRATOR.ModBus.SPISC
 
             offsetYChg += headHeaderRowHeight;
 
-            if (devFlag == false)
+            if (isTFG2S == false)
             {
                 var rect7 = new RectangleF(offsetX, offsetYChg, width / 2 - offsetX, headHeaderRowHeight);
 
@@ -390,7 +390,7 @@ namespace CALRATOR.ModBus.SPISC
                 {
                     // Reads one register at address 24 of slave 0 and uses it as the settlement
                     // hour.
-                    if(mdev.ReadRegVariables(0, false, (ushort)24, (ushort)1, ref rErr, uiVal))
+                    if(mdev.ReadRegVariables(0, false, 24, 1, ref rErr, uiVal))
                     {
                         if(rErr == ModBusError.NoError)
                         {
@@ -466,7 +466,7 @@ namespace CALRATOR.ModBus.SPISC
 
             var prnSettings = new System.Drawing.Printing.PrinterSettings();
             prnSettings.PrinterName = this.comboBoxSPiPRn.SelectedItem as string;
-            prnSettings.Copies = (short) 1;
+            prnSettings.Copies = 1;
 
             this.printDocument1.PrinterSettings = prnSettings;
 
@@ -496,9 +496,7 @@ namespace CALRATOR.ModBus.SPISC
             float width = (e.PageSettings.PrintableArea.IsEmpty ? e.PageBounds : e.PageSettings.PrintableArea).Width - 2 * LeftOffset;
             float height = (e.PageSettings.PrintableArea.IsEmpty ? e.PageBounds : e.PageSettings.PrintableArea).Height - 2 * TopOffset;
 
-            Graphics gr = e.Graphics;
-
-            SPIEX_Report_DrawPage(TopOffset, LeftOffset, width, gr);
+            SPIEX_Report_DrawPage(TopOffset, LeftOffset, width, e.Graphics);
 
             e.HasMorePages = false;
         }

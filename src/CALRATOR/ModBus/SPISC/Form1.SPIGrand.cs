@@ -402,7 +402,7 @@ namespace CALRATOR.ModBus.SPISC
       // day per row.
       DateTime HappyDay = DateTime.Now;
       DateTime WorkHoliDay = DateTime.Now.AddMonths(3);
-      for (int i = 0; i < 61; i++)
+      for (int i = 0; i < Device_SPI_Grand_102_7_8_9_10.HoliHappyDays.C_DaysQuantity; i++)
       {
         int j = dataGridView3.Rows.Add(HappyDay.AddDays(i), WorkHoliDay.AddDays(i));
         dataGridView3.Rows[j].HeaderCell.Value = (j + 1).ToString();
@@ -412,7 +412,7 @@ namespace CALRATOR.ModBus.SPISC
     private void buttonWriteHoliHappyDays_Click(object sender, EventArgs e)
     {
       Device_SPI_Grand_102_7_8_9_10.HoliHappyDays hh = new Device_SPI_Grand_102_7_8_9_10.HoliHappyDays();
-      hh.HolidaisMask = (byte)numericUpDownHHDays.Value;
+      hh.HolidaysMask = (byte)numericUpDownHHDays.Value;
       hh.NoClosingBeginTime = dateTimePicker4.Value.TimeOfDay;
       hh.NoClosingEndTime = dateTimePicker5.Value.TimeOfDay;
 

@@ -254,16 +254,16 @@ namespace CALRATOR.ModBus.SPISC
 
             // These models use the packet preamble; checkBox2 is set to match and its handler is
             // run directly so mdev.PacketPreambleS follows the new state.
-            bool useCRC = (slaveDev is PressureSensor_v201)
+            bool usePreamble = (slaveDev is PressureSensor_v201)
                 || (slaveDev is PressureSensor_v115)
                 || (slaveDev is GFG_A_438)
                 || (slaveDev is GFG_A_02)
                 || (slaveDev is GFG_A_03);
 
-            checkBox2.Checked = useCRC;
+            checkBox2.Checked = usePreamble;
             checkBox2_CheckedChanged(checkBox2, EventArgs.Empty);
 
-            if (useCRC)
+            if (usePreamble)
             {
                 // Only these three get the 0x55 preamble and 0xA values forced; GFG_A_02 and
                 // GFG_A_03 keep what the numeric boxes already hold.
@@ -281,15 +281,15 @@ namespace CALRATOR.ModBus.SPISC
             groupBox12.Enabled = (slaveDev is AKO_00);
             groupBox12.Visible = (slaveDev is AKO_00);
 
-            bool gfgAnd = slaveDev is Device_GFG_A_dP4_VRG_01;
-            label45.Enabled = gfgAnd;
-            label45.Visible = gfgAnd;
-            numericUpDownArcNumber.Enabled = gfgAnd;
-            numericUpDownArcNumber.Visible = gfgAnd;
-            label51.Enabled = gfgAnd;
-            label51.Visible = gfgAnd;
-            numericUpDown10.Enabled = gfgAnd;
-            numericUpDown10.Visible = gfgAnd;
+            bool isGfgAdP4 = slaveDev is Device_GFG_A_dP4_VRG_01;
+            label45.Enabled = isGfgAdP4;
+            label45.Visible = isGfgAdP4;
+            numericUpDownArcNumber.Enabled = isGfgAdP4;
+            numericUpDownArcNumber.Visible = isGfgAdP4;
+            label51.Enabled = isGfgAdP4;
+            label51.Visible = isGfgAdP4;
+            numericUpDown10.Enabled = isGfgAdP4;
+            numericUpDown10.Visible = isGfgAdP4;
 
             if (slaveDev is Device_SPI_Grand_102_7_8_9_10)
             {

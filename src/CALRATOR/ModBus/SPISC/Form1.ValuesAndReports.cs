@@ -118,7 +118,7 @@ namespace CALRATOR.ModBus.SPISC
         	CALRATOR.ModBusAPI.ModBusError mber = ModBusError.NoError;
         	// If the write fails but mber is still NoError, no Modbus exception came back. The
         	// message then reports an exchange failure instead.
-        	if ( ! mdev.WriteRegVariables( 0, (ushort)0x4159, (ushort)dataToWrite.Length, dataToWrite, ref mber ) ) {
+        	if ( ! mdev.WriteRegVariables( 0, 0x4159, (ushort)dataToWrite.Length, dataToWrite, ref mber ) ) {
         		System.Windows.Forms.MessageBox.Show( "Запись не выполнена: " + (( mber == ModBusError.NoError )? "сбой при обмене данными" : mber.ToString()), "Не удалось записать значение в прибор", MessageBoxButtons.OK, MessageBoxIcon.Error );
         	}
 		}
@@ -130,8 +130,7 @@ namespace CALRATOR.ModBus.SPISC
 			IList<ModBusVariable> mbvl = mdev.GetSlaveDeviceReferenceByNum(0).GetVariablesIList();
 			for ( int i = 0; i < mbvl.Count; i++ ) {
 				// Assumes the six list entries after the 0x4159 register are the rest of the clock
-				// block, in the same order as button12 writes them. Grid column 1 is taken to be
-				// the value column.
+				// block, in the same order as button12 writes them.
 				if ( mbvl[i].Segment == ModBusMemSegment.Holding && mbvl[i].MemAddress == 0x4159 ) {
 					mbvl[i].StringValue = dtnow.Second.ToString();
 					mbvl[i+1].StringValue = dtnow.Minute.ToString();
@@ -141,13 +140,13 @@ namespace CALRATOR.ModBus.SPISC
 					mbvl[i+5].StringValue = dtnow.Month.ToString();
 					mbvl[i+6].StringValue = (dtnow.Year-2000).ToString();
 
-					dataGridViewWorkVariables[1, i].Value = dtnow.Second;
-					dataGridViewWorkVariables[1, i+1].Value = dtnow.Minute;
-					dataGridViewWorkVariables[1, i+2].Value = dtnow.Hour;
-					dataGridViewWorkVariables[1, i+3].Value = 0;
-					dataGridViewWorkVariables[1, i+4].Value = dtnow.Day;
-					dataGridViewWorkVariables[1, i+5].Value = dtnow.Month;
-					dataGridViewWorkVariables[1, i+6].Value = dtnow.Year-2000;
+					dataGridViewWorkVariables[ColumnVarValue.Index, i].Value = dtnow.Second;
+					dataGridViewWorkVariables[ColumnVarValue.Index, i+1].Value = dtnow.Minute;
+					dataGridViewWorkVariables[ColumnVarValue.Index, i+2].Value = dtnow.Hour;
+					dataGridViewWorkVariables[ColumnVarValue.Index, i+3].Value = 0;
+					dataGridViewWorkVariables[ColumnVarValue.Index, i+4].Value = dtnow.Day;
+					dataGridViewWorkVariables[ColumnVarValue.Index, i+5].Value = dtnow.Month;
+					dataGridViewWorkVariables[ColumnVarValue.Index, i+6].Value = dtnow.Year-2000;
 					break;
 				}
 			}
@@ -157,9 +156,8 @@ namespace CALRATOR.ModBus.SPISC
 		{
 			FormWriteVariables fwv = new FormWriteVariables( mdev, null );
 			fwv.ShowDialog();
-			// FailWriteIndex is compared with register addresses below. A negative value means
-			// every write went through.
-			int ifail = fwv.FailWriteIndex;
+			// A negative FailWriteAddress means every write went through.
+			int ifail = fwv.FailWriteAddress;
 			fwv.Dispose();
 			if ( ifail >= 0 ) {
 				IList<ModBusVariable> mbvl = mdev.GetSlaveDeviceReferenceByNum(0).GetVariablesIList();
@@ -188,7 +186,7 @@ namespace CALRATOR.ModBus.SPISC
 			}
 			FormWriteVariables fwv = new FormWriteVariables( mdev, toWrite );
 			fwv.ShowDialog();
-			int ifail = fwv.FailWriteIndex;
+			int ifail = fwv.FailWriteAddress;
 			fwv.Dispose();
 			if ( ifail >= 0 ) {
 				for ( int i = 0; i < mbvl.Count; i++ ) {
@@ -289,7 +287,7 @@ namespace CALRATOR.ModBus.SPISC
 						iDlm = split[i].Length;
 					if ( mbvl[iOffsetRow].Segment == ModBusMemSegment.Holding && ! mbvl[iOffsetRow].ReadOnly ) {
 						mbvl[iOffsetRow].StringValue = split[i].Substring( 0, iDlm );
-						this.dataGridViewWorkVariables[1, iOffsetRow].Value = mbvl[iOffsetRow].StringValue;
+						this.dataGridViewWorkVariables[ColumnVarValue.Index, iOffsetRow].Value = mbvl[iOffsetRow].StringValue;
 				
 					}
 					iOffsetRow++;
@@ -372,21 +370,21 @@ namespace CALRATOR.ModBus.SPISC
 			buttonPrint.Enabled = false;
 			
 			if ( ! this.backgroundWorkerPrint.IsBusy ) {
-				int iBitFunction = 0;	// compatible
+				int iCountStartReg = 0;	// compatible
 				int iReportType = (comboBoxReport.SelectedIndex < 0) ? 0 : comboBoxReport.SelectedIndex;
 				# region MBSPOINTS
 				if ( iReportType >= 0 && iReportType <= 1 ) {
 					if ( comboBoxDevice.Tag is Device_GFG_A_dP4_VRG_01 ) {
-						iBitFunction = ((iReportType == 0) ? 0x4029 : 0x402A);
+						iCountStartReg = ((iReportType == 0) ? 0x4029 : 0x402A);
 					}
 					if ( comboBoxDevice.Tag is GFG_A_01_VRG ) {
-						iBitFunction = ((iReportType == 0) ? 0x4028 : 0x4029);
+						iCountStartReg = ((iReportType == 0) ? 0x4028 : 0x4029);
 					}	
 					if ( comboBoxDevice.Tag is Device_TFG2S_VRG_01 ) {
-						iBitFunction = ((iReportType == 0) ? 0x4000 : 0x4001);
+						iCountStartReg = ((iReportType == 0) ? 0x4000 : 0x4001);
 					}
 					if ( comboBoxDevice.Tag is GFG_A_03_VRG ) {
-						iBitFunction = ((iReportType == 0) ? 0x4000 : 0x4001);
+						iCountStartReg = ((iReportType == 0) ? 0x4000 : 0x4001);
 					}					
 				}
 				#endregion
@@ -394,7 +392,7 @@ namespace CALRATOR.ModBus.SPISC
 				// 16 bits and the register address of the count-start parameter in the lower 16.
 				// For example, type 1 with 0x4001 gives 0x14001. It stays 0 for devices not listed
 				// above.
-				this.backgroundWorkerPrint.RunWorkerAsync( ( iReportType << 16 ) | ( iBitFunction & 0xFFFF ) );
+				this.backgroundWorkerPrint.RunWorkerAsync( ( iReportType << 16 ) | ( iCountStartReg & 0xFFFF ) );
 			}
 		}
 
@@ -404,7 +402,7 @@ namespace CALRATOR.ModBus.SPISC
 			// register to read and the high bits are the report type (0 hourly, 1 daily, 2
 			// instant).
 			int iPartialArgument = (int)e.Argument;
-			ushort ushBitFunction = (ushort)(iPartialArgument & 0xFFFF);
+			ushort ushCountStartReg = (ushort)(iPartialArgument & 0xFFFF);
 			iPartialArgument >>= 16;
 			// ReportSlaveID
 			byte[] data = null;
@@ -418,18 +416,16 @@ namespace CALRATOR.ModBus.SPISC
 				ushort uhourday = 0;
 				ushort[] iread = new ushort[10];
 				// Час отсчёта
-				if ( iPartialArgument == 0 && mdev.ReadRegVariables( 0, false, ushBitFunction, 1, ref mber, iread ) && mber == ModBusError.NoError ) {
+				if ( iPartialArgument == 0 && mdev.ReadRegVariables( 0, false, ushCountStartReg, 1, ref mber, iread ) && mber == ModBusError.NoError ) {
 					// The hour of the count start is kept within 0..23. Any other register value
 					// falls back to 0.
-					int i = ( iread[0] < 0 || iread[0] > 23 ) ? 0 : iread[0];
-					uhourday = (ushort)i;
+					uhourday = (ushort)(( iread[0] < 0 || iread[0] > 23 ) ? 0 : iread[0]);
 				}
 				// День отсчёта
-				if ( iPartialArgument == 1 && mdev.ReadRegVariables( 0, false, ushBitFunction, 1, ref mber, iread ) && mber == ModBusError.NoError ) {
+				if ( iPartialArgument == 1 && mdev.ReadRegVariables( 0, false, ushCountStartReg, 1, ref mber, iread ) && mber == ModBusError.NoError ) {
 					// The day of the count start is kept within 1..31. Any other register value,
 					// including 0, falls back to 1.
-					int i = ( iread[0] <= 0 || iread[0] > 31 ) ? 1 : iread[0];
-					uhourday = (ushort)i;
+					uhourday = (ushort)(( iread[0] <= 0 || iread[0] > 31 ) ? 1 : iread[0]);
 				}
 				// RunWorkerCompleted tells the outcomes apart by type. A Tuple means success and a
 				// string carries an error text.
@@ -535,13 +531,13 @@ namespace CALRATOR.ModBus.SPISC
 						}
 						if ( succ ) {
 							// Перенести данные в DataGridViewReport -- в выделенные регистры
-							int[] iarrStub = new int[] { 0x4009, 0x4007, 0x4013 };
+							int[] iarrExcluded = new int[] { 0x4009, 0x4007, 0x4013 };
 							for ( ; iN1 <= iN2; iN1++ ) {
 								object o = dataGridViewWorkVariables.Rows[iN1].HeaderCell.Value;
 								int iAddrHex;
 								// The row header holds the register address as hex text. Rows
 								// without a parsable header are skipped.
-								if ( o != null && int.TryParse( o.ToString(), NumberStyles.HexNumber, NumberFormatInfo.InvariantInfo, out iAddrHex ) && Array.IndexOf( iarrStub, iAddrHex ) == -1 ) {
+								if ( o != null && int.TryParse( o.ToString(), NumberStyles.HexNumber, NumberFormatInfo.InvariantInfo, out iAddrHex ) && Array.IndexOf( iarrExcluded, iAddrHex ) == -1 ) {
 									dataGridViewReport.Rows.Add( dataGridViewWorkVariables[ic1, iN1].Value, dataGridViewWorkVariables[ic2, iN1].Value );
 								}
 							}
@@ -658,8 +654,7 @@ namespace CALRATOR.ModBus.SPISC
 			// The top indent is subtracted twice from the width, once for each side.
 			float fWidth = (e.PageSettings.PrintableArea.IsEmpty ? e.PageBounds : e.PageSettings.PrintableArea).Width - 2.0f * fTopIndent; // сколько всего
 			float fHeight = (e.PageSettings.PrintableArea.IsEmpty ? e.PageBounds : e.PageSettings.PrintableArea).Height; // сколько всего
-			Graphics graphics = e.Graphics;
-			Report_GFGA_DrawPage( fLeftIndent, fTopIndent, fWidth, graphics );
+			Report_GFGA_DrawPage( fLeftIndent, fTopIndent, fWidth, e.Graphics );
 			// The report always fits on a single page.
 			e.HasMorePages = false;
 		}

@@ -50,7 +50,7 @@ namespace CALRATOR.ModBus.SPISC
         /// <summary>
         /// Gets the address of the first register that failed to be written
         /// </summary>
-        public int FailWriteIndex
+        public int FailWriteAddress
         {
             get { return mv_FailWriteAddress; }
         }
@@ -79,13 +79,13 @@ namespace CALRATOR.ModBus.SPISC
 
             ModBusError merr = ModBusError.NoError;
 
-            bool b_err = true;
+            bool b_ok = true;
 
             backgroundWorker1.ReportProgress(0, "Запись данных начата");
 
             // The loop ends at the first register that still fails after its retries, or when
             // cancellation is requested.
-            for (int i = 0; b_err && (i < list.Count) && (!backgroundWorker1.CancellationPending); ++i)
+            for (int i = 0; b_ok && (i < list.Count) && (!backgroundWorker1.CancellationPending); ++i)
             {
                 if ((list[i].Segment == ModBusMemSegment.Holding) && !list[i].ReadOnly)
                 {
@@ -97,29 +97,29 @@ namespace CALRATOR.ModBus.SPISC
                         backgroundWorker1.ReportProgress(0, new Tuple<UInt16, string>(list[i].MemAddress, list[i].StringValue));
 
                         // Writes by index into the variable list, not by register address.
-                        b_err = mdev.WriteVariableValue(0, i, ref merr);
+                        b_ok = mdev.WriteVariableValue(0, i, ref merr);
 
                         // Up to three attempts in total, 200 ms apart.
-                        if (!b_err)
+                        if (!b_ok)
                         {// повторить удаленную запись
                             Thread.Sleep(200);
-                            b_err = mdev.WriteVariableValue(0, i, ref merr);
+                            b_ok = mdev.WriteVariableValue(0, i, ref merr);
                             
-                            if (!b_err)
+                            if (!b_ok)
                             {// повторить удаленную запись
                                 Thread.Sleep(200);
-                                b_err = mdev.WriteVariableValue(0, i, ref merr);
+                                b_ok = mdev.WriteVariableValue(0, i, ref merr);
                             }
                         }
 
                         // Only the first failing address is kept, although the loop stops after
                         // the first failure anyway.
-                        if ((!b_err) && (mv_FailWriteAddress < 0))
+                        if ((!b_ok) && (mv_FailWriteAddress < 0))
                         {
                             mv_FailWriteAddress = list[i].MemAddress;
                         }
 
-                        backgroundWorker1.ReportProgress(0, new Tuple<UInt16, bool, string>(list[i].MemAddress, b_err, merr.ToString()));
+                        backgroundWorker1.ReportProgress(0, new Tuple<UInt16, bool, string>(list[i].MemAddress, b_ok, merr.ToString()));
                     }                    
                 }
 

@@ -15,7 +15,7 @@ namespace CALRATOR.ModBus.SPISC
         /// <summary>Час записи (1..24), -1 для суточной записи</summary>
         public int Hour;
         public float Flow;
-        public float Tempetature;
+        public float Temperature;
         public float Pressure;
         public ushort NSCode;
         public ushort NSTime;
@@ -28,7 +28,7 @@ namespace CALRATOR.ModBus.SPISC
             cv.LoadDataFromTwoModbusRegs(regs, offset, order);
             this.Flow = cv.Float0;
             cv.LoadDataFromTwoModbusRegs(regs, offset + 2, order);
-            this.Tempetature = cv.Float0;
+            this.Temperature = cv.Float0;
             cv.LoadDataFromTwoModbusRegs(regs, offset + 4, order);
             this.Pressure = cv.Float0;
             if (hour < 0)
