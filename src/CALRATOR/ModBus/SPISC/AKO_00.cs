@@ -4,7 +4,7 @@ using CALRATOR.ModBusAPI;
 namespace CALRATOR.ModBus.SPISC
 {
     /// <summary>
-    /// КО (AKO-00). The only registers the files give for it are the device clock: Form1 writes
+    /// КО (AKO-00). Its only registers are the device clock: Form1 writes
     /// seven registers at 0x4159 (seconds, minutes, hours, 0, day, month, year minus 2000) and
     /// looks the same seven up in the variable list, so the map holds just those. Its static
     /// journal helpers serve the whole VRG family (TFG-2S, GFG-A dP4): the event pointer is

@@ -4,7 +4,7 @@ using CALRATOR.ModBusAPI;
 namespace CALRATOR.ModBus.SPISC
 {
     /// <summary>
-    /// GFG-A dP4 flowmeter with a VRG. The files give no register map for it, so it holds no
+    /// GFG-A dP4 flowmeter with a VRG. It has no register map, so it holds no
     /// variables; Form1 reaches it through the static archive and journal readers below, which
     /// follow the TFG-2S scheme (Device_TFG2S_VRG_01): a search block written at the request
     /// register, then one record read from the window 0x1000 / 0x2000 / 0x3000, and journal

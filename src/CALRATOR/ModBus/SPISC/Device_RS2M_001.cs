@@ -4,7 +4,7 @@ using CALRATOR.ModBusAPI;
 namespace CALRATOR.ModBus.SPISC
 {
     /// <summary>
-    /// RS2M device. Form1 only creates it; the files give no register map for it, so it holds no
+    /// RS2M device. Form1 only creates it; it has no register map, so it holds no
     /// variables.
     /// </summary>
     [Serializable]

@@ -5,7 +5,7 @@ namespace CALRATOR.ModBus.SPISC
 {
     /// <summary>
     /// SPI-Grand of the first revision. Form1 gives it the VRG handling (timeout, archive and journal
-    /// tabs) but no reader of its own; the files give no register map for it, so it holds no
+    /// tabs) but no reader of its own; it has no register map, so it holds no
     /// variables.
     /// </summary>
     [Serializable]

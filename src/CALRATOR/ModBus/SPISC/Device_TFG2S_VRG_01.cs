@@ -93,7 +93,7 @@ namespace CALRATOR.ModBus.SPISC
             variablesList.Add(v_txt);
             // The password field's length comes from the variable's own Quantity. The next group
             // therefore starts right after however many registers that type reports.
-            wBeg += (ushort)v_txt.Quantity;
+            wBeg += v_txt.Quantity;
             endIndx = variablesList.Count;
             MakeNewGroupAndAddToBuf(begIndx, endIndx, colorPicker.GetNextColor(), "Настроечные коэф. с паролем");
             #endregion
@@ -581,11 +581,9 @@ namespace CALRATOR.ModBus.SPISC
                 oneRecord.EventTS = GetDateTimeFrom_TDateTime(buf4Read, offs);
                 offs += 7;
                 oneRecord.EventID = buf4Read[offs++];
-                // i holds the data type ID and j holds the byte count. Note the order when they
-                // are passed to LoadAndConvertData.
-                int i = buf4Read[offs++];
+                int typeID = buf4Read[offs++];
                 oneRecord.ParamID = buf4Read[offs++];
-                int j = buf4Read[offs++];
+                int bytesCount = buf4Read[offs++];
                 byte[] data = new byte[12];
                 // The six data registers are split into 12 bytes, high byte first, so the byte
                 // order matches the device.
@@ -595,9 +593,9 @@ namespace CALRATOR.ModBus.SPISC
                     data[2 * xj + 1] = (byte)(buf4Read[offs] & 0xff);
                     offs++;
                 }
-                // All 12 bytes are passed on. The byte count j is only stored and does not trim
+                // All 12 bytes are passed on. The byte count is only stored and does not trim
                 // the data.
-                oneRecord.LoadAndConvertData(data, j, i);
+                oneRecord.LoadAndConvertData(data, bytesCount, typeID);
                 oneRecord.Access = buf4Read[offs++];
                 oneRecord.CRC16 = buf4Read[offs];
             }

@@ -4,7 +4,7 @@ using CALRATOR.ModBusAPI;
 namespace CALRATOR.ModBus.SPISC
 {
     /// <summary>
-    /// GFG-A-01 flowmeter with a VRG. The files give no register map for it, so it holds no
+    /// GFG-A-01 flowmeter with a VRG. It has no register map, so it holds no
     /// variables; Form1 reads its archive through the two static methods below (request register
     /// 0x4035, windows 0x1000 / 0x2000 / 0x3000), on the TFG-2S scheme.
     /// </summary>

@@ -4,7 +4,7 @@ using CALRATOR.ModBusAPI;
 namespace CALRATOR.ModBus.SPISC
 {
     /// <summary>
-    /// GFG-A-03 flowmeter with a VRG. The files give no register map for it, so it holds no
+    /// GFG-A-03 flowmeter with a VRG. It has no register map, so it holds no
     /// variables. Form1 writes its archive search time through SetTimeOfSearchRecord (request
     /// register 0x401C) and reads the records with Device_GFG_A_dP4_VRG_01.ReadSingleArcRecord.
     /// </summary>

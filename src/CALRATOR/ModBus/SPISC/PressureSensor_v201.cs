@@ -5,7 +5,7 @@ namespace CALRATOR.ModBus.SPISC
 {
     /// <summary>
     /// Pressure sensor, firmware 2.01. Form1 only creates it and turns the wake byte 0x55 on for
-    /// it; the files give no register map for it, so it holds no variables.
+    /// it; it has no register map, so it holds no variables.
     /// </summary>
     [Serializable]
     class PressureSensor_v201 : ModBusSlaveDevice

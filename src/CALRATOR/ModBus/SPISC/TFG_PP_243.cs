@@ -534,7 +534,7 @@ namespace CALRATOR.ModBus.SPISC {
       // six steps, so its last group is 50 darker than its base colour. For example, a base of
       // (230,184,183) gives (230,184,183) for the first group, (220,174,173) for the Reynolds
       // numbers, and (180,134,133) for the gas group.
-      ushort defaul = 10;
+      ushort darkenStep = 10;
       // i is the set number shown to the user, from 1 to 16. j walks the colour table from 0 to
       // 15, and k is reused by every inner loop. Raising the set count above 16 would read past
       // the end of the colour table.
@@ -574,7 +574,7 @@ namespace CALRATOR.ModBus.SPISC {
         MakeNewGroupAndAddToBuf(startRowId, (ushort)variablesList.Count, currColor, i + @"-й набор коэффициентов");
         // The colour is darkened after each group call and before the next one starts. Moving this
         // line before the group call would shift every shade in the set by one step.
-        currColor = Color.FromArgb(currColor.R-defaul, currColor.G - defaul, currColor.B - defaul);
+        currColor = Color.FromArgb(currColor.R-darkenStep, currColor.G - darkenStep, currColor.B - darkenStep);
 
         startRowId = (ushort)variablesList.Count;
         // Each of the five coefficient rows that follow has 8 values, at indices 0..7. Their order
@@ -584,7 +584,7 @@ namespace CALRATOR.ModBus.SPISC {
           baseAdr += 2;
         }
         MakeNewGroupAndAddToBuf(startRowId, (ushort)variablesList.Count, currColor, @"числа Рейнольдса");
-        currColor = Color.FromArgb(currColor.R - defaul, currColor.G - defaul, currColor.B - defaul);
+        currColor = Color.FromArgb(currColor.R - darkenStep, currColor.G - darkenStep, currColor.B - darkenStep);
 
 
         startRowId = (ushort)variablesList.Count;
@@ -593,7 +593,7 @@ namespace CALRATOR.ModBus.SPISC {
           baseAdr += 2;
         }
         MakeNewGroupAndAddToBuf(startRowId, (ushort)variablesList.Count, currColor, @"Коэффициенты А");
-        currColor = Color.FromArgb(currColor.R - defaul, currColor.G - defaul, currColor.B - defaul);
+        currColor = Color.FromArgb(currColor.R - darkenStep, currColor.G - darkenStep, currColor.B - darkenStep);
 
 
         startRowId = (ushort)variablesList.Count;
@@ -602,7 +602,7 @@ namespace CALRATOR.ModBus.SPISC {
           baseAdr += 2;
         }
         MakeNewGroupAndAddToBuf(startRowId, (ushort)variablesList.Count, currColor, @"Коэффициенты N");
-        currColor = Color.FromArgb(currColor.R - defaul, currColor.G - defaul, currColor.B - defaul);
+        currColor = Color.FromArgb(currColor.R - darkenStep, currColor.G - darkenStep, currColor.B - darkenStep);
 
 
         startRowId = (ushort)variablesList.Count;
@@ -611,7 +611,7 @@ namespace CALRATOR.ModBus.SPISC {
           baseAdr += 2;
         }
         MakeNewGroupAndAddToBuf(startRowId, (ushort)variablesList.Count, currColor, @"Коэффициенты B");
-        currColor = Color.FromArgb(currColor.R - defaul, currColor.G - defaul, currColor.B - defaul);
+        currColor = Color.FromArgb(currColor.R - darkenStep, currColor.G - darkenStep, currColor.B - darkenStep);
 
 
         startRowId = (ushort)variablesList.Count;
@@ -622,7 +622,7 @@ namespace CALRATOR.ModBus.SPISC {
           baseAdr += 2;
         }
         MakeNewGroupAndAddToBuf(startRowId, (ushort)variablesList.Count, currColor, @"Коэффициенты M");
-        currColor = Color.FromArgb(currColor.R - defaul, currColor.G - defaul, currColor.B - defaul);
+        currColor = Color.FromArgb(currColor.R - darkenStep, currColor.G - darkenStep, currColor.B - darkenStep);
 
 
 
@@ -673,11 +673,11 @@ namespace CALRATOR.ModBus.SPISC {
         // like the float values before it.
         variablesList.Add(new ModBusVariableUInt32(string.Format(@"Набор {0}: Param6_20 [sg_NMethod] Номер метода расчёта (0)", i), baseAdr, segment, floatBytesOrder, false));
         baseAdr += 2;
-        // The title appends defaul, which is always 10, so every set's gas group shows the same
+        // The title appends darkenStep, which is always 10, so every set's gas group shows the same
         // suffix. The colour is still darkened once more after this group, but that shade is
         // thrown away, because currColor is reloaded from the table at the start of the next set.
-        MakeNewGroupAndAddToBuf(startRowId, (ushort)variablesList.Count, currColor, @"Параметры газов SG_"+ defaul);
-        currColor = Color.FromArgb(currColor.R - defaul, currColor.G - defaul, currColor.B - defaul);
+        MakeNewGroupAndAddToBuf(startRowId, (ushort)variablesList.Count, currColor, @"Параметры газов SG_"+ darkenStep);
+        currColor = Color.FromArgb(currColor.R - darkenStep, currColor.G - darkenStep, currColor.B - darkenStep);
       }
     }
   }

@@ -4,7 +4,7 @@ using CALRATOR.ModBusAPI;
 namespace CALRATOR.ModBus.SPISC
 {
     /// <summary>
-    /// TFG flowmeter, "ПП" firmware A02. Form1 only creates it; the files give no register map
+    /// TFG flowmeter, "ПП" firmware A02. Form1 only creates it; there is no register map
     /// for it, so it holds no variables.
     /// </summary>
     [Serializable]
