@@ -267,8 +267,7 @@ namespace CALRATOR.ModBus.SPISC
 
 		public bool ReadAll()
 		{
-			bool res = false;
-			return res;
+			return false;
 		}
 	}
 }

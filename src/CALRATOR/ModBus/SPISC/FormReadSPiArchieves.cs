@@ -366,8 +366,7 @@ namespace CALRATOR.ModBus.SPISC
                             uniqKeys.Add(item.DateSPi);
                         }
                     }
-                    Comparison<ArcSPi_SingleRecord> comp = ArcSPi_SingleRecord.ArcSPi_SingleRecord_ComparsionDate;
-                    DaysRecordsList.Sort(comp);
+                    DaysRecordsList.Sort(ArcSPi_SingleRecord.ArcSPi_SingleRecord_ComparsionDate);
                 }
                 else
                 {
@@ -397,8 +396,7 @@ namespace CALRATOR.ModBus.SPISC
                             uniqKeys.Add(keyVar);
                         }
                     }
-                    Comparison<ArcSPi_SingleRecord> comp = ArcSPi_SingleRecord.ArcSPi_SingleRecord_ComparsionDateAndTime;
-                    HoursRecordsList.Sort(comp);
+                    HoursRecordsList.Sort(ArcSPi_SingleRecord.ArcSPi_SingleRecord_ComparsionDateAndTime);
                 }
                 else
                 {
@@ -464,11 +462,11 @@ namespace CALRATOR.ModBus.SPISC
 
 
                 List<ArcSPi_SingleRecord> resRecList = new List<ArcSPi_SingleRecord>();
-                for (int i = 0, recCounter = 0; recCounter < this.numberOfRecords && !backgroundWorker1.CancellationPending; recCounter++)
+                for (int failedReads = 0, recCounter = 0; recCounter < this.numberOfRecords && !backgroundWorker1.CancellationPending; recCounter++)
                 {
-                    // i counts failed reads overall. Once any read has failed, every later record
+                    // Once any read has failed, every later record
                     // gets a single attempt instead of 4.
-                    int tries2 = (i == 0 ? 4 : 1);        // если это первый запрос - ему дается 4 попытки, если повторный - 1 попытка.
+                    int tries2 = (failedReads == 0 ? 4 : 1);        // если это первый запрос - ему дается 4 попытки, если повторный - 1 попытка.
                     bool read_ok = false;
                     do
                     {
@@ -497,7 +495,7 @@ namespace CALRATOR.ModBus.SPISC
                         }
                         else
                         {
-                            i++;
+                            failedReads++;
                             System.Threading.Thread.Sleep(900);
                         }
 
@@ -543,17 +541,17 @@ namespace CALRATOR.ModBus.SPISC
             ushort[] dataToTFG = new ushort[2];
             dataToTFG[0] = (ushort)((day << 8) | mon);
             dataToTFG[1] = (ushort)(year << 8);
-            ModBusError ModBusError = 0;
+            ModBusError modBusError = 0;
             // Both words go to address 68, which is the UInt32 "Выбрать день" in the device map.
-            bool write_ok = mdev.WriteRegVariables(0, adr, (ushort)dataToTFG.Length, dataToTFG, ref ModBusError);
+            bool write_ok = mdev.WriteRegVariables(0, adr, (ushort)dataToTFG.Length, dataToTFG, ref modBusError);
             // A failed write is reported and shown at the end, but the read below still runs.
-            if (write_ok && ModBusError == ModBusError.NoError)
+            if (write_ok && modBusError == ModBusError.NoError)
             {
                 backgroundWorker1.ReportProgress(-1, "Запись данных выполнена");
             }
             else
             {
-                errorStr = ModBusError == ModBusError.NoError ? "Нет ответа или данные повреждены" : "Исключение " + ModBusError;
+                errorStr = modBusError == ModBusError.NoError ? "Нет ответа или данные повреждены" : "Исключение " + modBusError;
                 backgroundWorker1.ReportProgress(0, errorStr);
             }
 
@@ -571,7 +569,7 @@ namespace CALRATOR.ModBus.SPISC
             {
                 // The daily block is 70..79. Index 0 is "Начало суток", so the record starts at
                 // index 1.
-                bool read_ok = mdev.ReadRegVariables(0, true, 70, 10, ref ModBusError, dataTFG);           // 7-количество слов. 10-больше не надо
+                bool read_ok = mdev.ReadRegVariables(0, true, 70, 10, ref modBusError, dataTFG);           // 7-количество слов. 10-больше не надо
                 if (read_ok)
                 {
                     TFGArcRecordsList.Add(new SingleTFGArcRecord(dataTFG, 1, -1));          // сохраняем данные - массив будет [1 .. 7] - смотреть по спецификации
@@ -581,7 +579,7 @@ namespace CALRATOR.ModBus.SPISC
             {
                 // 85 registers from 80 cover the day-start word plus hours 1–12 at 7 words each,
                 // so hour n starts at index 1 + (n - 1) * 7.
-                bool read_ok = mdev.ReadRegVariables(0, true, 80, 85, ref ModBusError, dataTFG);
+                bool read_ok = mdev.ReadRegVariables(0, true, 80, 85, ref modBusError, dataTFG);
                 if (read_ok)
                 {
                     for (int i = 0; i < 12; i++)
@@ -591,7 +589,7 @@ namespace CALRATOR.ModBus.SPISC
 
                     // This read starts directly at hour 13 with no header word, so the offsets
                     // here begin at 0. It runs only if the first half was read.
-                    read_ok = mdev.ReadRegVariables(0, true, 165, 84, ref ModBusError, dataTFG);
+                    read_ok = mdev.ReadRegVariables(0, true, 165, 84, ref modBusError, dataTFG);
                     if (read_ok)
                     {
                         for (int i = 0; i < 12; i++)

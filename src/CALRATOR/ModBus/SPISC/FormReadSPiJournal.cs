@@ -194,7 +194,7 @@ namespace CALRATOR.ModBus.SPISC
 
 			textBoxMessages.Text += "backgroundWorker1_RunWorkerCompleted\r\n";
 
-			// Cancelled is true only if DoWork sets e.Cancel; the DoWork shown never sets it, so a
+			// Cancelled is true only if DoWork sets e.Cancel; DoWork never sets it, so a
 			// normal finish reports OK.
 			DialogResult = ( e.Cancelled ? DialogResult.Cancel : DialogResult.OK );
 
@@ -247,7 +247,7 @@ namespace CALRATOR.ModBus.SPISC
 			while( --k > 0 && !writeSuccess )
 			{
 				writeSuccess = mdev.WriteRegVariables(
-					slaveNumber, 0x100, (UInt16)3, markers, ref Merr );
+					slaveNumber, 0x100, 3, markers, ref Merr );
 
 				if( !writeSuccess ) Thread.Sleep( 100 );
 			}
@@ -281,7 +281,7 @@ namespace CALRATOR.ModBus.SPISC
 						Thread.Sleep( 100 );
 
 						readSuccess = mdev.ReadRegVariables(
-							slaveNumber, false, 0x101, (UInt16)4, ref Merr, markers
+							slaveNumber, false, 0x101, 4, ref Merr, markers
 						);
 
 						if( readSuccess )

@@ -7,9 +7,8 @@ using CALRATOR.ModBusAPI;
 namespace CALRATOR.ModBus.SPISC
 {
     /// <summary>
-    /// Firmware update of the SPI-SC corrector. The files hold no loader of its own for it (of
-    /// SPISC_SoftLoader_EX-EXT.cs only the archive section codes are left), so it uses the same
-    /// file-record engine, FWUniReflasher, and the universal form.
+    /// Firmware update of the SPI-SC corrector through the file-record engine, FWUniReflasher,
+    /// and the universal form.
     /// </summary>
     public class FormWriteFirmware : FormUniFWReflash
     {

@@ -197,7 +197,7 @@ namespace CALRATOR.ModBus.SPISC
                 {
                     // Record number is lastAddress divided by block length, so lastAddress must
                     // stay a multiple of recordLength.
-                    tmpSucc = mdev.WriteFileRecord(0, (ushort)(0xAA), (ushort)(lastAddress / recordLengthIncrement), fileData, actualAddress, recordLengthIncrement, ref mbError, true);
+                    tmpSucc = mdev.WriteFileRecord(0, 0xAA, (ushort)(lastAddress / recordLengthIncrement), fileData, actualAddress, recordLengthIncrement, ref mbError, true);
                 }
 
 
