@@ -143,10 +143,8 @@ namespace SPIAPI
             while ((m < 11) && (days >= months[m + 1])) m++;
 
             int hours = ((packedTime + 1) * 675 - 1) >> 9;
-            int minutes, seconds;
-            hours = Math.DivRem(hours, 60, out minutes);
-            // The remainder of DivRem is seconds, taken over from the variable named minutes.
-            seconds = minutes;
+            int seconds;
+            hours = Math.DivRem(hours, 60, out seconds);
             return new DateTime(2000 + y, m + 1, ostatok - months[m] + 1, (hours / 60), (hours % 60), seconds);
         }
     }

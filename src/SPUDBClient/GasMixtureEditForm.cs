@@ -276,9 +276,9 @@ namespace SPUDBClient
 			// Суммировать проценты компонент
 			foreach( DataGridViewRow row in dataGridView1.Rows )
 			{
-				if( row.Cells[ 1 ].Value is double )
+				if( row.Cells[ ColumnMolarParts.Index ].Value is double )
 				{
-					sum += (double)row.Cells[ 1 ].Value;
+					sum += (double)row.Cells[ ColumnMolarParts.Index ].Value;
 				}
 			}
 
@@ -299,7 +299,7 @@ namespace SPUDBClient
 				{
 					// Cast holds because a sum equal to waitingSum only arises when every row is a
 					// double.
-					fractions[i++] = (double)row.Cells[1].Value;
+					fractions[i++] = (double)row.Cells[ColumnMolarParts.Index].Value;
 				}
 
 				gasMixtureInternal.LoadMixture( fractions );	// Перевести проценты в доли.
@@ -326,7 +326,7 @@ namespace SPUDBClient
 		// Проверка ввода
 		private void dataGridView1_CellValidating( object sender, DataGridViewCellValidatingEventArgs e )
 		{
-			if( e.ColumnIndex < 1 || e.RowIndex < 0 ) return;
+			if( e.ColumnIndex < ColumnMolarParts.Index || e.RowIndex < 0 ) return;
 
 			double d;
 
@@ -341,7 +341,7 @@ namespace SPUDBClient
 		// После ввода числа в ячейку
 		private void dataGridView1_CellValidated( object sender, DataGridViewCellEventArgs e )
 		{
-			if( e.ColumnIndex < 1 || e.RowIndex < 0 ) return;
+			if( e.ColumnIndex < ColumnMolarParts.Index || e.RowIndex < 0 ) return;
 
 			// Typed text is stored as a string; it is turned into a double so the sum in
 			// CheckSumAndSetProperties counts it.

@@ -17,8 +17,8 @@ namespace CALRATOR.ModBusAPI
         /// <param name="name">Название устройства</param>
         /// <param name="delayAfterWrite">Пауза после запроса записи, мс</param>
         /// <param name="maxResponseTimeout">Время ожидания ответа, мс</param>
-        /// <param name="regroupCount">"variables count regrouping" (EK_270.cs); the files do not
-        /// show how it is applied, so it is not used</param>
+        /// <param name="regroupCount">"variables count regrouping" as the device classes call it;
+        /// not used</param>
         protected ModBusSlaveDevice(int unitId, string name, int delayAfterWrite, int maxResponseTimeout, int regroupCount)
         {
             this.UnitID = (byte)unitId;

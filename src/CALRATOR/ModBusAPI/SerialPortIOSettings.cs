@@ -32,8 +32,7 @@ namespace CALRATOR.ModBusAPI
     public interface ISerialPortSettings
     {
         /// <summary>
-        /// Shows the given settings in the control. Form1.Startup.cs passes false for flag; the files
-        /// show nothing more of its meaning.
+        /// Shows the given settings in the control. Form1.Startup.cs passes false for flag.
         /// </summary>
         void LoadSerialPortIOSettings(SerialPortIOSettings settings, bool flag);
     }

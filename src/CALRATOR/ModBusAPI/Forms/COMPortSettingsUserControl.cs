@@ -199,8 +199,8 @@ namespace CALRATOR.ModBusAPI.Forms
 
         /// <summary>
         /// Shows the given settings. A baud rate or stop bits value that is not offered is added
-        /// to its list, so the settings come back unchanged. flag: the only caller (Form1.Startup.cs)
-        /// passes false and nothing shows another meaning, so it changes nothing here.
+        /// to its list, so the settings come back unchanged. flag (false from Form1.Startup.cs) is
+        /// not used.
         /// </summary>
         public void LoadSerialPortIOSettings(SerialPortIOSettings settings, bool flag)
         {
