@@ -102,7 +102,7 @@ namespace GALDELIX
         /// Sliding window of the last 14 received data bytes. It has the same length as
         /// m_NoCarrierETBuf, so the whole window is compared with it.
         /// </summary>
-        private byte[] m_NoCarrierCheckBuf = new byte[14];
+        private byte[] m_NoCarrierCheckBuf = new byte[m_NoCarrierETBuf.Length];
         /// <summary>
         /// Set to false after one rejected PIN, so the stored PIN is not sent again until Reset.
         /// </summary>
@@ -372,9 +372,9 @@ namespace GALDELIX
             if (m_ParamChangedCnt > 0)
             {
                 int readedLines;
-                string modemAnser;
+                string modemAnswer;
                 if (RunATCommand("AT&W", 2,
-                        out modemAnser, out readedLines))
+                        out modemAnswer, out readedLines))
                 {
                     m_ParamChangedCnt = 0;
                     success = true;
@@ -601,9 +601,9 @@ namespace GALDELIX
             {
                 // An answer that begins with "AT" is the echo of our command, so echo is switched
                 // off before the other commands are parsed.
-                bool anyResponse = readAnswer.Length >= 2 &&
+                bool echoOn = readAnswer.Length >= 2 &&
                     readAnswer[0] == 'A' && readAnswer[1] == 'T';
-                if (anyResponse)
+                if (echoOn)
                 {
                     V25_OffEchoMode();
                 }
@@ -671,8 +671,7 @@ namespace GALDELIX
         {
             if (mv_State != StateEnum.NotConnected)
             {
-                SIMStatus simState = this.GSM07_StatusOfSIMCard;
-                switch (simState)
+                switch (this.GSM07_StatusOfSIMCard)
                 {
                     case SIMStatus.Ready:
                         mv_State = StateEnum.Ready;
@@ -1073,7 +1072,7 @@ namespace GALDELIX
                         // Only an exact NO CARRIER or NO DIALTONE confirms the hang-up.
                         answer = ReadAnswer(C_NoCarrierStr, 3, C_Answer_OK_ReadTimeout,
                             out readedLines, out hasError);
-                        if (answer == C_NoCarrierStr || answer == C_NoCarrierStr2)
+                        if (answer == C_NoCarrierStr || answer == C_NoDialtoneStr)
                         {
                             success = true;
                             break;
@@ -1230,7 +1229,7 @@ namespace GALDELIX
                     mv_State = StateEnum.CommVoice;
                     mv_CarrierOK = true;
                 }
-                else if (answer.Contains(C_NoCarrierStr) || answer.Contains(C_NoCarrierStr2))
+                else if (answer.Contains(C_NoCarrierStr) || answer.Contains(C_NoDialtoneStr))
                     result = CallResult.NoCarrier;
                 else if (answer == "BUSY")
                     result = CallResult.Busy;
@@ -1993,7 +1992,7 @@ namespace GALDELIX
         /// </summary>
         static private string GetCOMPortSettings(SerialPort sPort)
         {
-            char parity = 'E';
+            char parity = ParityEvenCh;
             if (sPort.Parity == Parity.None)
                 parity = ParityNoneCh;
             else if (sPort.Parity == Parity.Odd)
@@ -2077,7 +2076,7 @@ namespace GALDELIX
         private static readonly string C_AnswerERRORStr = "ERROR";
         private static readonly string C_ConnectStr = "CONNECT";
         private static readonly string C_NoCarrierStr = "NO CARRIER";
-        private static readonly string C_NoCarrierStr2 = "NO DIALTONE";
+        private static readonly string C_NoDialtoneStr = "NO DIALTONE";
         private static readonly string C_CPlusClipStr = "+CLIP:";
         // "\r\nNO CARRIER\r\n"
         private static byte[] m_NoCarrierETBuf = new byte[] { 13, 10, 78, 79, 32, 67, 65, 82, 82, 73, 69, 82, 13, 10 };
