@@ -17,7 +17,7 @@ namespace SPISC.Tests
     {
         /// <summary>
         /// TFG-2S at unit 1: live values (IR 0x5000..) and settings (HR 0x4000..0x4075), values in
-        /// the map's byte order (first_0_1_2_3__4_5_6_7 = DCBA), and the slave report.
+        /// the map's byte order (DCBA), and the slave report.
         /// </summary>
         internal const string Tfg2sData = @"
 unit = 1
