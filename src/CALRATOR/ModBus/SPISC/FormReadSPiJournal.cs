@@ -110,19 +110,19 @@ namespace CALRATOR.ModBus.SPISC
 			this.FormBorderStyle = FormBorderStyle.FixedToolWindow;
 			this.MaximizeBox = false;
 			this.MinimizeBox = false;
-			this.Name = "FormReadSPiArchieves";
+			this.Name = "FormReadSPiJournal";
 			this.ShowIcon = false;
 			this.ShowInTaskbar = false;
 			this.StartPosition = FormStartPosition.CenterParent;
 			this.Text = "Чтение журнала SPi-Ex";
-			this.Shown += new EventHandler( this.FormReadSPiArchieves_Shown );
-			this.FormClosing += new FormClosingEventHandler( this.FormReadSPiArchieves_FormClosing );
+			this.Shown += new EventHandler( this.FormReadSPiJournal_Shown );
+			this.FormClosing += new FormClosingEventHandler( this.FormReadSPiJournal_FormClosing );
 			this.ResumeLayout( false );
 			this.PerformLayout();
 		}
 
 		// Форма выведена, запускаем работу в фоне
-		private void FormReadSPiArchieves_Shown( object sender, EventArgs e )
+		private void FormReadSPiJournal_Shown( object sender, EventArgs e )
 		{
 			// Cancelling does not end the worker at once, so IsBusy can still be true here; then
 			// the start below is skipped and no read runs.
@@ -209,7 +209,7 @@ namespace CALRATOR.ModBus.SPISC
 		}
 
 		// Закрытие формы
-		private void FormReadSPiArchieves_FormClosing( object sender, FormClosingEventArgs e )
+		private void FormReadSPiJournal_FormClosing( object sender, FormClosingEventArgs e )
 		{
 			// DoWork checks CancellationPending before each record, so the read stops after the
 			// record in progress.
